@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UIWidgets;
+
+public class EventCellCompoment : MonoBehaviour {
+    [SerializeField]
+    public GameObject ImgNew;
+    [SerializeField]
+    public Text TxtComment;
+    [SerializeField]
+    public Text TxtDate;
+    [SerializeField]
+    public int Id;
+    // Use this for initialization
+    void Start ()
+    {
+    }
+	
+	// Update is called once per frame
+	void Update ()
+    {
+
+    }
+    public void setDataEvent(EventModel userData)
+    {   
+        ImgNew.SetActive(true);
+
+         TxtComment.text = userData.Comment;
+         TxtDate.text = userData.Date;
+         Id = userData.Id;
+    }
+
+}
