@@ -2,20 +2,22 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using BeardedManStudios.Network;
+using System;
+using System.Text;
 
-public class NewUDPClient : MonoBehaviour
+public class UDPConnection : MonoBehaviour
 {
-	protected static NewUDPClient instance;     // tro den chinh no
+	protected static UDPConnection instance;     // tro den chinh no
 
     protected BaseGameController gameController;
 	
-	public static NewUDPClient getInstance()
+	public static UDPConnection getInstance()
     {
         Debug.Log("getInstance");
 
         if (instance == null)
         {
-            instance = new GameObject("NewUDPClient").AddComponent<NewUDPClient>();
+            instance = new GameObject("UDPConnection").AddComponent<UDPConnection>();
 
             instance.connectToserver();
         }
@@ -27,7 +29,7 @@ public class NewUDPClient : MonoBehaviour
 	
 	private readonly object _locker = new object();
 
-    public string myHost = "192.168.1.107";
+    public string myHost = Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "192.168.1.107";
     public ushort myPort = 6668;
 
     private int myVerion = 1;
@@ -74,6 +76,10 @@ public class NewUDPClient : MonoBehaviour
 	{
 		lock (_locker)
 		{
+			if (_crossUDP == null)
+			{
+				connectToserver();
+			}
 			JSONObject testar = new JSONObject(JSONObject.Type.ARRAY);
 
 			List<JSONObject> _messages = new List<JSONObject>();
@@ -94,6 +100,68 @@ public class NewUDPClient : MonoBehaviour
             _crossUDP.Send(junkData, junkData.Length, null);
         }
 	}
+
+    private bool isLogged = false;
+
+    private readonly object _readLocker = new object();
+
+    private readonly List<byte> _received = new List<byte>();
+
+    public void setLogged(bool logged)
+    {
+        isLogged = logged;
+    }
+
+    public void disconnectServer()
+    {
+        lock (_locker)
+        {
+            lock (_readLocker)
+            {
+                if (_crossUDP != null)
+                {
+                    _crossUDP.Close();
+                    _crossUDP = null;
+                }
+                _received.Clear();
+                isLogged = false;
+            }
+        }
+    }
+
+    public void StartReceiveData()
+    {
+        lock (_readLocker)
+        {
+            if (_crossUDP == null || !_crossUDP.Connected || _crossUDP.Available == 0)
+            {
+                return;
+            }
+            byte[] buffer = new byte[_crossUDP.Available];
+            int count = _crossUDP.GetStream().Read(buffer, 0, buffer.Length);
+            for (int i = 0; i < count; i++)
+            {
+                _received.Add(buffer[i]);
+            }
+            // each response is one frame: a 4-byte big-endian length, then that many bytes of UTF-8 JSON
+            while (_received.Count >= 4)
+            {
+                int length = (_received[0] << 24) | (_received[1] << 16) | (_received[2] << 8) | _received[3];
+                if (_received.Count < 4 + length)
+                {
+                    break;
+                }
+                string data = Encoding.UTF8.GetString(_received.GetRange(4, length).ToArray());
+                _received.RemoveRange(0, 4 + length);
+                MPHelper.DebugLog("receive data : " + data);
+                IDictionary response = (IDictionary)MiniJSON.Json.Deserialize(data);
+                lock (GlobalData.ListRespone.SyncRoot)
+                {
+                    GlobalData.ListRespone.Enqueue(response);
+                }
+            }
+        }
+    }
 
 }
 

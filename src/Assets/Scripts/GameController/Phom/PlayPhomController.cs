@@ -648,7 +648,7 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
         if (cards.Length == 0 && cardNumber > 0)
         {
             ShowNotificatonOnGame("Bạn cần chọn phỏm để hạ.");
-            GameObject _popup = Instantiate(this.GameUIInstance.GetPopup());
+            GameObject _popup = Instantiate(GameUIInstance.GetPopup());
             _popup.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().setNotificationText("Bạn chưa chọn quân bài để hạ phỏm, bạn có muốn tiếp tục hạ bài không ?");
             _popup.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
             Button ok = _popup.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().btn1.GetComponent<Button>();
@@ -751,8 +751,8 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
         beFightPlayer.PlayerUI.GetComponent<PhomPlayerController>().ShowMoney(-_anbaiModel.money);
         GameObject beFightCardPlay = beFightPlayer.PlayerUI.GetComponent<PhomPlayerController>().PhomPlayCardView;
                     
-        fightPlayer.Money += _anbaiModel.money;
-        beFightPlayer.Money -= _anbaiModel.money;
+        fightPlayer.Money += (long)_anbaiModel.money;
+        beFightPlayer.Money -= (long)_anbaiModel.money;
         fightPlayer.PlayerUI.GetComponent<PhomPlayerController>().UpdatePlayerMoney(fightPlayer);
         beFightPlayer.PlayerUI.GetComponent<PhomPlayerController>().UpdatePlayerMoney(beFightPlayer);
 
@@ -942,7 +942,7 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
         {
             PhomEndPlayerModel _playerData = _endModel.listPlayer[i];
             UserModel playerData = _MatchManager.GetPlayerByUid(_playerData.uidPlayer);
-                    playerData.Money = _playerData.money;
+                    playerData.Money = (long)_playerData.money;
                     playerData.PlayerUI.GetComponent<IngamePlayerController>().PlayerThingking(false);
                     playerData.IsOutGame = _playerData.outGame;
 

@@ -1,0 +1,14 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ChatInGameTaiXiuController : MonoBehaviour
+{
+    public string _matchID;
+
+    public void UpdateChat(RoomChatModel chat)
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public enum GameResquest
+{
+    PLAY_GAME_RESULT = 3,
+    JOIN_TURN = 4,
+    MATCH_END = 5,
+}

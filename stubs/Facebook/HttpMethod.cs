@@ -1,0 +1,13 @@
+// Stand-in for the Facebook SDK for Unity: Facebook.Unity.HttpMethod, as this project calls it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public enum HttpMethod
+    {
+        GET = 0,
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine: UnityEngine.Ping, as this project calls it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Ping
+    {
+        public Ping(string address)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine: UnityEngine.SerializeField, as this project calls it.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class SerializeField : Attribute
+    {
+    }
+}
