@@ -1,17 +1,20 @@
-// Stand-in for the Facebook SDK for Unity: Facebook.Unity.AccessToken, as this project calls it.
-using System;
-using System.Collections;
+// Stand-in for the Facebook SDK for Unity: the signed-in user's token.
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Facebook.Unity
 {
     public class AccessToken
     {
-        public static AccessToken CurrentAccessToken { get; set; }
+        public AccessToken(string userId, IEnumerable<string> permissions)
+        {
+            UserId = userId;
+            Permissions = permissions;
+        }
 
-        public string UserId { get; set; }
+        public static AccessToken CurrentAccessToken { get; internal set; }
 
-        public IEnumerable<string> Permissions { get; set; }
+        public string UserId { get; private set; }
+
+        public IEnumerable<string> Permissions { get; private set; }
     }
 }

@@ -1,19 +1,20 @@
-// Stand-in for the Facebook SDK for Unity: Facebook.Unity.FB, as this project calls it.
+// Stand-in for the Facebook SDK for Unity: sign-in is not rebuilt. The setting FB_USER ("id:First Last") names the
+// user who signs in; without it every login is cancelled.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Facebook.Unity
 {
     public sealed class FB
     {
-        public static bool IsInitialized { get; set; }
+        public static bool IsInitialized { get; private set; }
 
-        public static bool IsLoggedIn { get; set; }
+        public static bool IsLoggedIn { get; private set; }
 
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
         {
+            IsInitialized = true;
+            onInitComplete();
         }
 
         public static void ActivateApp()
@@ -22,10 +23,48 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
+            string user = Environment.GetEnvironmentVariable("FB_USER");
+            int colon = user == null ? -1 : user.IndexOf(':');
+            if (colon <= 0)
+            {
+                IsLoggedIn = false;
+                AccessToken.CurrentAccessToken = null;
+                callback(new Result(null, new Dictionary<string, object> { { "cancelled", true } }));
+                return;
+            }
+            IsLoggedIn = true;
+            AccessToken.CurrentAccessToken = new AccessToken(user.Substring(0, colon), new List<string>(permissions));
+            callback(new Result(null, new Dictionary<string, object> { { "user_id", AccessToken.CurrentAccessToken.UserId } }));
         }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
         {
+            if (!IsLoggedIn)
+            {
+                callback(new Result("Not logged in", null));
+                return;
+            }
+            string name = Environment.GetEnvironmentVariable("FB_USER");
+            name = name.Substring(name.IndexOf(':') + 1).Trim();
+            int space = name.IndexOf(' ');
+            Dictionary<string, object> me = new Dictionary<string, object>();
+            me["id"] = AccessToken.CurrentAccessToken.UserId;
+            me["first_name"] = space < 0 ? name : name.Substring(0, space);
+            me["last_name"] = space < 0 ? string.Empty : name.Substring(space + 1);
+            callback(new Result(null, me));
+        }
+
+        private sealed class Result : ILoginResult, IGraphResult
+        {
+            public Result(string error, IDictionary<string, object> resultDictionary)
+            {
+                Error = error;
+                ResultDictionary = resultDictionary;
+            }
+
+            public string Error { get; private set; }
+
+            public IDictionary<string, object> ResultDictionary { get; private set; }
         }
     }
 }

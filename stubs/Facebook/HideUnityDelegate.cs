@@ -1,9 +1,4 @@
-// Stand-in for the Facebook SDK for Unity: Facebook.Unity.HideUnityDelegate, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stand-in for the Facebook SDK for Unity: Facebook.Unity.HideUnityDelegate.
 namespace Facebook.Unity
 {
     public delegate void HideUnityDelegate(bool isUnityShown);

@@ -1,9 +1,4 @@
-// Stand-in for the Facebook SDK for Unity: Facebook.Unity.HttpMethod, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stand-in for the Facebook SDK for Unity: Facebook.Unity.HttpMethod.
 namespace Facebook.Unity
 {
     public enum HttpMethod

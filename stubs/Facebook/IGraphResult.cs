@@ -1,9 +1,4 @@
-// Stand-in for the Facebook SDK for Unity: Facebook.Unity.IGraphResult, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stand-in for the Facebook SDK for Unity: Facebook.Unity.IGraphResult.
 namespace Facebook.Unity
 {
     public interface IGraphResult : IResult

@@ -1,8 +1,5 @@
-// Stand-in for the Facebook SDK for Unity: Facebook.Unity.IResult, as this project calls it.
-using System;
-using System.Collections;
+// Stand-in for the Facebook SDK for Unity: Facebook.Unity.IResult.
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Facebook.Unity
 {

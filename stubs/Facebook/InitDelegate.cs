@@ -1,9 +1,4 @@
-// Stand-in for the Facebook SDK for Unity: Facebook.Unity.InitDelegate, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stand-in for the Facebook SDK for Unity: Facebook.Unity.InitDelegate.
 namespace Facebook.Unity
 {
     public delegate void InitDelegate();

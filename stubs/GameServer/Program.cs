@@ -1,7 +1,6 @@
-// Stand-in for the game's server: listens on 127.0.0.1 only (TCP 6668, HTTP 8282).
+// Part of the game server stand-in: the console program, listens on 127.0.0.1 only (TCP 6668, HTTP 8282).
 using System;
-using System.Net;
-using System.Net.Sockets;
+using System.Threading;
 
 namespace GameServer
 {
@@ -9,13 +8,12 @@ namespace GameServer
     {
         public static void Main(string[] args)
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 6668);
-            listener.Start();
-            Console.WriteLine("game server stand-in on 127.0.0.1:6668");
-            while (true)
-            {
-                listener.AcceptTcpClient().Close();
-            }
+            Server server = new Server();
+            server.Start();
+            Console.WriteLine("game server stand-in listening on 127.0.0.1:" + Server.TcpPort + " (TCP) and http://127.0.0.1:" + Server.HttpPort + "/webhandler");
+            new ConsoleCommands(server).Run(Console.In);
+            // end of input: keep serving until the process is killed
+            Thread.Sleep(Timeout.Infinite);
         }
     }
 }

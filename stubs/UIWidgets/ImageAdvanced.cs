@@ -1,8 +1,4 @@
 // Stand-in for the New UI Widgets asset: UIWidgets.ImageAdvanced, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace UIWidgets

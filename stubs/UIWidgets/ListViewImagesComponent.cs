@@ -1,7 +1,4 @@
 // Stand-in for the New UI Widgets asset: UIWidgetsSamples.ListViewImagesComponent, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,6 +8,8 @@ namespace UIWidgetsSamples
     {
         public Image Image;
 
+        // The asset would download the picture at item.Url into Image; nothing is shown here, so nothing is
+        // fetched.
         public void SetData(ListViewImagesItem item)
         {
         }

@@ -1,10 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.AndroidJavaClass, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
+    // There is no Android: a Java object asked for is a blank one whose calls do nothing.
     public class AndroidJavaClass : AndroidJavaObject
     {
         public AndroidJavaClass(string className)
@@ -13,12 +10,21 @@ namespace UnityEngine
 
         public FieldType GetStatic<FieldType>(string fieldName)
         {
-            return default(FieldType);
+            return Blank<FieldType>();
         }
 
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
-            return default(ReturnType);
+            return Blank<ReturnType>();
+        }
+
+        private static T Blank<T>()
+        {
+            if (typeof(T) == typeof(AndroidJavaObject))
+            {
+                return (T)(object)new AndroidJavaObject();
+            }
+            return default(T);
         }
     }
 }

@@ -1,12 +1,15 @@
 // Stand-in for the Unity engine: UnityEngine.AndroidJavaObject, as this project calls it.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    // There is no Android: calls do nothing.
     public class AndroidJavaObject : IDisposable
     {
+        internal AndroidJavaObject()
+        {
+        }
+
         public void Dispose()
         {
         }

@@ -1,12 +1,17 @@
 // Stand-in for the Unity engine: UnityEngine.CanvasGroup, as this project calls it.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public sealed class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; }
+        [SerializeField]
+        private float m_Alpha = 1f;
+
+        public float alpha
+        {
+            get { return m_Alpha; }
+            set { m_Alpha = Math.Clamp(value, 0f, 1f); }
+        }
     }
 }

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.Mathf, as this project calls it.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,7 +7,7 @@ namespace UnityEngine
     {
         public static int FloorToInt(float f)
         {
-            return default(int);
+            return (int)Math.Floor(f);
         }
     }
 }

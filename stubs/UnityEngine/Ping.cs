@@ -1,10 +1,7 @@
 // Stand-in for the Unity engine: UnityEngine.Ping, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
+    // Sends nothing.
     public sealed class Ping
     {
         public Ping(string address)

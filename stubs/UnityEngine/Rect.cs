@@ -1,14 +1,14 @@
 // Stand-in for the Unity engine: UnityEngine.Rect, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public struct Rect
     {
         public Rect(float x, float y, float width, float height)
         {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
         }
 
         public float x { get; set; }

@@ -1,14 +1,24 @@
 // Stand-in for the Unity engine: UnityEngine.Texture, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Texture : Object
     {
-        public int width { get; set; }
+        internal int m_Width;
 
-        public int height { get; set; }
+        internal int m_Height;
+
+        internal Texture()
+        {
+        }
+
+        public int width
+        {
+            get { return m_Width; }
+        }
+
+        public int height
+        {
+            get { return m_Height; }
+        }
     }
 }

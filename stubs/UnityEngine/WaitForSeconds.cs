@@ -1,14 +1,13 @@
 // Stand-in for the Unity engine: UnityEngine.WaitForSeconds, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public sealed class WaitForSeconds : YieldInstruction
     {
+        internal readonly float m_Seconds;
+
         public WaitForSeconds(float seconds)
         {
+            m_Seconds = seconds;
         }
     }
 }

@@ -17,7 +17,8 @@ public class UDPConnection : MonoBehaviour
 
         if (instance == null)
         {
-            instance = new GameObject("UDPConnection").AddComponent<UDPConnection>();
+            instance = new GameObject("NewUDPClient").AddComponent<UDPConnection>();
+            DontDestroyOnLoad(instance.gameObject);
 
             instance.connectToserver();
         }
@@ -76,7 +77,7 @@ public class UDPConnection : MonoBehaviour
 	{
 		lock (_locker)
 		{
-			if (_crossUDP == null)
+			if (_crossUDP == null || !_crossUDP.Connected)
 			{
 				connectToserver();
 			}
@@ -121,7 +122,6 @@ public class UDPConnection : MonoBehaviour
                 if (_crossUDP != null)
                 {
                     _crossUDP.Close();
-                    _crossUDP = null;
                 }
                 _received.Clear();
                 isLogged = false;

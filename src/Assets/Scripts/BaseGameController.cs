@@ -643,7 +643,7 @@ public class BaseGameController : MonoBehaviour
     {
         string _request = RequestDataModel.GetStringHttpRequest(form);
         Debug.Log("Http Respones: " + _request);
-        WWW postRequest = new WWW("http://cardgame.example:8282/webhandler?" + _request);
+        WWW postRequest = new WWW("http://" + (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "cardgame.example") + ":8282/webhandler?" + _request);
         // check for errors
         while (!postRequest.isDone && postRequest.error == null)
         {

@@ -1,6 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,15 +11,25 @@ public class DialogManager : MonoBehaviour
 
     public Button btnClose;
 
+    void Awake()
+    {
+        // the buttons that answer the dialog also close it
+        btn1.GetComponent<Button>().onClick.AddListener(CloseAction);
+        btnClose.onClick.AddListener(CloseAction);
+    }
+
     public void setNotificationText(string text)
     {
+        contentText.text = text;
     }
 
     public void showDialog(bool show)
     {
+        gameObject.SetActive(show);
     }
 
     public void CloseAction()
     {
+        showDialog(false);
     }
 }

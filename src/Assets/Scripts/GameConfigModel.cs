@@ -1,8 +1,4 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
 
 public class GameConfigModel
 {
@@ -19,4 +15,6 @@ public class GameConfigModel
     public string HotLine;
 
     public string HeadLine;
+
+    public List<int> ListGameId = new List<int>();
 }

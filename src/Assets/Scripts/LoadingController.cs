@@ -1,6 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,5 +7,6 @@ public class LoadingController : MonoBehaviour
 
     public void ShowLoading(bool show)
     {
+        gameObject.SetActive(show);
     }
 }

@@ -1,7 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.EventSystems.UIBehaviour, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace UnityEngine.EventSystems

@@ -1,18 +1,23 @@
 // Stand-in for the Unity engine: UnityEngine.UI.Graphic, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public abstract class Graphic : UIBehaviour
     {
-        public Color color { get; set; }
+        [SerializeField]
+        private Color m_Color = Color.white;
 
-        public RectTransform rectTransform { get; set; }
+        public Color color
+        {
+            get { return m_Color; }
+            set { m_Color = value; }
+        }
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
     }
 }

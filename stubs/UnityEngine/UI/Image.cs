@@ -1,16 +1,15 @@
 // Stand-in for the Unity engine: UnityEngine.UI.Image, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        public Sprite sprite { get; set; }
+        [SerializeField]
+        private Sprite m_Sprite;
+
+        public Sprite sprite
+        {
+            get { return m_Sprite; }
+            set { m_Sprite = value; }
+        }
     }
 }

@@ -1,12 +1,4 @@
 // Stand-in for the Unity engine: UnityEngine.UI.MaskableGraphic, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI
 {
     public abstract class MaskableGraphic : Graphic

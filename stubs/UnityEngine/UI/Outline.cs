@@ -1,10 +1,5 @@
 // Stand-in for the Unity engine: UnityEngine.UI.Outline, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI

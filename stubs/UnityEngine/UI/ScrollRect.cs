@@ -1,18 +1,27 @@
 // Stand-in for the Unity engine: UnityEngine.UI.ScrollRect, as this project calls it.
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour
     {
-        public Scrollbar horizontalScrollbar { get; set; }
+        [SerializeField]
+        private Scrollbar m_HorizontalScrollbar;
 
-        public float verticalNormalizedPosition { get; set; }
+        private float m_VerticalNormalizedPosition;
+
+        public Scrollbar horizontalScrollbar
+        {
+            get { return m_HorizontalScrollbar; }
+            set { m_HorizontalScrollbar = value; }
+        }
+
+        public float verticalNormalizedPosition
+        {
+            get { return m_VerticalNormalizedPosition; }
+            set { m_VerticalNormalizedPosition = Math.Clamp(value, 0f, 1f); }
+        }
     }
 }

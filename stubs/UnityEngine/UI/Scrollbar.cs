@@ -1,16 +1,18 @@
 // Stand-in for the Unity engine: UnityEngine.UI.Scrollbar, as this project calls it.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class Scrollbar : Selectable
     {
-        public float value { get; set; }
+        [SerializeField]
+        private float m_Value;
+
+        // Between 0 and 1, as in Unity.
+        public float value
+        {
+            get { return m_Value; }
+            set { m_Value = Math.Clamp(value, 0f, 1f); }
+        }
     }
 }

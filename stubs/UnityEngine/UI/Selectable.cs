@@ -1,20 +1,24 @@
 // Stand-in for the Unity engine: UnityEngine.UI.Selectable, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class Selectable : UIBehaviour
     {
-        public bool interactable { get; set; }
+        [SerializeField]
+        private bool m_Interactable = true;
 
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+
+        // Makes this object the current EventSystem's selection.
         public void Select()
         {
+            EventSystem.current.SetSelectedGameObject(gameObject);
         }
     }
 }

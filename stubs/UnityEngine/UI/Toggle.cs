@@ -1,16 +1,15 @@
 // Stand-in for the Unity engine: UnityEngine.UI.Toggle, as this project calls it.
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI
 {
     public class Toggle : Selectable
     {
-        public bool isOn { get; set; }
+        [SerializeField]
+        private bool m_IsOn;
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { m_IsOn = value; }
+        }
     }
 }

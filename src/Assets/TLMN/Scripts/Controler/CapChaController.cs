@@ -1,16 +1,15 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 public class CapChaController : MonoBehaviour
 {
-    public Text LblCapCha;
+	public Text LblCapCha;
 
-    public InputField TxtCapCha;
+	public InputField TxtCapCha;
 
-    public void ReloadCapChaAction()
-    {
-    }
+	public void ReloadCapChaAction()
+	{
+		TxtCapCha.text = string.Empty;
+		UDPConnection.getInstance().sendRequest(RequestDataModel.GetCapCha());
+	}
 }

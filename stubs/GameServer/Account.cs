@@ -1,0 +1,27 @@
+// Part of the game server stand-in: one player account, kept in memory.
+namespace GameServer
+{
+    public class Account
+    {
+        public string Name { get; set; }
+
+        // null for Facebook and guest accounts: they cannot log in with a password
+        public string Password { get; set; }
+
+        public int Uid { get; set; }
+
+        public long Money { get; set; }
+
+        public int Level { get; set; }
+
+        public string Avatar { get; set; }
+
+        public int Unread { get; set; }
+
+        // set for Facebook accounts
+        public string FacebookId { get; set; }
+
+        // set for guest (quick play) accounts
+        public string DeviceId { get; set; }
+    }
+}

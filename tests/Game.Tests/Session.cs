@@ -1,0 +1,118 @@
+using System;
+using System.Collections;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    // One run of the client from a clean engine, with its own saved settings, against the server stand-in
+    // started in this process. The engine and the project keep their state in statics, so tests run one at a time.
+    public sealed class Session : IDisposable
+    {
+        public readonly GameServer.Server Server;
+
+        private readonly StringWriter output = new StringWriter();
+
+        private readonly TextWriter console = Console.Out;
+
+        public Session(bool withServer = true)
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+            Player.Reset();
+            Application.dataPath = FindAssets();
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "GameTests", Guid.NewGuid().ToString("N"));
+            BaseGameController.appConfig = null;
+            BaseGameController.myPlayer = null;
+            BaseGameController.MusicBg = null;
+            BaseGameController.popupLoading = null;
+            BaseGameController.onChangeScene = false;
+            BaseGameController.ListShop.Clear();
+            lock (GlobalData.ListRespone.SyncRoot)
+            {
+                GlobalData.ListRespone.Clear();
+            }
+            if (withServer)
+            {
+                Server = new GameServer.Server();
+                Server.Start();
+            }
+            Console.SetOut(TextWriter.Synchronized(new Tee(output, console)));
+        }
+
+        // Everything the client printed (Debug.Log) so far.
+        public string Output
+        {
+            get { return output.ToString(); }
+        }
+
+        public void Dispose()
+        {
+            Player.Reset();
+            if (Server != null)
+            {
+                Server.Stop();
+            }
+            Console.SetOut(console);
+        }
+
+        // Runs frames until the scene is open and has had a few frames.
+        public void WaitForScene(string scene)
+        {
+            Assert.True(Player.RunUntil(() => Player.CurrentScene == scene, 15), "scene " + scene + " did not open, still in " + Player.CurrentScene);
+            Player.Run(0.2f);
+        }
+
+        public static T Find<T>(string name)
+        {
+            GameObject found = GameObject.Find(name);
+            Assert.True(found != null, name + " is not in the scene");
+            return found.GetComponent<T>();
+        }
+
+        private static string FindAssets()
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+            {
+                string assets = Path.Combine(dir.FullName, "src", "Assets");
+                if (Directory.Exists(assets))
+                {
+                    return assets;
+                }
+            }
+            throw new DirectoryNotFoundException("src/Assets above " + AppContext.BaseDirectory);
+        }
+
+        private sealed class Tee : TextWriter
+        {
+            private readonly TextWriter first;
+
+            private readonly TextWriter second;
+
+            public Tee(TextWriter first, TextWriter second)
+            {
+                this.first = first;
+                this.second = second;
+            }
+
+            public override System.Text.Encoding Encoding
+            {
+                get { return first.Encoding; }
+            }
+
+            public override void Write(char value)
+            {
+                first.Write(value);
+                second.Write(value);
+            }
+
+            public override void Write(string value)
+            {
+                first.Write(value);
+                second.Write(value);
+            }
+        }
+    }
+}
