@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,9 +22,21 @@ namespace Game.Tests
         public Session(bool withServer = true)
         {
             Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
-            Player.Reset();
             Application.dataPath = FindAssets();
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "GameTests", Guid.NewGuid().ToString("N"));
+            Restart();
+            if (withServer)
+            {
+                Server = new GameServer.Server();
+                Server.Start();
+            }
+            Console.SetOut(TextWriter.Synchronized(new Tee(output, console)));
+        }
+
+        // A new start of the program (its saved settings stay): the engine and the statics of the last run are gone.
+        public void Restart()
+        {
+            Player.Reset();
             BaseGameController.appConfig = null;
             BaseGameController.myPlayer = null;
             BaseGameController.MusicBg = null;
@@ -34,12 +47,6 @@ namespace Game.Tests
             {
                 GlobalData.ListRespone.Clear();
             }
-            if (withServer)
-            {
-                Server = new GameServer.Server();
-                Server.Start();
-            }
-            Console.SetOut(TextWriter.Synchronized(new Tee(output, console)));
         }
 
         // Everything the client printed (Debug.Log) so far.
@@ -63,6 +70,22 @@ namespace Game.Tests
         {
             Assert.True(Player.RunUntil(() => Player.CurrentScene == scene, 15), "scene " + scene + " did not open, still in " + Player.CurrentScene);
             Player.Run(0.2f);
+        }
+
+        public void StartAtLogin()
+        {
+            Player.Start("SplashScene");
+            WaitForScene("LoginScene");
+        }
+
+        // The text of the open notification dialog, which is then closed as a user would.
+        public static string TakeNotification()
+        {
+            Assert.True(Player.RunUntil(() => GameObject.Find("PopUpNotification(Clone)/Dialog/contentText") != null, 5), "no notification is open");
+            GameObject text = GameObject.Find("PopUpNotification(Clone)/Dialog/contentText");
+            string shown = text.GetComponent<Text>().text;
+            text.transform.parent.GetComponent<DialogManager>().btnClose.onClick.Invoke();
+            return shown;
         }
 
         public static T Find<T>(string name)

@@ -4,24 +4,24 @@ using UnityEngine.UI;
 // The player's panel outside a match: name, money, level and avatar.
 public class OutGamePlayerController : MonoBehaviour
 {
-    public Text TxtUserName;
+    public Text PlayerName;
 
-    public Text TxtMoney;
+    public Text PlayerMoney;
 
-    public Text TxtLevel;
+    public Text PlayerLevel;
 
-    public Image ImgAvatar;
+    public Image PlayerAvatar;
 
     public void LoadPlayerData(UserModel user)
     {
-        TxtUserName.text = user.UserName;
-        TxtLevel.text = user.Level.ToString();
-        ImgAvatar.sprite = Resources.Load<Sprite>("Image/Avatar/" + user.Avatar);
+        PlayerName.text = user.UserName;
+        PlayerLevel.text = user.Level.ToString();
+        PlayerAvatar.sprite = Resources.Load<Sprite>("Image/Avatar/" + user.Avatar);
         UpdatePlayerMoney(user);
     }
 
     public void UpdatePlayerMoney(UserModel user)
     {
-        TxtMoney.text = MPHelper.FormatGameMoney(user.Money);
+        PlayerMoney.text = MPHelper.FormatGameMoney(user.Money);
     }
 }
