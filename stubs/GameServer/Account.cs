@@ -23,5 +23,10 @@ namespace GameServer
 
         // set for guest (quick play) accounts
         public string DeviceId { get; set; }
+
+        // the match the account left unfinished (0: none) and that match's game id, named in the login reply
+        public int UnfinishedMatch { get; set; }
+
+        public int UnfinishedGame { get; set; }
     }
 }

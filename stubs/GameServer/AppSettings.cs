@@ -7,7 +7,8 @@ namespace GameServer
         public const string HeadLine = "Chào mừng bạn đến với Game Bài!";
         public const string HelpUrl = "http://127.0.0.1:8282/help";
         public const string Currency = "Gold";
-        public const int CashOut = 1;
+        // whether the client offers cashing out and transfers; a test may turn it off
+        public static int CashOut = 1;
         public const string GameIds = "1#2#3#4#7#8#10#12#13#17#18";
         public const string EventMessage = "Khuyến mãi 10% khi nạp thẻ.";
         public const double EventPercent = 10;

@@ -31,13 +31,18 @@ namespace GameServer
         // The login reply (SERVER_LOGIN); also the answer to a successful register.
         public static Reply LoginReply(Account account)
         {
-            return Reply.Ok(1)
+            Reply reply = Reply.Ok(1)
                 .Set("3", account.Uid)
                 .Set("b", account.Level)
                 .Set("5", account.Money)
                 .Set("a", account.Avatar)
                 .Set("4", account.Name)
                 .Set("e", account.Unread);
+            if (account.UnfinishedMatch > 0)
+            {
+                reply.Set("d", account.UnfinishedMatch).Set("c", account.UnfinishedGame);
+            }
+            return reply;
         }
 
         private Reply Ping(Connection connection, Request request)

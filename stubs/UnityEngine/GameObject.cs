@@ -200,7 +200,7 @@ namespace UnityEngine
         }
 
         // Calls the method on every MonoBehaviour of the object, whatever its access modifier; a string
-        // argument is converted to the method's parameter type. The host uses it for a button wired to the
+        // argument is converted to the method's parameter type (an object's name for an object). The host uses it for a button wired to the
         // method, so the object becomes the current selection first, as a click makes it.
         public void SendMessage(string methodName, object value)
         {
@@ -261,6 +261,12 @@ namespace UnityEngine
                 if (type.IsEnum)
                 {
                     arguments[0] = Enum.Parse(type, value.ToString(), true);
+                }
+                else if (text != null && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+                {
+                    // an object argument (a toggle wired with itself, say) is named by the object that holds it
+                    GameObject named = Find(text);
+                    arguments[0] = named == null || type == typeof(GameObject) ? named : (object)named.GetComponent(type);
                 }
                 else if (type == typeof(bool) && text != null && (text == "0" || text == "1"))
                 {

@@ -96,12 +96,7 @@ namespace Game.Tests
         {
             using (Session session = new Session())
             {
-                session.Server.Accounts.Register("chi", "pw");
-                session.StartAtLogin();
-                Player.Execute("TxtUserName = chi");
-                Player.Execute("TxtPass = pw");
-                Player.Execute("LoginScene LoginAction");
-                session.WaitForScene("HomeScene");
+                session.LogInToHome("chi");
 
                 session.Restart();
                 Player.Start("SplashScene");

@@ -78,6 +78,18 @@ namespace Game.Tests
             WaitForScene("LoginScene");
         }
 
+        // Registers the account on the server and logs in with it from the start, as a user would.
+        public GameServer.Account LogInToHome(string name)
+        {
+            GameServer.Account account = Server.Accounts.Register(name, "pw");
+            StartAtLogin();
+            Player.Execute("TxtUserName = " + name);
+            Player.Execute("TxtPass = pw");
+            Player.Execute("LoginScene LoginAction");
+            WaitForScene("HomeScene");
+            return account;
+        }
+
         // The text of the open notification dialog, which is then closed as a user would.
         public static string TakeNotification()
         {
