@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -63,6 +62,10 @@ namespace Game.Tests
                 Server.Stop();
             }
             Console.SetOut(console);
+            if (Directory.Exists(Application.persistentDataPath))
+            {
+                Directory.Delete(Application.persistentDataPath, true);
+            }
         }
 
         // Runs frames until the scene is open and has had a few frames.
