@@ -9,7 +9,13 @@ namespace Facebook.Unity
     {
         public static bool IsInitialized { get; private set; }
 
-        public static bool IsLoggedIn { get; private set; }
+        public static bool IsLoggedIn
+        {
+            get { return AccessToken.CurrentAccessToken != null; }
+        }
+
+        // the signed-in user's "First Last"
+        private static string userName;
 
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
         {
@@ -27,12 +33,11 @@ namespace Facebook.Unity
             int colon = user == null ? -1 : user.IndexOf(':');
             if (colon <= 0)
             {
-                IsLoggedIn = false;
                 AccessToken.CurrentAccessToken = null;
                 callback(new Result(null, new Dictionary<string, object> { { "cancelled", true } }));
                 return;
             }
-            IsLoggedIn = true;
+            userName = user.Substring(colon + 1).Trim();
             AccessToken.CurrentAccessToken = new AccessToken(user.Substring(0, colon), new List<string>(permissions));
             callback(new Result(null, new Dictionary<string, object> { { "user_id", AccessToken.CurrentAccessToken.UserId } }));
         }
@@ -44,8 +49,7 @@ namespace Facebook.Unity
                 callback(new Result("Not logged in", null));
                 return;
             }
-            string name = Environment.GetEnvironmentVariable("FB_USER");
-            name = name.Substring(name.IndexOf(':') + 1).Trim();
+            string name = userName;
             int space = name.IndexOf(' ');
             Dictionary<string, object> me = new Dictionary<string, object>();
             me["id"] = AccessToken.CurrentAccessToken.UserId;
