@@ -179,7 +179,7 @@ namespace UnityEngine
             foreach (FieldInfo field in Serialization.Fields(component.GetType()))
             {
                 Type type = field.FieldType;
-                if (Serialization.IsObjectReference(type))
+                if (Serialization.IsObjectReference(type) || type == typeof(Sprite))
                 {
                     if (Object.IsNull(field.GetValue(component) as Object))
                     {
@@ -188,7 +188,7 @@ namespace UnityEngine
                     continue;
                 }
                 Type element = Serialization.ElementType(type);
-                if (element != null && Serialization.IsObjectReference(element))
+                if (element != null && (Serialization.IsObjectReference(element) || element == typeof(Sprite)))
                 {
                     field.SetValue(component, BindList(owner, field, element, (IList)field.GetValue(component), level, queue, asset));
                 }
@@ -235,9 +235,13 @@ namespace UnityEngine
         }
 
         // The child named so (any depth, nearest first), or a new placeholder child; a component type is
-        // taken from that object, or added to it.
+        // taken from that object, or added to it. Art (a Sprite) is a blank sprite named so.
         private static object Resolve(GameObject owner, string name, Type type, bool placeholder, int level, Queue<KeyValuePair<Component, int>> queue, bool asset)
         {
+            if (type == typeof(Sprite))
+            {
+                return placeholder || FindDescendant(owner, name) != null ? new Sprite { m_Name = name } : null;
+            }
             GameObject target = FindDescendant(owner, name);
             if (target == null)
             {

@@ -8,17 +8,38 @@ public class ChipController : MonoBehaviour
 {
     public static int CurrentChip;
 
+    public GameObject[] Chips;
+
+    private static readonly int[] ChipRates = { 1, 3, 10, 30 };
+
+    private long chipMoney;
+
+    void Start()
+    {
+        SelectChip(1);
+    }
+
+    public void SelectChip(int chip)
+    {
+        CurrentChip = chip;
+        for (int i = 0; i < Chips.Length; i++)
+        {
+            Chips[i].GetComponent<XocDiaChipItem>().SetSelectChip(i == chip - 1);
+        }
+    }
+
     public void setChipMoney(long minBet)
     {
+        chipMoney = minBet;
     }
 
     public long getChipMoney()
     {
-        return default(long);
+        return chipMoney * ChipRates[CurrentChip - 1];
     }
 
     public GameObject getChipWihId(int chipId)
     {
-        return default(GameObject);
+        return Chips[chipId - 1];
     }
 }

@@ -20,7 +20,7 @@ public class PotBetController : MonoBehaviour
 
     public Vector3 GetRandomChipPos()
     {
-        return default(Vector3);
+        return BetArea.transform.position + new Vector3(UnityEngine.Random.Range(-40, 41), UnityEngine.Random.Range(-40, 41), 0);
     }
 
     public void SyncMoney(long total, long mine)
@@ -45,10 +45,27 @@ public class PotBetController : MonoBehaviour
 
     public void showResultMatch(bool win, GameObject target)
     {
+        foreach (GameObject chip in ListChips)
+        {
+            if (!win)
+            {
+                chip.GetComponent<ChipMoveController>().moveChipFromPointToPoint(chip.transform.position, target.transform.position, 0);
+            }
+            Destroy(chip, 1f);
+        }
+        ListChips.Clear();
     }
 
     public void TaiXiuCancelBet(bool flag)
     {
+        if (flag)
+        {
+            foreach (GameObject chip in ListChips)
+            {
+                Destroy(chip);
+            }
+            ListChips.Clear();
+        }
     }
 
     public void NotifiSell(string msg)

@@ -8,11 +8,30 @@ public class HistoryTXController : MonoBehaviour
 {
     public string MatchID;
 
+    public GameObject HistoryContent;
+
+    public GameObject ItemHistory;
+
     public void GetListHistory()
     {
+        foreach (Transform child in HistoryContent.transform)
+        {
+            Destroy(child.gameObject);
+        }
+        UDPConnection.getInstance().sendRequest(RequestDataModel.GetHistoryTaiXiu(MatchID));
     }
 
     public void pasterDataResponse(IDictionary response)
     {
+        IList rows = (IList)response["l"];
+        for (int i = 0; i < rows.Count; i++)
+        {
+            HistoryTXModel _data = new HistoryTXModel();
+            _data.PasterDataRespone((IDictionary)rows[i]);
+            GameObject item = Instantiate(ItemHistory);
+            item.SetActive(true);
+            item.transform.SetParent(HistoryContent.transform);
+            item.GetComponent<HistoryTxComponent>().SetData(_data);
+        }
     }
 }

@@ -6,8 +6,11 @@ using UnityEngine.UI;
 
 public class XocDiaController : MonoBehaviour
 {
+    public GameObject Bat;
+
     public void startAnimation()
     {
+        Bat.SetActive(true);
     }
 
     public void resetBatPos()
@@ -20,5 +23,6 @@ public class XocDiaController : MonoBehaviour
 
     public void ShowResultTaiXiu()
     {
+        Bat.SetActive(false);
     }
 }
