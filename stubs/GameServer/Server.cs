@@ -26,12 +26,17 @@ namespace GameServer
             TcpHandlers = new Dispatcher();
             HttpHandlers = new Dispatcher();
             new SessionHandlers(this).RegisterAll(TcpHandlers);
+            Shop = new ShopHandlers(this);
+            Shop.RegisterAll(TcpHandlers, HttpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
             web = new WebHandler(this);
         }
 
         public AccountBook Accounts { get; private set; }
+
+        // The scratch card and in-app top-ups.
+        public ShopHandlers Shop { get; private set; }
 
         // Handlers of requests over TCP, by command code.
         public Dispatcher TcpHandlers { get; private set; }

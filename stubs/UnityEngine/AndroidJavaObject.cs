@@ -3,9 +3,11 @@ using System;
 
 namespace UnityEngine
 {
-    // There is no Android: calls do nothing.
+    // There is no Android: a call is printed (the Java class it came from, method and arguments) and does nothing.
     public class AndroidJavaObject : IDisposable
     {
+        internal string m_ClassName;
+
         internal AndroidJavaObject()
         {
         }
@@ -16,6 +18,12 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
+            Debug.Log("AndroidJavaObject " + m_ClassName + "." + methodName + "(" + string.Join(", ", args) + "): no device, nothing done");
+        }
+
+        public override string ToString()
+        {
+            return m_ClassName;
         }
     }
 }
