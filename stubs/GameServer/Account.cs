@@ -28,5 +28,10 @@ namespace GameServer
         public int UnfinishedMatch { get; set; }
 
         public int UnfinishedGame { get; set; }
+
+        // the day SpinsLeft counts for, and the free lucky spins left on that day
+        public System.DateTime SpinDay { get; set; }
+
+        public int SpinsLeft { get; set; }
     }
 }

@@ -95,7 +95,7 @@ namespace UnityEngine
         //   click OBJECT          the object's Button.onClick (a Toggle flips), the object being selected first
         //   OBJECT = TEXT         types TEXT into the object's InputField
         //   wait SECONDS          runs frames for that long
-        //   print OBJECT          the object's tree: "-" for inactive objects, components, every Text's text
+        //   print OBJECT          the object's tree: "-" for inactive objects, components, every Text's and TextMesh's text
         // OBJECT is a name or a path "A/B/C"; in the first and third forms it may be quoted "like this".
         // Blank lines and lines starting with # are skipped.
         public static void Execute(string line)
@@ -323,10 +323,10 @@ namespace UnityEngine
                 }
                 tree.Append(separator).Append(component.GetType().Name);
                 separator = " ";
-                Text label = component as Text;
-                if (label != null)
+                string shown = component is Text ? ((Text)component).text : component is TextMesh ? ((TextMesh)component).text : null;
+                if (shown != null)
                 {
-                    tree.Append(" \"").Append(label.text.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\"", "\\\"")).Append('"');
+                    tree.Append(" \"").Append(shown.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\"", "\\\"")).Append('"');
                 }
             }
             tree.Append('\n');
