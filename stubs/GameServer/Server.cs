@@ -26,6 +26,7 @@ namespace GameServer
             TcpHandlers = new Dispatcher();
             HttpHandlers = new Dispatcher();
             new SessionHandlers(this).RegisterAll(TcpHandlers);
+            new LuckySpinHandlers(this).RegisterAll(TcpHandlers);
             Shop = new ShopHandlers(this);
             Shop.RegisterAll(TcpHandlers, HttpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
