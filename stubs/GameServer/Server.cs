@@ -26,6 +26,9 @@ namespace GameServer
             TcpHandlers = new Dispatcher();
             HttpHandlers = new Dispatcher();
             new SessionHandlers(this).RegisterAll(TcpHandlers);
+            new LuckySpinHandlers(this).RegisterAll(TcpHandlers);
+            Shop = new ShopHandlers(this);
+            Shop.RegisterAll(TcpHandlers, HttpHandlers);
             new TaiXiuHandlers(this).RegisterAll(TcpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
@@ -33,6 +36,9 @@ namespace GameServer
         }
 
         public AccountBook Accounts { get; private set; }
+
+        // The scratch card and in-app top-ups.
+        public ShopHandlers Shop { get; private set; }
 
         // Handlers of requests over TCP, by command code.
         public Dispatcher TcpHandlers { get; private set; }
