@@ -26,12 +26,15 @@ namespace GameServer
             TcpHandlers = new Dispatcher();
             HttpHandlers = new Dispatcher();
             new SessionHandlers(this).RegisterAll(TcpHandlers);
+            new RoomHandlers(this).RegisterAll(TcpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
             web = new WebHandler(this);
         }
 
         public AccountBook Accounts { get; private set; }
+
+        public Tables Tables { get; } = new Tables();
 
         // Handlers of requests over TCP, by command code.
         public Dispatcher TcpHandlers { get; private set; }

@@ -116,21 +116,17 @@ namespace UnityEngine
             return null;
         }
 
-        // Depth first over this object and its children, active objects only.
+        // Depth first over this object (searched even when inactive, as in Unity) and its active children.
         public T GetComponentInChildren<T>()
         {
-            if (!activeInHierarchy)
-            {
-                return default(T);
-            }
             T found = GetComponent<T>();
-            if (found != null)
+            if (found != null || !activeInHierarchy)
             {
                 return found;
             }
             foreach (Transform child in m_Transform.m_Children)
             {
-                found = child.m_GameObject.GetComponentInChildren<T>();
+                found = child.m_GameObject.activeInHierarchy ? child.m_GameObject.GetComponentInChildren<T>() : default(T);
                 if (found != null)
                 {
                     return found;

@@ -241,8 +241,6 @@ public class BaseGameController : MonoBehaviour
             case (int)MPCommandCode.JOIN_ROOM:
 				BeardedManStudios.Threading.Task.Run (() => {
 
-					if(appConfig.gameID == (int)MPGameId.BACAY)
-						return;
                     MatchManager _gameModel = new MatchManager();
                     _gameModel.GameId = appConfig.gameID;
                         if (_gameModel.GameId == (int)MPGameId.PHOM)
