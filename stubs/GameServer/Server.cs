@@ -27,6 +27,8 @@ namespace GameServer
             HttpHandlers = new Dispatcher();
             new SessionHandlers(this).RegisterAll(TcpHandlers);
             new LuckySpinHandlers(this).RegisterAll(TcpHandlers);
+            Shop = new ShopHandlers(this);
+            Shop.RegisterAll(TcpHandlers, HttpHandlers);
             new RoomHandlers(this).RegisterAll(TcpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
@@ -34,6 +36,9 @@ namespace GameServer
         }
 
         public AccountBook Accounts { get; private set; }
+
+        // The scratch card and in-app top-ups.
+        public ShopHandlers Shop { get; private set; }
 
         public Tables Tables { get; } = new Tables();
 
