@@ -16,6 +16,13 @@ namespace GameServer
             handlers[code] = handler;
         }
 
+        // The handler of the code, or one that refuses it as unsupported: for a handler that passes on what is not its own.
+        public Func<Connection, Request, Reply> HandlerOf(int code)
+        {
+            Func<Connection, Request, Reply> handler;
+            return handlers.TryGetValue(code, out handler) ? handler : (connection, request) => Reply.Refused(code, Unsupported);
+        }
+
         public bool Handles(int code)
         {
             return handlers.ContainsKey(code);

@@ -29,6 +29,7 @@ namespace GameServer
             new LuckySpinHandlers(this).RegisterAll(TcpHandlers);
             Shop = new ShopHandlers(this);
             Shop.RegisterAll(TcpHandlers, HttpHandlers);
+            new RoomHandlers(this).RegisterAll(TcpHandlers);
             new TaiXiuHandlers(this).RegisterAll(TcpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
@@ -39,6 +40,8 @@ namespace GameServer
 
         // The scratch card and in-app top-ups.
         public ShopHandlers Shop { get; private set; }
+
+        public Tables Tables { get; } = new Tables();
 
         // Handlers of requests over TCP, by command code.
         public Dispatcher TcpHandlers { get; private set; }

@@ -40,22 +40,30 @@ namespace GameServer
             this.server = server;
         }
 
+        // A join of another game, and a leave or chat of someone not in the round, go on to the handler registered before.
         public void RegisterAll(Dispatcher dispatcher)
         {
-            dispatcher.Register(59, Join);
+            Func<Connection, Request, Reply> join = dispatcher.HandlerOf(59);
+            Func<Connection, Request, Reply> leave = dispatcher.HandlerOf(6);
+            Func<Connection, Request, Reply> chat = dispatcher.HandlerOf(92);
+            dispatcher.Register(59, (connection, request) => request.Get("a") == GameId ? Join(connection, request) : join(connection, request));
+            dispatcher.Register(6, (connection, request) => InRound(connection) ? Leave(connection, request) : leave(connection, request));
+            dispatcher.Register(92, (connection, request) => InRound(connection) ? Chat(connection, request) : chat(connection, request));
             dispatcher.Register(88, Bet);
             dispatcher.Register(95, History);
-            dispatcher.Register(92, Chat);
-            dispatcher.Register(6, Leave);
+        }
+
+        private bool InRound(Connection connection)
+        {
+            lock (locker)
+            {
+                return players.Contains(connection.Account);
+            }
         }
 
         // The first player in starts the rounds; they run while someone is in.
         private Reply Join(Connection connection, Request request)
         {
-            if (request.Get("a") != GameId)
-            {
-                return Reply.Refused(59, Dispatcher.Unsupported);
-            }
             Account account = connection.Account;
             lock (locker)
             {

@@ -13,7 +13,7 @@ namespace Game.Tests
         {
             TaiXiuHandlers.BettingMillis = 2000;
             TaiXiuHandlers.ClosedMillis = 300;
-            TaiXiuHandlers.ResultMillis = 1500;
+            TaiXiuHandlers.ResultMillis = 2000;
         }
 
         public void Dispose()
@@ -74,8 +74,7 @@ namespace Game.Tests
                     Player.Execute("TxtChat = xin chào");
                     Player.Execute("PopupChat SendChatAction");
                     other.Send("{\"0\":92,\"a\":\"chào bạn\"}");
-                    Assert.True(Player.RunUntil(() => Text("TxtChatContent").Contains("xiu: chào bạn\n"), 2));
-                    Assert.Contains("tai: xin chào\n", Text("TxtChatContent"));
+                    Assert.True(Player.RunUntil(() => Text("TxtChatContent").Contains("xiu: chào bạn\n") && Text("TxtChatContent").Contains("tai: xin chào\n"), 2));
                     Assert.Contains("\"2\":\"xin chào\",\"a\":\"tai\"", other.Read(92) + other.Read(92));
                 }
 
