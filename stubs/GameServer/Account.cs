@@ -1,4 +1,6 @@
 // Part of the game server stand-in: one player account, kept in memory.
+using System.Collections.Generic;
+
 namespace GameServer
 {
     public class Account
@@ -28,5 +30,16 @@ namespace GameServer
         public int UnfinishedMatch { get; set; }
 
         public int UnfinishedGame { get; set; }
+
+        // the messages the user reads in the friends popup, as sent: {"7":id,"b":sender,"c":avatar,"h":text,"d":date,"a":read}
+        public List<Reply> Messages { get; } = new List<Reply>();
+
+        public HashSet<Account> Friends { get; } = new HashSet<Account>();
+
+        // the accounts that asked this one to be friends
+        public HashSet<Account> FriendRequests { get; } = new HashSet<Account>();
+
+        // what the user filled in the profile, by its key: "n" full name, "e" phone, "f" email, "g" id card
+        public Dictionary<string, string> Profile { get; } = new Dictionary<string, string>();
     }
 }

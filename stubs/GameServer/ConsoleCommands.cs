@@ -8,7 +8,7 @@ namespace GameServer
 {
     public class ConsoleCommands
     {
-        public const string Usage = "commands: message NAME TEXT | money NAME AMOUNT | callback NAME AMOUNT TEXT | headline NAME TEXT | kick NAME [TEXT] | accounts";
+        public const string Usage = "commands: message NAME TEXT | money NAME AMOUNT | callback NAME AMOUNT TEXT | headline NAME TEXT | mail NAME TEXT | kick NAME [TEXT] | accounts";
 
         private readonly Server server;
 
@@ -50,6 +50,8 @@ namespace GameServer
             {
                 case "message":
                     return Result(command, name, server.SendMessage(name, rest));
+                case "mail":
+                    return command + " " + name + (PopupHandlers.Mail(server.FindAccount(name), "Hệ thống", rest) ? ": delivered" : ": no such account");
                 case "headline":
                     return Result(command, name, server.SendHeadline(name, rest));
                 case "kick":

@@ -26,6 +26,7 @@ namespace GameServer
             TcpHandlers = new Dispatcher();
             HttpHandlers = new Dispatcher();
             new SessionHandlers(this).RegisterAll(TcpHandlers);
+            new PopupHandlers(this).RegisterAll(TcpHandlers, HttpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
             web = new WebHandler(this);

@@ -709,5 +709,14 @@ public class RequestDataModel
         return testar;
     }
 
+    // the lobby popups' requests: the command, and the id of the row it is about (0 for none)
+    public static JSONObject GetPopupData(MPCommandCode code, int id)
+    {
+        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
+        testar.AddField("0", (int)code);
+        testar.AddField("7", id);
+        return testar;
+    }
+
     #endregion
 }

@@ -47,6 +47,23 @@ public static class MPHelper
         return msg.StartsWith("[") && msg.EndsWith("]");
     }
 
+    // the rows of a list: the list emptied, then a copy of the row template put in it
+    public static void ClearList(GameObject list)
+    {
+        foreach (Transform child in list.transform)
+        {
+            UnityEngine.Object.Destroy(child.gameObject);
+        }
+    }
+
+    public static GameObject AddCell(GameObject template, GameObject list)
+    {
+        GameObject cell = UnityEngine.Object.Instantiate(template);
+        cell.transform.SetParent(list.transform);
+        cell.transform.localScale = Vector3.one;
+        return cell;
+    }
+
     public static void getGameScale()
     {
     }
