@@ -31,6 +31,11 @@ namespace GameServer
 
         public int UnfinishedGame { get; set; }
 
+        // the day SpinsLeft counts for, and the free lucky spins left on that day
+        public System.DateTime SpinDay { get; set; }
+
+        public int SpinsLeft { get; set; }
+
         // the messages the user reads in the friends popup, as sent: {"7":id,"b":sender,"c":avatar,"h":text,"d":date,"a":read}
         public List<Reply> Messages { get; } = new List<Reply>();
 

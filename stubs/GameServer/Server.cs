@@ -26,6 +26,10 @@ namespace GameServer
             TcpHandlers = new Dispatcher();
             HttpHandlers = new Dispatcher();
             new SessionHandlers(this).RegisterAll(TcpHandlers);
+            new LuckySpinHandlers(this).RegisterAll(TcpHandlers);
+            Shop = new ShopHandlers(this);
+            Shop.RegisterAll(TcpHandlers, HttpHandlers);
+            new RoomHandlers(this).RegisterAll(TcpHandlers);
             new PopupHandlers(this).RegisterAll(TcpHandlers, HttpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
@@ -33,6 +37,11 @@ namespace GameServer
         }
 
         public AccountBook Accounts { get; private set; }
+
+        // The scratch card and in-app top-ups.
+        public ShopHandlers Shop { get; private set; }
+
+        public Tables Tables { get; } = new Tables();
 
         // Handlers of requests over TCP, by command code.
         public Dispatcher TcpHandlers { get; private set; }
