@@ -14,10 +14,7 @@ public class HistoryTXController : MonoBehaviour
 
     public void GetListHistory()
     {
-        foreach (Transform child in HistoryContent.transform)
-        {
-            Destroy(child.gameObject);
-        }
+        MPHelper.ClearList(HistoryContent);
         UDPConnection.getInstance().sendRequest(RequestDataModel.GetHistoryTaiXiu(MatchID));
     }
 
@@ -28,10 +25,7 @@ public class HistoryTXController : MonoBehaviour
         {
             HistoryTXModel _data = new HistoryTXModel();
             _data.PasterDataRespone((IDictionary)rows[i]);
-            GameObject item = Instantiate(ItemHistory);
-            item.SetActive(true);
-            item.transform.SetParent(HistoryContent.transform);
-            item.GetComponent<HistoryTxComponent>().SetData(_data);
+            MPHelper.AddCell(ItemHistory, HistoryContent).GetComponent<HistoryTxComponent>().SetData(_data);
         }
     }
 }
