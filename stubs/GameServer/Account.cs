@@ -33,5 +33,8 @@ namespace GameServer
         public System.DateTime SpinDay { get; set; }
 
         public int SpinsLeft { get; set; }
+
+        // a bot seated by the server in an empty seat when a match starts
+        public bool Bot { get; set; }
     }
 }

@@ -76,15 +76,7 @@ namespace GameServer
                 }
                 if (!back)
                 {
-                    Reply joined = Reply.Ok(60).Set("3", account.Uid).Set("a", account.Level).Set("5", account.Money).Set("b", account.Avatar).Set("4", account.Name);
-                    foreach (Account other in table.PlayersFrom(0))
-                    {
-                        Connection to = server.ConnectionOf(other.Uid);
-                        if (other != account && to != null)
-                        {
-                            to.Send(joined);
-                        }
-                    }
+                    TableHandlers.Tell(server, table, TableHandlers.Joined(account), account);
                 }
                 return Joined(table, account);
             }
@@ -96,9 +88,10 @@ namespace GameServer
             List<Reply> players = new List<Reply>();
             foreach (Account player in table.PlayersFrom(table.SeatOf(me)))
             {
+                int ready = table.Ready.Contains(player) ? 1 : 0;
                 players.Add(table.GameId == 4
-                    ? new Reply().Set("7", player.Uid).Set("5", player.Money).Set("a", player.Avatar).Set("4", player.Name)
-                    : new Reply().Set("3", player.Uid).Set("5", player.Money).Set("y", player.Avatar).Set("4", player.Name).Set("z", player.Level));
+                    ? new Reply().Set("7", player.Uid).Set("5", player.Money).Set("a", player.Avatar).Set("4", player.Name).Set("c", ready)
+                    : new Reply().Set("3", player.Uid).Set("5", player.Money).Set("y", player.Avatar).Set("4", player.Name).Set("z", player.Level).Set("u", ready));
             }
             int playing = table.Playing ? 1 : 0;
             if (table.GameId == 4)

@@ -30,6 +30,7 @@ namespace GameServer
             Shop = new ShopHandlers(this);
             Shop.RegisterAll(TcpHandlers, HttpHandlers);
             new RoomHandlers(this).RegisterAll(TcpHandlers);
+            new TableHandlers(this).RegisterAll(TcpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
             web = new WebHandler(this);

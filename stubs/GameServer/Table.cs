@@ -1,4 +1,5 @@
-// Part of the game server stand-in: one table of a game: its match id, bet, seats (an account or null each) and owner.
+// Part of the game server stand-in: one table of a game: its match id, bet, seats (an account or null each), owner and who is ready.
+using System;
 using System.Collections.Generic;
 
 namespace GameServer
@@ -24,6 +25,12 @@ namespace GameServer
         public Account Owner { get; set; }
 
         public bool Playing { get; set; }
+
+        public HashSet<Account> Ready { get; } = new HashSet<Account>();
+
+        // Each game's start of a match, by game id: its deal (push 3 to each seat) and what follows. The games fill it;
+        // a game that has none yet starts no match.
+        public static readonly Dictionary<int, Action<Server, Table>> Deals = new Dictionary<int, Action<Server, Table>>();
 
         // the seated accounts, from the given seat on round the table
         public List<Account> PlayersFrom(int seat)

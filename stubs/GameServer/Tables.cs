@@ -23,6 +23,8 @@ namespace GameServer
 
         private readonly List<Table> all = new List<Table>();
 
+        private readonly List<Account> bots = new List<Account>();
+
         public Tables()
         {
             foreach (int gameId in Capacities.Keys)
@@ -88,6 +90,48 @@ namespace GameServer
             account.UnfinishedMatch = table.MatchId;
             account.UnfinishedGame = table.GameId;
             return null;
+        }
+
+        // Frees the account's seat; the next player round the table owns it when the owner leaves. When no player but
+        // bots is left, the bots leave too.
+        public void Leave(Account account, Table table)
+        {
+            int seat = table.SeatOf(account);
+            table.Seats[seat] = null;
+            table.Ready.Remove(account);
+            account.UnfinishedMatch = 0;
+            List<Account> players = table.PlayersFrom(seat).FindAll(p => !p.Bot);
+            if (players.Count == 0)
+            {
+                System.Array.Clear(table.Seats, 0, table.Seats.Length);
+                table.Ready.Clear();
+                table.Playing = false;
+                table.Owner = null;
+            }
+            else if (table.Owner == account)
+            {
+                table.Owner = players[0];
+            }
+        }
+
+        // Seats a ready bot, with money for the table, in each empty seat; the bots seated.
+        public List<Account> SeatBots(Table table)
+        {
+            List<Account> seated = new List<Account>();
+            while (table.SeatOf(null) >= 0)
+            {
+                Account bot = bots.Find(b => TableOf(b) == null);
+                if (bot == null)
+                {
+                    bot = new Account { Name = "Bot" + (bots.Count + 1), Uid = bots.Count + 1, Money = AccountBook.StartMoney, Level = 1, Avatar = "1", Bot = true };
+                    bots.Add(bot);
+                }
+                bot.Money = System.Math.Max(bot.Money, table.Bet * 10);
+                Join(bot, table);
+                table.Ready.Add(bot);
+                seated.Add(bot);
+            }
+            return seated;
         }
 
         // Play now: the fullest table of the game at that bet with a free seat, else a new one.

@@ -123,7 +123,7 @@ namespace Game.Tests
             }
         }
 
-        private static GameServer.Account Seat(Session session, string name, GameServer.Table table)
+        internal static GameServer.Account Seat(Session session, string name, GameServer.Table table)
         {
             GameServer.Account account = session.Server.Accounts.Register(name, "pw");
             lock (session.Server.Tables)
@@ -134,7 +134,7 @@ namespace Game.Tests
         }
 
         // Waits for the lobby with the tables of its first bet level.
-        private static void EnterRoom(Session session)
+        internal static void EnterRoom(Session session)
         {
             session.WaitForScene("RoomScene");
             Assert.True(Player.RunUntil(() => GameObject.Find("Tables").transform.childCount > 1, 5));

@@ -344,6 +344,15 @@ public class RequestDataModel
         return testar;
     }
     
+    public static JSONObject KickPlayer(string matchID, int uid)
+    {
+        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
+        testar.AddField("0", 63);
+        testar.AddField("8", matchID);
+        testar.AddField("3", uid);
+        return testar;
+    }
+
 	public static JSONObject StartMatchAction(string matchID)
     {
         JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
