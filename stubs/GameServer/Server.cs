@@ -31,6 +31,7 @@ namespace GameServer
             Shop.RegisterAll(TcpHandlers, HttpHandlers);
             new RoomHandlers(this).RegisterAll(TcpHandlers);
             new TableHandlers(this).RegisterAll(TcpHandlers);
+            new PopupHandlers(this).RegisterAll(TcpHandlers, HttpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
             web = new WebHandler(this);
