@@ -46,5 +46,8 @@ namespace GameServer
 
         // what the user filled in the profile, by its key: "n" full name, "e" phone, "f" email, "g" id card
         public Dictionary<string, string> Profile { get; } = new Dictionary<string, string>();
+
+        // a bot seated by the server in an empty seat when a match starts
+        public bool Bot { get; set; }
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+// The game's sounds (Resources "Sound/<name>"), played while the in-game sound setting is on.
 public class MPSoundManager
 {
     private static MPSoundManager instance;
@@ -19,13 +20,14 @@ public class MPSoundManager
 
     public void PlaySound(string name)
     {
-        if (BaseGameController.appConfig.InGameSound)
-        {
-            AudioSource.PlayClipAtPoint(Resources.Load<AudioClip>("Sound/" + name), new Vector3(0, 0, -10), 1.0f);
-        }
+        PlaySound(name, 1, 0f);
     }
 
     public void PlaySound(string name, int loop, float delay)
     {
+        if (BaseGameController.appConfig.InGameSound)
+        {
+            BaseGameController.topController.StartCoroutine(BaseGameController.topController.PlaySoundWithLoop(name, loop, delay));
+        }
     }
 }
