@@ -110,6 +110,17 @@ namespace UnityEngine
             get { return m_Children.Count; }
         }
 
+        // Moves it to that place among its parent's children (a root object keeps its place).
+        public void SetSiblingIndex(int index)
+        {
+            if (m_Parent == null)
+            {
+                return;
+            }
+            m_Parent.m_Children.Remove(this);
+            m_Parent.m_Children.Insert(Math.Min(Math.Max(index, 0), m_Parent.m_Children.Count), this);
+        }
+
         // Keeps the world position, scale and rotation, as Unity's SetParent(parent) does.
         public void SetParent(Transform parent)
         {

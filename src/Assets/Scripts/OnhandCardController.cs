@@ -4,24 +4,63 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+// A seat's hand: its cards (CardController.Make) in a row.
 public class OnhandCardController : MonoBehaviour
 {
-    public List<GameObject> ListCard;
+    private const float CardSpacing = 40f;
+
+    public List<GameObject> ListCard = new List<GameObject>();
+
+    // A card ("-1" a back) made where "from" is, put at the end of the hand.
+    public GameObject AddCard(GameObject from, string card)
+    {
+        GameObject cardObject = CardController.Make(card, transform, from.transform.position).gameObject;
+        ListCard.Add(cardObject);
+        PlaceCards();
+        return cardObject;
+    }
+
+    // the hand in a row, in the order of ListCard
+    public void PlaceCards()
+    {
+        for (int i = 0; i < ListCard.Count; i++)
+        {
+            ListCard[i].transform.SetSiblingIndex(i);
+            ListCard[i].GetComponent<CardController>().PlaceAt(i * CardSpacing);
+        }
+    }
 
     public void ClearOnHandCard()
     {
+        foreach (GameObject card in ListCard)
+        {
+            Destroy(card);
+        }
+        ListCard.Clear();
     }
 
     public void DrawCard(GameObject from, string cards)
     {
+        ClearOnHandCard();
+        foreach (string card in Split(cards))
+        {
+            AddCard(from, card);
+        }
     }
 
     public void DrawBlindCard(GameObject from, int count)
     {
+        ClearOnHandCard();
+        for (int i = 0; i < count; i++)
+        {
+            AddCard(from, "-1");
+        }
     }
 
+    // the cards a player had left, shown at the end
     public void DrawCardEndGame(string cards, GameObject from)
     {
+        DrawCard(from, cards);
     }
 
     public void DrawCardEndGame2(string cards, GameObject from)
@@ -68,38 +107,79 @@ public class OnhandCardController : MonoBehaviour
     {
     }
 
+    // a folded hand goes grey
     public void OffOnCard()
     {
+        foreach (GameObject card in ListCard)
+        {
+            card.GetComponent<CardController>().FadeCard();
+        }
     }
 
+    // the cards named stand out: the others go grey
     public void ShowForcusCard(string cards)
     {
+        List<string> focus = Split(cards);
+        foreach (GameObject card in ListCard)
+        {
+            if (!focus.Contains(IdOf(card)))
+            {
+                card.GetComponent<CardController>().FadeCard();
+            }
+        }
     }
 
     public void UpdateXiToTypeCard(int type)
     {
     }
 
+    // the hand becomes the server's: the cards it does not hold go, those missing are added
     public void CheckTlmnCard(string[] cards)
     {
+        foreach (GameObject card in ListCard.FindAll(c => Array.IndexOf(cards, IdOf(c)) < 0))
+        {
+            ListCard.Remove(card);
+            Destroy(card);
+        }
+        foreach (string card in cards)
+        {
+            if (!ListCard.Exists(c => IdOf(c) == card))
+            {
+                AddCard(gameObject, card);
+            }
+        }
+        PlaceCards();
     }
 
     public void DeSelectListCardSelect()
     {
+        foreach (GameObject card in ListCard)
+        {
+            card.GetComponent<CardController>().SetSelect(false);
+        }
     }
 
+    // the selected cards' ids joined by "#" in the hand's order ("" when none)
     public string GetListCardSelect()
     {
-        return default(string);
+        return string.Join("#", ListCard.FindAll(c => c.GetComponent<CardController>().Selected).ConvertAll(IdOf).ToArray());
     }
 
+    // the played cards leave the hand: their objects, for the centre
     public List<GameObject> GetListCardPlay(string cards)
     {
-        return default(List<GameObject>);
+        List<string> played = Split(cards);
+        List<GameObject> playing = ListCard.FindAll(c => played.Contains(IdOf(c)));
+        ListCard.RemoveAll(playing.Contains);
+        PlaceCards();
+        return playing;
     }
 
+    // in Tiến lên's order
     public void ResortListCardPlayer()
     {
+        ListCard.Sort((a, b) => a.GetComponent<CardController>().Order().CompareTo(b.GetComponent<CardController>().Order()));
+        PlaceCards();
     }
 
     public GameObject GetCardPlayPhom(string card)
@@ -141,5 +221,15 @@ public class OnhandCardController : MonoBehaviour
     public IEnumerator UpdatePhomCard(string cards)
     {
         yield break;
+    }
+
+    private static string IdOf(GameObject card)
+    {
+        return card.GetComponent<CardController>().Id;
+    }
+
+    private static List<string> Split(string cards)
+    {
+        return new List<string>(cards.Split(new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries));
     }
 }
