@@ -39,7 +39,7 @@ public class IngamePlayerController : MonoBehaviour
 
     private int uid;
 
-    public void UpdateData(UserModel user)
+    public virtual void UpdateData(UserModel user)
     {
         uid = user.Uid;
         PlayerName.text = user.UserName;
