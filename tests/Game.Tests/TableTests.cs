@@ -118,7 +118,7 @@ namespace Game.Tests
         }
 
         // Logs in as "an", opens the game's tables with its lobby button, sits (the given line) and waits for the seats.
-        private static Account SitAt(Session session, string game, string sit, string scene)
+        internal static Account SitAt(Session session, string game, string sit, string scene)
         {
             Account me = session.LogInToHome("an");
             Player.Execute(game + " SelectGame");
