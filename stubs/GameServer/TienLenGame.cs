@@ -1,9 +1,9 @@
-// Part of the game server stand-in: Tiến lên (games 7 and 8) and Sâm lốc (12), plainly. A shuffled deck in the card ids
-// the client draws (id = 13 x suit + rank, 1..52), 13 cards to each seat (10 in Sâm), turns in seat order from the first
-// seat; a play is accepted when it beats the last one by the order the client sorts by (as many cards, a higher top
-// card; four of a kind "chặt" a single 2 and takes the bet from its player), else refused with a text. Bots pass, or lead
-// their lowest card. In Sâm each player declares or declines first, in its time. The match ends when a hand is empty
-// (at the deal, four 2s win at once): the fewer cards left the better the rank, and rank r pays r - 1 bets to the winner.
+// Part of the game server stand-in: Tiến lên (games 7 and 8) and Sâm lốc (12), plainly. A shuffled deck (Cards), 13
+// cards to each seat (10 in Sâm), turns in seat order from the first seat; a play is accepted when it beats the last one
+// by the order the client sorts by (as many cards, a higher top card; four of a kind "chặt" a single 2 and takes the bet
+// from its player), else refused with a text. Bots pass, or lead their lowest card. In Sâm each player declares or
+// declines first, in its time. The match ends when a hand is empty (at the deal, four 2s win at once): the fewer cards
+// left the better the rank, and rank r pays r - 1 bets to the winner.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,19 +44,9 @@ namespace GameServer
         }
 
         // Its place in the order the client sorts by (CardController.Order): by rank, 3 lowest and 2 highest, then suit.
-        public static int Order(int card)
+        private static int Order(int card)
         {
-            return ((card - 1) % 13 + 11) % 13 * 4 + (card - 1) / 13;
-        }
-
-        private static int Rank(int card)
-        {
-            return (card - 1) % 13 + 1;
-        }
-
-        private static string Join(List<int> cards)
-        {
-            return string.Join("#", cards);
+            return (Cards.Rank(card) + 10) % 13 * 4 + Cards.Suit(card);
         }
 
         private Reply Act(Connection connection, Request request, Func<Connection, Request, Reply> other)
@@ -77,7 +67,7 @@ namespace GameServer
                 // the hand again, to the one who asks: {"0":4,"9":1,"1":10,"a":cards}
                 if (request.GetInt("1", 0) == 1)
                 {
-                    return Reply.Ok(4).Set("1", 10).Set("a", Join(match.Hands[account]));
+                    return Reply.Ok(4).Set("1", 10).Set("a", Cards.Join(match.Hands[account]));
                 }
                 string refusal;
                 if (request.Has("c"))
@@ -114,16 +104,17 @@ namespace GameServer
             matches.TryGetValue(table, out last);
             Match match = new Match { Table = table, Number = last == null ? 1 : last.Number + 1, Players = table.PlayersFrom(0) };
             matches[table] = match;
-            List<int> deck = Enumerable.Range(1, 52).OrderBy(card => Random.Shared.Next()).ToList();
+            List<int> deck = Cards.Shuffled();
             int size = table.GameId == 12 ? 10 : 13;
             List<Reply> order = match.Players.ConvertAll(player => new Reply().Set("7", player.Uid));
             for (int i = 0; i < match.Players.Count; i++)
             {
                 Account player = match.Players[i];
                 match.Hands[player] = deck.GetRange(i * size, size);
-                Send(player, Reply.Ok(3).Set("a", match.Number).Set("b", Join(match.Hands[player])).Set("c", match.Players[0].Uid).Set("d", order));
+                BettingHandlers.Send(server, player, Reply.Ok(3).Set("a", match.Number).Set("b", Cards.Join(match.Hands[player]))
+                    .Set("c", match.Players[0].Uid).Set("d", order));
             }
-            Account fourTwos = match.Players.Find(player => match.Hands[player].Count(card => Rank(card) == 2) == 4);
+            Account fourTwos = match.Players.Find(player => match.Hands[player].Count(card => Cards.Rank(card) == 2) == 4);
             if (fourTwos != null)
             {
                 End(match, fourTwos, new List<int>(), true);
@@ -214,7 +205,8 @@ namespace GameServer
                 {
                     return NotYourCards;
                 }
-                bool cut = match.Last.Count == 1 && Rank(match.Last[0]) == 2 && cards.Count == 4 && cards.All(card => Rank(card) == Rank(cards[0]));
+                bool cut = match.Last.Count == 1 && Cards.Rank(match.Last[0]) == 2 && cards.Count == 4
+                    && cards.All(card => Cards.Rank(card) == Cards.Rank(cards[0]));
                 if (match.Last.Count > 0 && !cut && (cards.Count != match.Last.Count || cards.Max(Order) < match.Last.Max(Order)))
                 {
                     return DoesNotBeat;
@@ -229,7 +221,7 @@ namespace GameServer
                 hand.RemoveAll(cards.Contains);
                 match.Last = cards;
                 match.Leader = player;
-                turn.Set("a", Join(cards));
+                turn.Set("a", Cards.Join(cards));
                 if (hand.Count == 0)
                 {
                     End(match, player, cards, false);
@@ -294,10 +286,10 @@ namespace GameServer
                     broke.Add(player);
                 }
                 string note = player == winner ? (instant ? "Tứ quý 2" : "Hết bài") : "Còn " + match.Hands[player].Count + " lá";
-                results.Add(new Reply().Set("3", player.Uid).Set("6", money[rank]).Set("a", note).Set("b", Join(match.Hands[player]))
+                results.Add(new Reply().Set("3", player.Uid).Set("6", money[rank]).Set("a", note).Set("b", Cards.Join(match.Hands[player]))
                     .Set("5", player.Money).Set("c", broke.Contains(player) ? 1 : 0).Set("d", rank + 1));
             }
-            Reply end = Reply.Ok(5).Set("a", winner.Uid).Set("d", Join(lastCards)).Set("c", winner.Uid).Set("f", results);
+            Reply end = Reply.Ok(5).Set("a", winner.Uid).Set("d", Cards.Join(lastCards)).Set("c", winner.Uid).Set("f", results);
             if (instant)
             {
                 end.Set("b", -1);
@@ -311,20 +303,11 @@ namespace GameServer
             {
                 end.Set("z", table.Owner.Uid);
             }
-            told.ForEach(player => Send(player, end));
+            told.ForEach(player => BettingHandlers.Send(server, player, end));
             table.Ready.RemoveWhere(player => !player.Bot);
             foreach (Account bot in table.PlayersFrom(0).FindAll(player => player.Bot))
             {
                 TableHandlers.Tell(server, table, Reply.Ok(61).Set("3", bot.Uid), null);
-            }
-        }
-
-        private void Send(Account player, Reply reply)
-        {
-            Connection to = server.ConnectionOf(player.Uid);
-            if (to != null)
-            {
-                to.Send(reply);
             }
         }
 
