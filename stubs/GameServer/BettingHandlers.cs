@@ -1,6 +1,6 @@
-// Part of the game server stand-in: the betting games' deals (Table.Deals) and bets (4: "b" 1 folds, "6" the amount),
-// and the Ba cây banker chosen again when a player leaves or is kicked (6, 63) and the banker stays. A 4 at a table of
-// another game goes on to the handler registered before.
+// Part of the game server stand-in: the betting games' deals (Table.Deals) and bets (4: "b" 1 folds, "6" the amount; in
+// Xì tố "d" the card shown), and the Ba cây banker chosen again when a player leaves or is kicked (6, 63) and the banker
+// stays. A 4 at a table of another game goes on to the handler registered before.
 using System;
 
 namespace GameServer
@@ -18,19 +18,22 @@ namespace GameServer
         {
             Table.Deals[1] = BaCayGame.Deal;
             Table.Deals[3] = PokerGame.Deal;
+            Table.Deals[2] = XiToGame.Deal;
+            Table.Deals[13] = LiengGame.Deal;
             Func<Connection, Request, Reply> other = dispatcher.HandlerOf(4);
             dispatcher.Register(4, (connection, request) =>
             {
                 lock (server.Tables)
                 {
                     Table table = server.Tables.TableOf(connection.Account);
-                    if (table == null || table.GameId != 1 && table.GameId != 3)
+                    if (table == null || table.GameId != 1 && table.GameId != 3 && table.GameId != 2 && table.GameId != 13)
                     {
                         return other(connection, request);
                     }
                     long amount;
                     long.TryParse(request.Get("6"), out amount);
-                    string refusal = Bet(table, connection.Account, amount, request.GetInt("b", 0) == 1);
+                    string refusal = table.GameId == 2 || table.GameId == 13 ? XiToGame.Act(table, connection.Account, request, amount)
+                        : Bet(table, connection.Account, amount, request.GetInt("b", 0) == 1);
                     return refusal == null ? null : Reply.Refused(4, refusal);
                 }
             });

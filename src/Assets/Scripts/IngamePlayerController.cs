@@ -73,6 +73,11 @@ public class IngamePlayerController : MonoBehaviour
         BetMoney.text = string.Empty;
         EndStatus.text = string.Empty;
         MoneyChange.text = string.Empty;
+        OnhandCardController hand = OnHandCardView.GetComponent<OnhandCardController>();
+        if (hand != null)
+        {
+            hand.ClearOnHandCard();
+        }
     }
 
     public void PlayerChat(string msg)

@@ -11,6 +11,8 @@ public class OnhandCardController : MonoBehaviour
 
     public List<GameObject> ListCard = new List<GameObject>();
 
+    public CardTypeComponent TypeCard;
+
     // A card ("-1" a back) made where "from" is, put at the end of the hand.
     public GameObject AddCard(GameObject from, string card)
     {
@@ -37,6 +39,7 @@ public class OnhandCardController : MonoBehaviour
             Destroy(card);
         }
         ListCard.Clear();
+        TypeCard.gameObject.SetActive(false);
     }
 
     public void DrawCard(GameObject from, string cards)
@@ -69,42 +72,69 @@ public class OnhandCardController : MonoBehaviour
 
     public void DrawLiengCard(GameObject from, string cards)
     {
+        DrawCard(from, cards);
     }
 
     public void DrawLiengBlindCard(GameObject from, int count)
     {
+        DrawBlindCard(from, count);
     }
 
     public void DrawXitoCard(GameObject from, string cards)
     {
+        DrawCard(from, cards);
     }
 
+    // cards face down added to the hand
     public void DrawXitoBlindCard(GameObject from, int count)
     {
+        for (int i = 0; i < count; i++)
+        {
+            AddCard(from, "-1");
+        }
     }
 
     public void XiToAddNewCard(GameObject from, string card)
     {
+        foreach (string added in Split(card))
+        {
+            AddCard(from, added);
+        }
     }
 
+    // my hand as the others see it ("-1" the cards they do not): the cards they see go after the others
     public void XitoRejoindDrawCard(string cards)
     {
+        foreach (string card in Split(cards).FindAll(c => c != "-1"))
+        {
+            OpenCard(card);
+        }
     }
 
+    // my card turned up for the others: it goes to the end of the row, after my hole card
     public void OpenCard(string card)
     {
+        GameObject open = ListCard.Find(c => IdOf(c) == card);
+        ListCard.Remove(open);
+        ListCard.Add(open);
+        PlaceCards();
     }
 
+    // the card face down at the index is turned up
     public void OpenBlind(int index, string card)
     {
+        ListCard[index].GetComponent<CardController>().OpenCard(card);
     }
 
+    // the hand shown at the end
     public void OpenCardEndGame(string cards)
     {
+        DrawCard(gameObject, cards);
     }
 
     public void OpenCardXitoEndGame(GameObject from, string cards)
     {
+        DrawCard(from, cards);
     }
 
     // a folded hand goes grey
@@ -129,8 +159,11 @@ public class OnhandCardController : MonoBehaviour
         }
     }
 
+    // the hand's type (52 .. 61) shown beside it
     public void UpdateXiToTypeCard(int type)
     {
+        TypeCard.gameObject.SetActive(true);
+        TypeCard.SetCardType(type);
     }
 
     // the hand becomes the server's: the cards it does not hold go, those missing are added
