@@ -105,6 +105,11 @@ namespace GameServer
             {
                 reply.Set("z", 0).Set("y", 0).Set("x", 0).Set("k", 0).Set("l", 0).Set("q", 0).Set("w", "");
             }
+            if ((table.GameId == 2 || table.GameId == 13) && table.Playing)
+            {
+                reply.Set("h", "");
+                players[0].Set("w", 1);
+            }
             if (table.GameId == 10 || table.GameId == 17)
             {
                 reply.Set("y", NoBets).Set("x", NoBets).Set("m", 0).Set("p", NoBets);

@@ -81,6 +81,24 @@ namespace Game.Tests
             }
         }
 
+        // I sit at binh's Liêng table while a hand is played there (a bot has left): I watch it, no bet button shown.
+        [Fact]
+        public void LiengJoinedWhileAHandIsPlayedToWatch()
+        {
+            using (Session session = new Session())
+            {
+                Table table = session.Server.Tables.Of(13, 1000)[0];
+                Account binh = RoomTests.Seat(session, "binh", table);
+                new TableHandlers(session.Server).Start(binh);
+                session.Server.Tables.Leave(table.Seats[2], table);
+                TableTests.SitAt(session, "LIENG", "click Table" + table.MatchId, "LiengScene");
+                Assert.True(Player.RunUntil(() => GameObject.Find("notification(Clone)/contentText") != null, 5));
+                Assert.Equal("Bàn đang chơi vui lòng đợi hết ván.", Text("notification(Clone)/contentText"));
+                Assert.Null(GameObject.Find("BtnTo"));
+                Assert.DoesNotContain("Exception", session.Output);
+            }
+        }
+
         // In Xì tố, the card shown must be one of mine, and once.
         [Fact]
         public void XiToCardsRefusedByTheServer()
