@@ -33,6 +33,7 @@ namespace GameServer
             new TableHandlers(this).RegisterAll(TcpHandlers);
             new PopupHandlers(this).RegisterAll(TcpHandlers, HttpHandlers);
             new TaiXiuHandlers(this).RegisterAll(TcpHandlers);
+            BowlGame.RegisterAll(this, TcpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
             web = new WebHandler(this);

@@ -9,7 +9,8 @@ using System.Reflection;
 namespace UnityEngine
 {
     // One object a line, two spaces of indent a level, "Name: Component Component", "-" for an object that
-    // starts inactive, "#" comments. Builds the objects and binds the components' object fields.
+    // starts inactive, "#" comments; "Field=value" after a component is the scene's value of that serialized field
+    // (text, number or bool, no blanks). Builds the objects and binds the components' object fields.
     internal static class Description
     {
         // The description's components are level 0; placeholders made while binding a level-n component are
@@ -129,8 +130,15 @@ namespace UnityEngine
                 go.m_Transform.m_Parent = parent.m_Transform;
                 parent.m_Transform.m_Children.Add(go.m_Transform);
             }
+            Component last = null;
             foreach (string name in node.Components)
             {
+                int equals = name.IndexOf('=');
+                if (equals > 0 && last != null)
+                {
+                    SetValue(last, name.Substring(0, equals), name.Substring(equals + 1), node.Where);
+                    continue;
+                }
                 Type type = FindComponentType(name);
                 if (type == null)
                 {
@@ -145,6 +153,7 @@ namespace UnityEngine
                 if (component != null)
                 {
                     described.Add(component);
+                    last = component;
                 }
             }
             foreach (Node child in node.Children)
@@ -152,6 +161,17 @@ namespace UnityEngine
                 Create(child, go, asset, described);
             }
             return go;
+        }
+
+        private static void SetValue(Component component, string name, string value, string where)
+        {
+            FieldInfo field = Serialization.Fields(component.GetType()).FirstOrDefault(f => f.Name == name);
+            if (field == null)
+            {
+                Debug.Print(where + ": no serialized field '" + name + "' on " + component.GetType().Name + ".");
+                return;
+            }
+            field.SetValue(component, Convert.ChangeType(value, field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         // ---- binding

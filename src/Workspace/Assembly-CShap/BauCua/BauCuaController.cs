@@ -487,7 +487,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                 break;
         }
     }
-    public void UpdateMyPlayerStatus()
+    public override void UpdateMyPlayerStatus()
     {
         var _user = _MatchManager.GetPlayerByUid(BaseGameController.myPlayer.Uid);
         if (_user == null)
