@@ -29,7 +29,7 @@ namespace Game.Tests
         {
             using (Session session = new Session())
             {
-                Account me = Sit(session, "XOCDIA", "XocDiaScene");
+                Account me = TableTests.SitAt(session, "XOCDIA", "RoomScene PlayNowAction", "XocDiaScene");
                 Said("Mời chọn cửa để đặt");
                 Player.Execute("ChipViews SelectChip 2");
                 Player.Execute("XocDiaScene DatCuaAction 1");
@@ -63,7 +63,7 @@ namespace Game.Tests
         {
             using (Session session = new Session())
             {
-                Account me = Sit(session, "XOCDIA", "XocDiaScene");
+                Account me = TableTests.SitAt(session, "XOCDIA", "RoomScene PlayNowAction", "XocDiaScene");
                 Account binh = Joins(session, "binh", me);
                 Player.Execute("XocDiaScene CallBossAction");
                 Appears("PlayerDealer/UserUI/PlayerName", 3);
@@ -96,7 +96,7 @@ namespace Game.Tests
         {
             using (Session session = new Session())
             {
-                Account me = Sit(session, "BAUCUA", "BauCuaScene");
+                Account me = TableTests.SitAt(session, "BAUCUA", "RoomScene PlayNowAction", "BauCuaScene");
                 Account binh = Joins(session, "binh", me);
                 Assert.Null(Do(session, me, g => g.CallBoss(binh, false)));
                 Appears("PlayerDealer/UserUI/PlayerName", 3);
@@ -132,7 +132,7 @@ namespace Game.Tests
         {
             using (Session session = new Session())
             {
-                Account me = Sit(session, "BAUCUA", "BauCuaScene");
+                Account me = TableTests.SitAt(session, "BAUCUA", "RoomScene PlayNowAction", "BauCuaScene");
                 Account binh = Joins(session, "binh", me);
                 Player.Execute("BauCuaScene CallBossAction");
                 Appears("DealerActionUI", 3);
@@ -164,7 +164,8 @@ namespace Game.Tests
         {
             using (Session session = new Session())
             {
-                Account me = Sit(session, "XOCDIA", "XocDiaScene", 2500);
+                Account me = TableTests.SitAt(session, "XOCDIA", "RoomScene PlayNowAction", "XocDiaScene");
+                me.Money = 2500;
                 Said("Mời chọn cửa để đặt");
                 Player.Execute("ChipViews SelectChip 2");
                 Player.Execute("XocDiaScene DatCuaAction 1");
@@ -187,19 +188,6 @@ namespace Game.Tests
                 Assert.Equal(BowlGame.NotForSale, Session.TakeNotification());
                 Assert.Equal(BowlGame.DealerDoesNotBet, Do(session, me, g => g.Bet(binh, 0)).Get("2"));
             }
-        }
-
-        // Logs in as "an" (with the money given), opens the game's tables with its lobby button and plays now.
-        private static Account Sit(Session session, string game, string scene, long money = 50000)
-        {
-            Account me = session.LogInToHome("an");
-            me.Money = money;
-            Player.Execute(game + " SelectGame");
-            RoomTests.EnterRoom(session);
-            Player.Execute("RoomScene PlayNowAction");
-            session.WaitForScene(scene);
-            Assert.True(Player.RunUntil(() => BaseGameController.topController.isFinishLoad, 5));
-            return me;
         }
 
         // an in-game toast, or the dealer's bubble, comes up with the text
