@@ -35,6 +35,7 @@ namespace GameServer
             new TaiXiuHandlers(this).RegisterAll(TcpHandlers);
             new BettingHandlers(this).RegisterAll(TcpHandlers);
             new TienLenGame(this).RegisterAll(TcpHandlers);
+            new PhomGame(this).RegisterAll(TcpHandlers);
             HttpHandlers.Register(50, (connection, request) => AppSettings.AppConfig());
             HttpHandlers.Register(51, (connection, request) => ShopCatalog.ShopList(request.GetInt("3", 0)));
             web = new WebHandler(this);

@@ -42,6 +42,7 @@ namespace Game.Tests
             BaseGameController.popupLoading = null;
             BaseGameController.onChangeScene = false;
             BaseGameController.ListShop.Clear();
+            GameServer.PhomGame.Deck = GameServer.Cards.Shuffled;
             lock (GlobalData.ListRespone.SyncRoot)
             {
                 GlobalData.ListRespone.Clear();

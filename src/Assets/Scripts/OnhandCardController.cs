@@ -11,6 +11,9 @@ public class OnhandCardController : MonoBehaviour
 
     public List<GameObject> ListCard = new List<GameObject>();
 
+    // Phỏm: my melds at the last update
+    private string lastPhom = string.Empty;
+
     // A card ("-1" a back) made where "from" is, put at the end of the hand.
     public GameObject AddCard(GameObject from, string card)
     {
@@ -65,6 +68,7 @@ public class OnhandCardController : MonoBehaviour
 
     public void DrawCardEndGame2(string cards, GameObject from)
     {
+        DrawCard(from, cards);
     }
 
     public void DrawLiengCard(GameObject from, string cards)
@@ -182,45 +186,102 @@ public class OnhandCardController : MonoBehaviour
         PlaceCards();
     }
 
+    // my discard leaves the hand (null when it is not there)
     public GameObject GetCardPlayPhom(string card)
     {
-        return default(GameObject);
+        GameObject cardObject = ListCard.Find(c => IdOf(c) == card);
+        ListCard.Remove(cardObject);
+        PlaceCards();
+        return cardObject;
     }
 
+    // how many cards of my melds the hand holds
     public int GetNumberCardPhom()
     {
-        return default(int);
+        int count = 0;
+        foreach (List<string> meld in PhomMelds())
+        {
+            count += meld.Count;
+        }
+        return count;
     }
 
     public void PhomAddNewCard(GameObject from, string card)
     {
+        AddCard(from, card);
     }
 
+    // the cards I took show their border
     public void PhomShowEatcard(string cards)
     {
+        List<string> eaten = Split(cards);
+        foreach (GameObject card in ListCard.FindAll(c => eaten.Contains(IdOf(c))))
+        {
+            card.GetComponent<PhomCardController>().ShowAnimationCanEat(true);
+        }
     }
 
+    // my melds first, then by rank (the ace low) and suit
     public void ResortListCardPhom()
     {
+        List<List<string>> melds = PhomMelds();
+        ListCard.Sort((a, b) => PhomOrder(a, melds).CompareTo(PhomOrder(b, melds)));
+        PlaceCards();
     }
 
+    // the card I took joins the hand with its border
     public void AddNewPhomCard(GameObject card, string phom)
     {
+        card.transform.SetParent(transform);
+        card.GetComponent<PhomCardController>().ShowAnimationCanEat(true);
+        ListCard.Add(card);
+        PlaceCards();
     }
 
     public List<GameObject> GetListCardPhom(string cards)
     {
-        return default(List<GameObject>);
+        return GetListCardPlay(cards);
     }
 
+    // the cards I can send to the others' melds are selected
     public IEnumerator ShowCardGui(string cards)
     {
+        List<string> sendable = Split(cards);
+        foreach (GameObject card in ListCard)
+        {
+            card.GetComponent<CardController>().SetSelect(sendable.Contains(IdOf(card)));
+        }
         yield break;
     }
 
+    // my melds ("#"-joined cards, "," between melds) go first in the hand
     public IEnumerator UpdatePhomCard(string cards)
     {
+        lastPhom = cards;
+        ResortListCardPhom();
         yield break;
+    }
+
+    // the melds of the last update that the hand still holds whole
+    private List<List<string>> PhomMelds()
+    {
+        List<List<string>> melds = new List<List<string>>();
+        foreach (string meld in lastPhom.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries))
+        {
+            List<string> cards = Split(meld);
+            if (cards.TrueForAll(card => ListCard.Exists(c => IdOf(c) == card)))
+            {
+                melds.Add(cards);
+            }
+        }
+        return melds;
+    }
+
+    private static int PhomOrder(GameObject card, List<List<string>> melds)
+    {
+        int id = int.Parse(IdOf(card)) - 1;
+        int meld = melds.FindIndex(m => m.Contains(IdOf(card)));
+        return (meld < 0 ? melds.Count : meld) * 52 + id % 13 * 4 + id / 13;
     }
 
     private static string IdOf(GameObject card)

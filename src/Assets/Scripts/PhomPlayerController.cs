@@ -4,37 +4,30 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class PhomPlayerController : MonoBehaviour
+// A Phỏm seat: the seat with its discards, the cards it took and the melds it laid down.
+public class PhomPlayerController : IngamePlayerController
 {
-    public GameObject OnHandCardView;
-
     public GameObject PhomEatCardView;
 
     public GameObject PhomHaBaiCardView;
 
     public GameObject PhomPlayCardView;
 
+    // the player's turn, to draw or take
     public void PlayerBocBaiTimer()
     {
+        PlayerThingking(true);
     }
 
-    public void PlayerThingking(bool isThinking)
-    {
-    }
-
+    // the cards of the last match go
     public void ResetPhomPlayer()
     {
-    }
-
-    public void ResetUI()
-    {
-    }
-
-    public void ShowMoney(double money)
-    {
-    }
-
-    public void UpdatePlayerMoney(UserModel user)
-    {
+        OnHandCardView.GetComponent<OnhandCardController>().ClearOnHandCard();
+        PhomPlayCardView.GetComponent<PhomPlayCardController>().ResetCards();
+        PhomEatCardView.GetComponent<PhomPlayCardController>().ResetCards();
+        foreach (Transform meld in PhomHaBaiCardView.transform)
+        {
+            Destroy(meld.gameObject);
+        }
     }
 }
