@@ -374,11 +374,7 @@ namespace GameServer
                 server.Tables.Leave(player, table);
             }
             told.ForEach(player => BettingHandlers.Send(server, player, end));
-            table.Ready.RemoveWhere(player => !player.Bot);
-            foreach (Account bot in table.PlayersFrom(0).FindAll(player => player.Bot))
-            {
-                TableHandlers.Tell(server, table, Reply.Ok(61).Set("3", bot.Uid), null);
-            }
+            TableHandlers.ReadyAgain(server, table);
         }
 
         private class Match

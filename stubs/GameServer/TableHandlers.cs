@@ -106,6 +106,16 @@ namespace GameServer
             }
         }
 
+        // A match is over: the humans get ready again, the bots are ready at once (61 to the whole table).
+        public static void ReadyAgain(Server server, Table table)
+        {
+            table.Ready.RemoveWhere(player => !player.Bot);
+            foreach (Account bot in table.PlayersFrom(0).FindAll(player => player.Bot))
+            {
+                Tell(server, table, Reply.Ok(61).Set("3", bot.Uid), null);
+            }
+        }
+
         // {"0":6,"9":1,"3":uid,"5":money} to the leaver; {"0":6,"9":1,"3":uid,"z":new owner or 0} to the others
         public Reply Leave(Account account)
         {

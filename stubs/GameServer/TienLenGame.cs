@@ -24,6 +24,9 @@ namespace GameServer
 
         private static readonly int[] Games = { 7, 8, 12 };
 
+        // The deck of each match (a test may lay it out).
+        public static Func<List<int>> Deck = Cards.Shuffled;
+
         private readonly Server server;
         private readonly Dictionary<Table, Match> matches = new Dictionary<Table, Match>();
 
@@ -104,7 +107,7 @@ namespace GameServer
             matches.TryGetValue(table, out last);
             Match match = new Match { Table = table, Number = last == null ? 1 : last.Number + 1, Players = table.PlayersFrom(0) };
             matches[table] = match;
-            List<int> deck = Cards.Shuffled();
+            List<int> deck = Deck();
             int size = table.GameId == 12 ? 10 : 13;
             List<Reply> order = match.Players.ConvertAll(player => new Reply().Set("7", player.Uid));
             for (int i = 0; i < match.Players.Count; i++)
@@ -304,11 +307,7 @@ namespace GameServer
                 end.Set("z", table.Owner.Uid);
             }
             told.ForEach(player => BettingHandlers.Send(server, player, end));
-            table.Ready.RemoveWhere(player => !player.Bot);
-            foreach (Account bot in table.PlayersFrom(0).FindAll(player => player.Bot))
-            {
-                TableHandlers.Tell(server, table, Reply.Ok(61).Set("3", bot.Uid), null);
-            }
+            TableHandlers.ReadyAgain(server, table);
         }
 
         private class Match

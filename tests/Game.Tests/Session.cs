@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -43,6 +45,12 @@ namespace Game.Tests
             BaseGameController.onChangeScene = false;
             BaseGameController.ListShop.Clear();
             GameServer.PhomGame.Deck = GameServer.Cards.Shuffled;
+            // the work that the last run's threads handed over to a frame that never came
+            Queue<Action> handedOver = (Queue<Action>)typeof(UnityMainThreadDispatcher).GetField("_executionQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            lock (handedOver)
+            {
+                handedOver.Clear();
+            }
             lock (GlobalData.ListRespone.SyncRoot)
             {
                 GlobalData.ListRespone.Clear();

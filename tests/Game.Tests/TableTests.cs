@@ -1,3 +1,4 @@
+using System.Linq;
 using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,7 +35,8 @@ namespace Game.Tests
 
                 Player.Execute("BtnStart StartAction");
                 Assert.True(Player.RunUntil(() => GameObject.Find("ListPlayerUI[3]/UserUI/ReadyIcon") != null, 5));
-                Assert.Equal(new[] { "Bot1", "Bot2", "Bot3" }, new[] { NameAt(1), NameAt(2), NameAt(3) });
+                // each join is handled on its own task, as the game's code does, so the seats may fill in any order
+                Assert.Equal(new[] { "Bot1", "Bot2", "Bot3" }, new[] { NameAt(1), NameAt(2), NameAt(3) }.OrderBy(name => name));
                 Assert.DoesNotContain("Exception", session.Output);
             }
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,8 +7,18 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class TienLenTests
+    public class TienLenTests : System.IDisposable
     {
+        public TienLenTests()
+        {
+            TienLenGame.Deck = NoFourTwosInAHand;
+        }
+
+        public void Dispose()
+        {
+            TienLenGame.Deck = Cards.Shuffled;
+        }
+
         // At my new Tiến lên table with bots: the deal, select and clear, sort, play one card (a lost card is
         // resynchronised when my turn comes back), then play the rest at once and win the match.
         [Fact]
@@ -152,6 +163,15 @@ namespace Game.Tests
             Assert.True(Player.RunUntil(() => BaseGameController.topController.isFinishLoad, 5));
             Player.Execute("BtnStart StartAction");
             return me;
+        }
+
+        // A shuffled deck that deals the four 2s to more than one hand (of 13 or of 10), so no match ends at the deal.
+        private static List<int> NoFourTwosInAHand()
+        {
+            List<int> deck = Cards.Shuffled();
+            List<int> twos = Enumerable.Range(0, deck.Count).Where(i => Cards.Rank(deck[i]) == 2).ToList();
+            bool oneHand = twos.Select(i => i / 13).Distinct().Count() == 1 || twos.Select(i => i / 10).Distinct().Count() == 1;
+            return oneHand ? NoFourTwosInAHand() : deck;
         }
 
         private static IngamePlayerController Seat(int seat)
