@@ -2,7 +2,8 @@
 // cards each (3), the players bet against the banker (4) until all have or the betting time is up, the cards are
 // turned (47) and, after the reveal time, each bet is won by the higher points (the banker's on a tie), the banker's
 // turn passing on to the next player round the table (5). Points: the cards' values (ace 1, ten and faces 0) mod 10.
-// Bots bet the table's bet and, keeping no table, are never the banker.
+// Bots bet the table's bet and, keeping no table, are never the banker; a player who leaves the match keeps its bet and
+// leaves the table at the end.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
@@ -146,10 +147,11 @@ namespace GameServer
             foreach (Account player in players)
             {
                 player.Money += won[player];
-                rows.Add(new Reply().Set("3", player.Uid).Set("b", Cards.Join(hands[player])).Set("5", player.Money).Set("a", 0)
+                rows.Add(new Reply().Set("3", player.Uid).Set("b", Cards.Join(hands[player])).Set("5", player.Money).Set("a", table.Left.Contains(player) ? 1 : 0)
                     .Set("6", won[player]).Set("c", Points(player).ToString()));
             }
-            Account next = table.PlayersFrom(table.SeatOf(banker) + 1).Find(p => !p.Bot);
+            Account next = table.PlayersFrom(table.SeatOf(banker) + 1).Find(p => !table.MovesFor(p));
+            server.Tables.Release(table, table.Left);
             if (next == null)
             {
                 return;

@@ -20,6 +20,10 @@ namespace GameServer
             Table.Deals[3] = PokerGame.Deal;
             Table.Deals[2] = XiToGame.Deal;
             Table.Deals[13] = LiengGame.Deal;
+            Table.Moves[3] = table => PokerGame.Of(table).Play();
+            Table.Moves[2] = Table.Moves[13] = XiToGame.Moves;
+            Table.States[3] = PokerGame.State;
+            Table.States[2] = Table.States[13] = XiToGame.State;
             Func<Connection, Request, Reply> other = dispatcher.HandlerOf(4);
             dispatcher.Register(4, (connection, request) =>
             {

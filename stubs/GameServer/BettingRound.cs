@@ -94,10 +94,11 @@ namespace GameServer
             return null;
         }
 
-        // A bot's bet: it folds to an all-in, else checks or calls (with all it has when that is less).
+        // A bot's bet: it folds to an all-in, else checks or calls (with all it has when that is less). A player who left
+        // folds.
         public long BotBet(Account bot, out bool fold)
         {
-            fold = ToCall(bot) > 0 && InHand.Exists(p => p != bot && p.Money == 0);
+            fold = !bot.Bot || ToCall(bot) > 0 && InHand.Exists(p => p != bot && p.Money == 0);
             return Math.Min(ToCall(bot), bot.Money);
         }
 

@@ -2,10 +2,11 @@
 // the first seat, who discards first. Then each player in turn draws (40), or takes the last discard when it makes a
 // meld with two cards of the hand (41: its player pays a bet), and discards (4). A meld: three or more cards of a rank,
 // or of a suit in a row (the ace low). On a player's fourth turn the melds are laid down (42) before the discard, and
-// cards may then be sent to the others' melds (43). A hand of ten with nine in melds declares Ù (44). Bots draw, lay
-// down their melds, declare Ù when they can, and discard their highest card. The match ends with the fourth discard of
-// each (the deck is then out), or at Ù: at the end the fewest points outside melds wins, the others pay a bet for each
-// rank behind the winner, and "móm" (no meld laid down) pays 4; at Ù each other player pays 5 bets.
+// cards may then be sent to the others' melds (43). A hand of ten with nine in melds declares Ù (44). Bots, and the
+// players who left the match, draw, lay down their melds, declare Ù when they can, and discard their highest card. The
+// match ends with the fourth discard of each (the deck is then out), or at Ù: at the end the fewest points outside melds
+// wins, the others pay a bet for each rank behind the winner, and "móm" (no meld laid down) pays 4; at Ù each other
+// player pays 5 bets.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +47,8 @@ namespace GameServer
                 dispatcher.Register(code, (connection, request) => Act(connection, request, code, other));
             }
             Table.Deals[4] = (s, table) => Deal(table);
+            Table.Moves[4] = table => RunBots(matches[table]);
+            Table.States[4] = State;
         }
 
         private Reply Act(Connection connection, Request request, int code, Func<Connection, Request, Reply> other)
@@ -96,6 +99,8 @@ namespace GameServer
             {
                 match.Hands[player] = Cards.Draw(match.Deck, 9);
                 match.Discards[player] = 0;
+                match.Played[player] = new List<int>();
+                match.Taken[player] = new List<int>();
             }
             match.Hands[match.Players[0]].AddRange(Cards.Draw(match.Deck, 1));
             List<Reply> order = match.Players.ConvertAll(player => new Reply().Set("7", player.Uid));
@@ -155,6 +160,8 @@ namespace GameServer
             server.Accounts.AddMoney(from, -money);
             server.Accounts.AddMoney(player, money);
             match.Hands[player].Add(match.Last);
+            match.Played[from].Remove(match.Last);
+            match.Taken[player].Add(match.Last);
             match.Drawn = true;
             Reply push = Reply.Ok(41).Set("a", player.Uid).Set("b", from.Uid).Set("c", match.Last.ToString()).Set("d", money);
             match.Last = 0;
@@ -177,6 +184,7 @@ namespace GameServer
             }
             match.Hands[player].Remove(cards[0]);
             match.Discards[player]++;
+            match.Played[player].Add(cards[0]);
             match.Last = cards[0];
             if (match.Discards.Values.All(count => count == 4))
             {
@@ -206,13 +214,17 @@ namespace GameServer
                 return NotMelds;
             }
             match.Laid[player] = melds;
-            List<int> hand = match.Hands[player];
-            hand.RemoveAll(cards.Contains);
-            List<List<int>> others = match.Laid.Where(laid => laid.Key != player).SelectMany(laid => laid.Value).ToList();
-            List<int> sendable = hand.FindAll(card => others.Any(meld => IsMeld(meld.Append(card).ToList())));
+            match.Hands[player].RemoveAll(cards.Contains);
             TableHandlers.Tell(server, match.Table, Reply.Ok(42).Set("3", player.Uid).Set("a", player.Uid)
-                .Set("c", melds.Select((meld, i) => new Reply().Set("7", i).Set("b", Cards.Join(meld))).ToList()).Set("d", Cards.Join(sendable)), null);
+                .Set("c", melds.Select((meld, i) => new Reply().Set("7", i).Set("b", Cards.Join(meld))).ToList()).Set("d", Cards.Join(Sendable(match, player))), null);
             return null;
+        }
+
+        // the cards of the hand that can be sent to the others' melds
+        private static List<int> Sendable(Match match, Account player)
+        {
+            List<List<int>> others = match.Laid.Where(laid => laid.Key != player).SelectMany(laid => laid.Value).ToList();
+            return match.Hands[player].FindAll(card => others.Any(meld => IsMeld(meld.Append(card).ToList())));
         }
 
         // After laying down, the cards join the others' melds that they extend:
@@ -251,10 +263,11 @@ namespace GameServer
             return null;
         }
 
-        // Bots on turn: Ù when they can, else draw, lay down their melds on their fourth turn and discard their highest card.
+        // Bots, and the players who left, on turn: Ù when they can, else draw, lay down their melds on their fourth turn and
+        // discard their highest card.
         private void RunBots(Match match)
         {
-            while (match.Turn >= 0 && On(match).Bot)
+            while (match.Turn >= 0 && match.Table.MovesFor(On(match)))
             {
                 Account bot = On(match);
                 if (!match.Drawn)
@@ -332,8 +345,9 @@ namespace GameServer
         }
 
         // {"0":11,"9":1,"b":0 (2 at Ù),"c":winner,"g":[{"3":uid,"5":balance,"6":money won or lost,"f":cards left,"e":note,
-        // "h":rank,"k":points (-1 móm, 0 Ù),"d":1 out of money}…],"n":last discard,"m":its player} ("l" the melds of
-        // the one who declared Ù, "," between) to the table. The players out of money leave; the bots get ready again.
+        // "h":rank,"k":points (-1 móm, 0 Ù),"d":1 out (left, or out of money)}…],"n":last discard,"m":its player} ("l" the
+        // melds of the one who declared Ù, "," between; "a" the new owner) to the table. The players out leave; the bots
+        // get ready again.
         private void End(Match match, Account u, Account discarder)
         {
             Table table = match.Table;
@@ -358,7 +372,7 @@ namespace GameServer
                 int points = player == u ? 0 : mom(player) ? -1 : Points(match.Hands[player]);
                 string note = player == u ? "Ù" : points < 0 ? "Móm" : points + " điểm";
                 results.Insert(0, new Reply().Set("3", player.Uid).Set("5", player.Money).Set("6", money).Set("f", Cards.Join(match.Hands[player]))
-                    .Set("e", note).Set("h", rank + 1).Set("k", points).Set("d", player.Money < table.Bet ? 1 : 0));
+                    .Set("e", note).Set("h", rank + 1).Set("k", points).Set("d", player.Money < table.Bet || table.Left.Contains(player) ? 1 : 0));
             }
             Reply end = Reply.Ok(11).Set("b", u == null ? 0 : 2).Set("c", ranked[0].Uid).Set("g", results);
             if (u != null)
@@ -369,12 +383,40 @@ namespace GameServer
             {
                 end.Set("n", match.Last.ToString()).Set("m", discarder.Uid);
             }
-            foreach (Account player in ranked.FindAll(player => player.Money < table.Bet))
+            Account owner = server.Tables.Release(table, ranked.FindAll(player => player.Money < table.Bet));
+            if (owner != null)
             {
-                server.Tables.Leave(player, table);
+                end.Set("a", owner.Uid);
             }
             told.ForEach(player => BettingHandlers.Send(server, player, end));
             TableHandlers.ReadyAgain(server, table);
+        }
+
+        // The running match to a player who sits down again: "n" own cards (none watching) and "p" melds, "h" the player
+        // on turn and "i" what it does (1 draw, 2 draw or take, 3 lay down, 4 discard or send ("u" what), 5 discard),
+        // "o" cards left; each player's "d" cards taken, "e" discards and "f" melds laid down [{"7":index,"f":cards,"g":""}].
+        private void State(Table table, Account me, Reply reply, Dictionary<Account, Reply> rows)
+        {
+            Match match = matches[table];
+            Account on = On(match);
+            int step = !match.Drawn ? (match.Last != 0 && Fits(match.Hands[on], match.Last) ? 2 : 1)
+                : match.Discards[on] != 3 ? 5 : match.Laid.ContainsKey(on) ? 4 : 3;
+            List<int> hand;
+            match.Hands.TryGetValue(me, out hand);
+            reply.Set("n", hand == null ? string.Empty : Cards.Join(hand)).Set("h", on.Uid).Set("i", step).Set("o", match.Deck.Count)
+                .Set("p", hand == null ? string.Empty : string.Join(",", Melds(hand, false).Select(Cards.Join)));
+            if (step == 4 && on == me)
+            {
+                reply.Set("u", Cards.Join(Sendable(match, me)));
+            }
+            foreach (Account player in match.Players.Where(rows.ContainsKey))
+            {
+                rows[player].Set("d", Cards.Join(match.Taken[player])).Set("e", Cards.Join(match.Played[player]));
+                if (match.Laid.ContainsKey(player))
+                {
+                    rows[player].Set("f", match.Laid[player].Select((meld, i) => new Reply().Set("7", i).Set("f", Cards.Join(meld)).Set("g", string.Empty)).ToList());
+                }
+            }
         }
 
         private class Match
@@ -393,8 +435,12 @@ namespace GameServer
             // the melds each player laid down (none for "móm"), once laid down
             public Dictionary<Account, List<List<int>>> Laid = new Dictionary<Account, List<List<int>>>();
 
-            // how many times each player has discarded
+            // how many times each player has discarded, the discards not taken, and the cards each has taken
             public Dictionary<Account, int> Discards = new Dictionary<Account, int>();
+
+            public Dictionary<Account, List<int>> Played = new Dictionary<Account, List<int>>();
+
+            public Dictionary<Account, List<int>> Taken = new Dictionary<Account, List<int>>();
 
             // the index in Players of the player on turn; -1 after the end
             public int Turn;

@@ -1,7 +1,7 @@
 // Part of the game server stand-in: a hand of Poker (game 3) at a table: the dealer moves one seat a hand, the two
 // seats after it post the blinds (half the table's bet, and the bet), two cards each, four streets of bets (the flop's
 // three cards, the turn's and the river's, push 10), and the showdown (11): the pot to the best hand, or to the last
-// player in.
+// player in. A player who leaves the hand folds on each turn, and leaves the table at its end.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -95,7 +95,8 @@ namespace GameServer
             return null;
         }
 
-        // Bots bet while they are on turn; a closed street opens the next one, until a player must act or the hand ends.
+        // Bots, and the players who left, bet while they are on turn; a closed street opens the next one, until a player
+        // must act or the hand ends.
         public void Play()
         {
             while (table.Playing)
@@ -105,7 +106,7 @@ namespace GameServer
                 {
                     NextStreet();
                 }
-                else if (turn.Bot)
+                else if (table.MovesFor(turn))
                 {
                     bool fold;
                     long amount = round.BotBet(turn, out fold);
@@ -152,11 +153,36 @@ namespace GameServer
             foreach (Account player in round.Players.OrderBy(p => p != winner))
             {
                 rows.Add(new Reply().Set("3", player.Uid).Set("c", Cards.Join(hands[player])).Set("5", player.Money)
-                    .Set("b", round.Folded.Contains(player) ? 1 : 0).Set("a", 0).Set("6", (player == winner ? round.Pot : 0) - round.Total[player])
+                    .Set("b", round.Folded.Contains(player) ? 1 : 0).Set("a", table.Left.Contains(player) ? 1 : 0).Set("6", (player == winner ? round.Pot : 0) - round.Total[player])
                     .Set("e", Cards.Join(best[player])).Set("d", Cards.Type(scores[player])));
             }
             table.Playing = false;
             TableHandlers.Tell(server, table, Reply.Ok(11).Set("a", round.Pot).Set("l", rows), null);
+            Account owner = server.Tables.Release(table, table.Left);
+            if (owner != null)
+            {
+                TableHandlers.Tell(server, table, Reply.Ok(5).Set("z", owner.Uid), null);
+            }
+        }
+
+        // The running hand to a player who sits down again (or watches): "z" the dealer, "y" and "x" the blinds, "q" the
+        // pot, "w" the board, "g" the player on turn, "k" its call and "l" its max; each player's "s" cards (the others'
+        // face down), "q" bet on this street and "r" folded.
+        public static void State(Table table, Account me, Reply reply, Dictionary<Account, Reply> rows)
+        {
+            PokerGame game = Of(table);
+            BettingRound round = game.round;
+            reply.Set("z", game.dealer.Uid).Set("y", round.Players[0].Uid).Set("x", round.Players[1 % round.Players.Count].Uid)
+                .Set("q", round.Pot).Set("w", Cards.Join(game.board));
+            if (round.Turn != null)
+            {
+                reply.Set("g", round.Turn.Uid).Set("k", round.ToCall(round.Turn)).Set("l", round.Turn.Money);
+            }
+            foreach (Account player in round.Players.Where(rows.ContainsKey))
+            {
+                rows[player].Set("s", player == me ? Cards.Join(game.hands[player]) : "-1#-1").Set("q", round.Street[player])
+                    .Set("r", round.Folded.Contains(player) ? 1 : 0);
+            }
         }
     }
 }

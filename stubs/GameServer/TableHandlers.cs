@@ -12,6 +12,7 @@ namespace GameServer
         public const string NotOwner = "Chỉ chủ bàn mới làm được việc này.";
         public const string NotAllReady = "Còn người chơi chưa sẵn sàng.";
         public const string NoSuchPlayer = "Người chơi không ở bàn này.";
+        public const string InMatch = "Không thể đuổi người chơi đang chơi ván này.";
 
         private readonly Server server;
 
@@ -100,6 +101,7 @@ namespace GameServer
                 if (Table.Deals.TryGetValue(table.GameId, out deal))
                 {
                     table.Playing = true;
+                    table.InMatch = table.PlayersFrom(0);
                     deal(server, table);
                 }
                 return Reply.Ok(62);
@@ -116,7 +118,8 @@ namespace GameServer
             }
         }
 
-        // {"0":6,"9":1,"3":uid,"5":money} to the leaver; {"0":6,"9":1,"3":uid,"z":new owner or 0} to the others
+        // {"0":6,"9":1,"3":uid,"5":money} to the leaver; {"0":6,"9":1,"3":uid,"z":new owner or 0} to the others. A
+        // player of the running match leaves it at its end (the game moves for them until then, and tells the others).
         public Reply Leave(Account account)
         {
             lock (server.Tables)
@@ -125,6 +128,16 @@ namespace GameServer
                 if (table == null)
                 {
                     return Reply.Refused(6, NotAtTable);
+                }
+                if (table.Playing && table.InMatch.Contains(account))
+                {
+                    table.Left.Add(account);
+                    Action<Table> moves;
+                    if (Table.Moves.TryGetValue(table.GameId, out moves))
+                    {
+                        moves(table);
+                    }
+                    return Reply.Ok(6).Set("3", account.Uid).Set("5", account.Money);
                 }
                 Account owner = table.Owner;
                 server.Tables.Leave(account, table);
@@ -148,6 +161,10 @@ namespace GameServer
                 if (kicked == null)
                 {
                     return Reply.Refused(63, NoSuchPlayer);
+                }
+                if (table.Playing && table.InMatch.Contains(kicked))
+                {
+                    return Reply.Refused(63, InMatch);
                 }
                 Reply push = Reply.Ok(63).Set("3", uid);
                 Tell(server, table, push, account);

@@ -114,6 +114,19 @@ namespace GameServer
             }
         }
 
+        // The end of a match: the players who left it, and those given, leave their seats; the new owner, or null when
+        // the owner stays.
+        public Account Release(Table table, IEnumerable<Account> players)
+        {
+            Account owner = table.Owner;
+            foreach (Account player in table.Left.Union(players).Where(p => table.SeatOf(p) >= 0).ToList())
+            {
+                Leave(player, table);
+            }
+            table.Left.Clear();
+            return table.Owner != owner ? table.Owner : null;
+        }
+
         // Seats a ready bot, with money for the table, in each empty seat; the bots seated.
         public List<Account> SeatBots(Table table)
         {

@@ -1,9 +1,9 @@
 // Part of the game server stand-in: Tiến lên (games 7 and 8) and Sâm lốc (12), plainly. A shuffled deck (Cards), 13
 // cards to each seat (10 in Sâm), turns in seat order from the first seat; a play is accepted when it beats the last one
 // by the order the client sorts by (as many cards, a higher top card; four of a kind "chặt" a single 2 and takes the bet
-// from its player), else refused with a text. Bots pass, or lead their lowest card. In Sâm each player declares or
-// declines first, in its time. The match ends when a hand is empty (at the deal, four 2s win at once): the fewer cards
-// left the better the rank, and rank r pays r - 1 bets to the winner.
+// from its player), else refused with a text. Bots, and the players who left the match, pass or lead their lowest card.
+// In Sâm each player declares or declines first, in its time. The match ends when a hand is empty (at the deal, four 2s
+// win at once): the fewer cards left the better the rank, and rank r pays r - 1 bets to the winner.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,6 +43,8 @@ namespace GameServer
             foreach (int gameId in Games)
             {
                 Table.Deals[gameId] = (s, table) => Deal(table);
+                Table.Moves[gameId] = table => RunBots(matches[table]);
+                Table.States[gameId] = State;
             }
         }
 
@@ -149,6 +151,7 @@ namespace GameServer
             Reply answer = Reply.Ok(4);
             if (declare)
             {
+                match.Declarer = player;
                 match.Turn = match.Players.IndexOf(player);
                 answer.Set("m", 1);
             }
@@ -252,10 +255,10 @@ namespace GameServer
             return null;
         }
 
-        // Bots on turn: a bot leads its lowest card, else passes.
+        // Bots, and the players who left, on turn: they lead their lowest card, else pass.
         private void RunBots(Match match)
         {
-            while (match.Table.Playing && match.Turn >= 0 && match.Players[match.Turn].Bot)
+            while (match.Table.Playing && match.Turn >= 0 && match.Table.MovesFor(match.Players[match.Turn]))
             {
                 List<int> hand = match.Hands[match.Players[match.Turn]];
                 Move(match, match.Players[match.Turn], new List<int> { hand.OrderBy(Order).First() }, match.Last.Count > 0);
@@ -263,8 +266,8 @@ namespace GameServer
         }
 
         // {"0":5,"9":1,"a":winner,"d":last cards,"c":their player,("b":-1 an instant win),"f":[{"3":uid,"6":money won
-        // or lost,"a":note,"b":cards left,"5":balance,"c":1 out of money,"d":rank}…],("z":new owner)} to the table. The
-        // players out of money leave; the bots get ready again (61).
+        // or lost,"a":note,"b":cards left,"5":balance,"c":1 out (left, or out of money),"d":rank}…],("z":new owner)} to the
+        // table. The players out leave; the bots get ready again (61).
         private void End(Match match, Account winner, List<int> lastCards, bool instant)
         {
             Table table = match.Table;
@@ -284,7 +287,7 @@ namespace GameServer
             {
                 Account player = ranked[rank];
                 server.Accounts.AddMoney(player, money[rank]);
-                if (player.Money < table.Bet)
+                if (player.Money < table.Bet || table.Left.Contains(player))
                 {
                     broke.Add(player);
                 }
@@ -297,17 +300,30 @@ namespace GameServer
             {
                 end.Set("b", -1);
             }
-            Account owner = table.Owner;
-            foreach (Account player in broke)
+            Account owner = server.Tables.Release(table, broke);
+            if (owner != null)
             {
-                server.Tables.Leave(player, table);
-            }
-            if (table.Owner != owner && table.Owner != null)
-            {
-                end.Set("z", table.Owner.Uid);
+                end.Set("z", owner.Uid);
             }
             told.ForEach(player => BettingHandlers.Send(server, player, end));
             TableHandlers.ReadyAgain(server, table);
+        }
+
+        // The running match to a player who sits down again: "h" own cards (none watching), "i" the play to beat, "g" the
+        // player on turn, "j" who declared Sâm.
+        private void State(Table table, Account me, Reply reply, Dictionary<Account, Reply> rows)
+        {
+            Match match = matches[table];
+            List<int> hand;
+            reply.Set("h", match.Hands.TryGetValue(me, out hand) ? Cards.Join(hand) : string.Empty).Set("i", Cards.Join(match.Last));
+            if (match.Turn >= 0)
+            {
+                reply.Set("g", match.Players[match.Turn].Uid);
+            }
+            if (match.Declarer != null)
+            {
+                reply.Set("j", match.Declarer.Uid);
+            }
         }
 
         private class Match
@@ -331,8 +347,10 @@ namespace GameServer
 
             public HashSet<Account> Passed = new HashSet<Account>();
 
-            // who has declared or declined Sâm
+            // who has declared or declined Sâm, and who declared it
             public HashSet<Account> Answered = new HashSet<Account>();
+
+            public Account Declarer;
 
             public Timer SamTimer;
         }

@@ -110,8 +110,8 @@ namespace GameServer
             return null;
         }
 
-        // Once every card is chosen, bots bet while they are on turn; a closed street opens the next one, until a player
-        // must act or the hand ends.
+        // Once every card is chosen, bots, and the players who left, bet while they are on turn; a closed street opens the
+        // next one, until a player must act or the hand ends.
         protected void Play()
         {
             while (table.Playing && !choosing)
@@ -121,7 +121,7 @@ namespace GameServer
                 {
                     NextStreet();
                 }
-                else if (turn.Bot)
+                else if (table.MovesFor(turn))
                 {
                     bool fold;
                     long amount = round.BotBet(turn, out fold);
@@ -166,10 +166,43 @@ namespace GameServer
             foreach (Account player in round.Players)
             {
                 rows[player].Set("3", player.Uid).Set("c", Cards.Join(hands[player])).Set("5", player.Money).Set("b", round.Folded.Contains(player) ? 1 : 0)
-                    .Set("a", 0).Set("6", (player == winner ? round.Pot : 0) - round.Total[player]);
+                    .Set("a", table.Left.Contains(player) ? 1 : 0).Set("6", (player == winner ? round.Pot : 0) - round.Total[player]);
             }
             table.Playing = false;
-            TableHandlers.Tell(server, table, Reply.Ok(5).Set("a", round.Pot).Set("l", round.Players.OrderBy(p => p != winner).Select(p => rows[p]).ToList()), null);
+            Reply end = Reply.Ok(5).Set("a", round.Pot).Set("l", round.Players.OrderBy(p => p != winner).Select(p => rows[p]).ToList());
+            Account owner = server.Tables.Release(table, table.Left);
+            TableHandlers.Tell(server, table, owner == null ? end : end.Set("z", owner.Uid), null);
+        }
+
+        // A player left: one who has not shown a card shows the first, and the bots and those who left move.
+        public static void Moves(Table table)
+        {
+            XiToGame game = Games[table];
+            foreach (Account player in table.Left.Where(p => game.choosing && !game.shown.Contains(p)).ToList())
+            {
+                game.Show(player, game.hands[player][0]);
+            }
+            game.Play();
+        }
+
+        // The running hand to a player who sits down again (or watches): "h" own cards (none watching), "q" the pot, "g"
+        // the player on turn, "k" its call and "l" its max; each player's "s" cards as the others see them (those not
+        // shown "-1"), "q" bet in all and "r" folded.
+        public static void State(Table table, Account me, Reply reply, Dictionary<Account, Reply> rows)
+        {
+            XiToGame game = Games[table];
+            BettingRound round = game.round;
+            List<int> hand;
+            reply.Set("h", game.hands.TryGetValue(me, out hand) ? Cards.Join(hand) : string.Empty).Set("q", round.Pot);
+            if (round.Turn != null)
+            {
+                reply.Set("g", round.Turn.Uid).Set("k", round.ToCall(round.Turn)).Set("l", round.Turn.Money);
+            }
+            foreach (Account player in round.Players.Where(rows.ContainsKey))
+            {
+                rows[player].Set("s", Cards.Join(game.hands[player].Select((card, i) => game.shown.Contains(player) && i >= 1 && i <= 3 ? card : -1)))
+                    .Set("q", round.Total[player]).Set("r", round.Folded.Contains(player) ? 1 : 0);
+            }
         }
 
         // The hand's score (the higher wins), its type ("d", as the client names hands) and best five ("e") set on its row.

@@ -153,7 +153,7 @@ namespace Game.Tests
         }
 
         // Logs in as "an", plays now in the game picked by the lobby line, and starts with bots.
-        private static Account StartAtMyTable(Session session, string game, string scene)
+        internal static Account StartAtMyTable(Session session, string game, string scene)
         {
             Account me = session.LogInToHome("an");
             Player.Execute(game);
@@ -166,7 +166,7 @@ namespace Game.Tests
         }
 
         // A shuffled deck that deals the four 2s to more than one hand (of 13 or of 10), so no match ends at the deal.
-        private static List<int> NoFourTwosInAHand()
+        internal static List<int> NoFourTwosInAHand()
         {
             List<int> deck = Cards.Shuffled();
             List<int> twos = Enumerable.Range(0, deck.Count).Where(i => Cards.Rank(deck[i]) == 2).ToList();
