@@ -85,8 +85,9 @@ namespace GameServer
                 }
                 return refusal;
             }
+            // a Ba cây fold raises nothing: the player keeps the bet
             BaCayGame baCay = BaCayGame.Of(table);
-            return baCay == null ? BettingRound.NotYourTurn : baCay.Bet(player, amount);
+            return baCay == null ? BettingRound.NotYourTurn : baCay.Bet(player, fold ? 0 : amount);
         }
     }
 }

@@ -142,6 +142,12 @@ namespace GameServer
             get { return Dealer == null ? 0 : Dealer.Uid; }
         }
 
+        // the dealer at the table, 0 the house
+        public static int DealerAt(Server server, Table table)
+        {
+            return Of(server, table).DealerUid;
+        }
+
         private long PotTotal(int pot)
         {
             return bets.Values.Sum(mine => mine[pot]);

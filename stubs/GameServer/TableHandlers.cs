@@ -118,7 +118,8 @@ namespace GameServer
             }
         }
 
-        // {"0":6,"9":1,"3":uid,"5":money} to the leaver; {"0":6,"9":1,"3":uid,"z":new owner or 0} to the others. A
+        // {"0":6,"9":1,"3":uid,"5":money} to the leaver; {"0":6,"9":1,"3":uid,"z":new owner or 0} to the others (at Xóc
+        // đĩa and Bầu cua tables "z" the dealer, 0 when there is none or the leaver was the one). A
         // player of the running match leaves it at its end (the game moves for them until then, and tells the others).
         public Reply Leave(Account account)
         {
@@ -141,7 +142,8 @@ namespace GameServer
                 }
                 Account owner = table.Owner;
                 server.Tables.Leave(account, table);
-                Tell(server, table, Reply.Ok(6).Set("3", account.Uid).Set("z", table.Owner != owner && table.Owner != null ? table.Owner.Uid : 0), account);
+                int z = table.Owner != owner && table.Owner != null ? table.Owner.Uid : 0;
+                Tell(server, table, Reply.Ok(6).Set("3", account.Uid).Set("z", table.GameId == 10 || table.GameId == 17 ? BowlGame.DealerAt(server, table) : z), account);
                 return Reply.Ok(6).Set("3", account.Uid).Set("5", account.Money);
             }
         }

@@ -64,13 +64,7 @@ namespace Game.Tests
             using (Session session = new Session())
             {
                 Table table = session.Server.Tables.Of(1, 1000)[0];
-                Account binh = RoomTests.Seat(session, "binh", table);
-                Account me = TableTests.SitAt(session, "3CAY", "click Table" + table.MatchId, "BaCayScene");
-                Player.Execute("BtnReady ReadyAction");
-                Assert.True(Player.RunUntil(() => GameObject.Find("ListPlayerUI[0]/UserUI/ReadyIcon") != null, 5));
-                new TableHandlers(session.Server).Start(binh);
-                Assert.True(Player.RunUntil(() => Text("MatchStatus") == "Bắt đầu đặt cược.", 5));
-
+                Account me = AtBinhsBaCayTable(session, table);
                 Player.Execute("BtnTo ToAction");
                 Player.Execute("ToPopUp CallPopupAction");
                 Assert.True(Player.RunUntil(() => Text("Message").StartsWith("Chương binh: "), 5));
@@ -88,6 +82,32 @@ namespace Game.Tests
                 Assert.True(Player.RunUntil(() => Session.Find<PokerOnhandCardController>("ListPlayerUI[0]/UserUI/OnHandCardView").ListCard.Count == 1, 5));
                 Assert.True(Player.RunUntil(() => GameObject.Find("BtnStart") != null, 5));
             }
+        }
+
+        // In Ba cây my fold raises nothing: I keep the table's bet.
+        [Fact]
+        public void BaCayFoldKeepsTheBet()
+        {
+            using (Session session = new Session())
+            {
+                AtBinhsBaCayTable(session, session.Server.Tables.Of(1, 1000)[0]);
+                Assert.NotNull(GameObject.Find("BtnTo"));
+                Player.Execute("BtnUpBo UpboAction");
+                Assert.True(Player.RunUntil(() => GameObject.Find("BtnTo") == null, 5));
+                Assert.DoesNotContain("Type bet bet: 2", session.Output);
+            }
+        }
+
+        // binh owns the Ba cây table, so he is the banker; I sit at it, get ready, and he starts.
+        private static Account AtBinhsBaCayTable(Session session, Table table)
+        {
+            Account binh = RoomTests.Seat(session, "binh", table);
+            Account me = TableTests.SitAt(session, "3CAY", "click Table" + table.MatchId, "BaCayScene");
+            Player.Execute("BtnReady ReadyAction");
+            Assert.True(Player.RunUntil(() => GameObject.Find("ListPlayerUI[0]/UserUI/ReadyIcon") != null, 5));
+            new TableHandlers(session.Server).Start(binh);
+            Assert.True(Player.RunUntil(() => Text("MatchStatus") == "Bắt đầu đặt cược.", 5));
+            return me;
         }
 
         // A bet under the amount to call, one over my money, and one after the hand, once I have folded.

@@ -153,6 +153,11 @@ namespace Game.Tests
                 long won = new[] { 1000L, 1000L, 3000L }.Select((stake, pot) => counts[pot] > 0 ? stake * counts[pot] : -stake).Sum();
                 Assert.Equal(50000 - won, Money("PlayerDealer"));
                 Assert.Equal(50000 + won, binh.Money);
+
+                new TableHandlers(session.Server).Leave(binh);
+                Assert.True(Player.RunUntil(() => GameObject.Find("ListPlayerUI[1]/UserUI") == null, 3));
+                Player.Run(0.5f);
+                Assert.Equal("an", Text("PlayerDealer/UserUI/PlayerName"));
                 Assert.DoesNotContain("Exception", session.Output);
             }
         }
