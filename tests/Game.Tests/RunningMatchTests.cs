@@ -124,13 +124,7 @@ namespace Game.Tests
         // I play now in the game (a new table, mine), binh sits next to me and gets ready, and I start with bots.
         private static Account WithBinh(Session session, string game, string scene)
         {
-            Account me = session.LogInToHome("an");
-            Player.Execute(game);
-            RoomTests.EnterRoom(session);
-            Player.Execute("RoomScene PlayNowAction");
-            session.WaitForScene(scene);
-            Assert.True(Player.RunUntil(() => BaseGameController.topController.isFinishLoad, 5));
-            Table table = session.Server.Tables.TableOf(me);
+            Table table = session.Server.Tables.TableOf(TienLenTests.AtMyNewTable(session, game, scene));
             Account binh = RoomTests.Seat(session, "binh", table);
             TableHandlers.Tell(session.Server, table, TableHandlers.Joined(binh), binh);
             new TableHandlers(session.Server).Ready(binh);

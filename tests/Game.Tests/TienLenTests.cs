@@ -155,13 +155,20 @@ namespace Game.Tests
         // Logs in as "an", plays now in the game picked by the lobby line, and starts with bots.
         internal static Account StartAtMyTable(Session session, string game, string scene)
         {
+            Account me = AtMyNewTable(session, game, scene);
+            Player.Execute("BtnStart StartAction");
+            return me;
+        }
+
+        // Logs in as "an" and plays now in the game picked by the lobby line: a new table, mine.
+        internal static Account AtMyNewTable(Session session, string game, string scene)
+        {
             Account me = session.LogInToHome("an");
             Player.Execute(game);
             RoomTests.EnterRoom(session);
             Player.Execute("RoomScene PlayNowAction");
             session.WaitForScene(scene);
             Assert.True(Player.RunUntil(() => BaseGameController.topController.isFinishLoad, 5));
-            Player.Execute("BtnStart StartAction");
             return me;
         }
 
