@@ -10,7 +10,8 @@ namespace UnityEngine
 {
     // One object a line, two spaces of indent a level, "Name: Component Component", "-" for an object that
     // starts inactive, "#" comments; "Field=value" after a component is the scene's value of that serialized field
-    // (text, number or bool, no blanks). Builds the objects and binds the components' object fields.
+    // (text, number or bool, no blanks), "Field=null" leaves an object field unassigned. Builds the objects and binds
+    // the components' other object fields.
     internal static class Description
     {
         // The description's components are level 0; placeholders made while binding a level-n component are
@@ -102,11 +103,12 @@ namespace UnityEngine
         {
             List<GameObject> roots = new List<GameObject>();
             List<Component> described = new List<Component>();
+            HashSet<KeyValuePair<Component, string>> unassigned = new HashSet<KeyValuePair<Component, string>>();
             foreach (Node node in nodes)
             {
-                roots.Add(Create(node, null, asset, described));
+                roots.Add(Create(node, null, asset, described, unassigned));
             }
-            Bind(described, asset);
+            Bind(described, asset, unassigned);
             if (!asset)
             {
                 foreach (GameObject root in roots)
@@ -121,7 +123,7 @@ namespace UnityEngine
             return roots;
         }
 
-        private static GameObject Create(Node node, GameObject parent, bool asset, List<Component> described)
+        private static GameObject Create(Node node, GameObject parent, bool asset, List<Component> described, HashSet<KeyValuePair<Component, string>> unassigned)
         {
             GameObject go = new GameObject(node.Name, asset, false);
             go.m_ActiveSelf = node.Active;
@@ -134,6 +136,11 @@ namespace UnityEngine
             foreach (string name in node.Components)
             {
                 int equals = name.IndexOf('=');
+                if (equals > 0 && last != null && name.Substring(equals + 1) == "null")
+                {
+                    unassigned.Add(new KeyValuePair<Component, string>(last, name.Substring(0, equals)));
+                    continue;
+                }
                 if (equals > 0 && last != null)
                 {
                     SetValue(last, name.Substring(0, equals), name.Substring(equals + 1), node.Where);
@@ -158,7 +165,7 @@ namespace UnityEngine
             }
             foreach (Node child in node.Children)
             {
-                Create(child, go, asset, described);
+                Create(child, go, asset, described, unassigned);
             }
             return go;
         }
@@ -176,7 +183,7 @@ namespace UnityEngine
 
         // ---- binding
 
-        private static void Bind(List<Component> described, bool asset)
+        private static void Bind(List<Component> described, bool asset, HashSet<KeyValuePair<Component, string>> unassigned)
         {
             Queue<KeyValuePair<Component, int>> queue = new Queue<KeyValuePair<Component, int>>();
             foreach (Component component in described)
@@ -188,12 +195,12 @@ namespace UnityEngine
                 KeyValuePair<Component, int> item = queue.Dequeue();
                 if (item.Value < BindLevels)
                 {
-                    BindFields(item.Key, item.Value, queue, asset);
+                    BindFields(item.Key, item.Value, queue, asset, unassigned);
                 }
             }
         }
 
-        private static void BindFields(Component component, int level, Queue<KeyValuePair<Component, int>> queue, bool asset)
+        private static void BindFields(Component component, int level, Queue<KeyValuePair<Component, int>> queue, bool asset, HashSet<KeyValuePair<Component, string>> unassigned)
         {
             GameObject owner = component.m_GameObject;
             foreach (FieldInfo field in Serialization.Fields(component.GetType()))
@@ -201,7 +208,7 @@ namespace UnityEngine
                 Type type = field.FieldType;
                 if (Serialization.IsObjectReference(type) || type == typeof(Sprite))
                 {
-                    if (Object.IsNull(field.GetValue(component) as Object))
+                    if (Object.IsNull(field.GetValue(component) as Object) && !unassigned.Contains(new KeyValuePair<Component, string>(component, field.Name)))
                     {
                         field.SetValue(component, Resolve(owner, field.Name, type, true, level, queue, asset));
                     }

@@ -30,11 +30,12 @@ namespace Game.Tests
                 Assert.Equal("22.000 VNĐ → 20.000 GEM, 45.000 VNĐ → 42.000 GEM, 109.000 VNĐ → 105.000 GEM", Cells("ListShopUI"));
                 Assert.False(GameObject.Find("ChuY") != null);
 
-                // a shop with SMS items only opens on that tab and hides the others
+                // a shop with SMS items only opens on that tab and hides the others, from another scene too
                 BaseGameController.ListShop.RemoveAll(shop => shop.Type != 1);
-                SceneManager.LoadScene("HomeScene");
-                session.WaitForScene("HomeScene");
-                Player.Execute("HomeScene OutGameAction " + (int)GameTagAction.TagMoney);
+                Player.Execute("click PopUpMoney(Clone)/Dialog/btn1");
+                SceneManager.LoadScene("LuckySpinScene");
+                session.WaitForScene("LuckySpinScene");
+                Player.Execute("LuckySpinScene OutGameAction " + (int)GameTagAction.TagMoney);
                 Player.Run(0.2f);
                 Assert.True(Session.Find<Toggle>("SMS").isOn);
                 Assert.False(GameObject.Find("Card") != null);
