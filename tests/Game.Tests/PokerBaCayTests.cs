@@ -57,7 +57,7 @@ namespace Game.Tests
         }
 
         // binh owns the table, so he is the banker; I bet, the cards are turned and compared with his, and the bank
-        // passes on to me. When I kick him, the banker is chosen again by a drawn card.
+        // passes on to me. When I kick him, the banker is chosen again by a drawn card, then taken off the seat.
         [Fact]
         public void BaCayBetResultBankPassesOnAndTheBankerChosenAgain()
         {
@@ -86,6 +86,7 @@ namespace Game.Tests
                 Player.Execute("click PopUpUserProfile(Clone)/Dialog/btnKick");
                 Assert.True(Player.RunUntil(() => Text("Message") == "ĐANG CHỌN CHƯƠNG", 5));
                 Assert.True(Player.RunUntil(() => Session.Find<PokerOnhandCardController>("ListPlayerUI[0]/UserUI/OnHandCardView").ListCard.Count == 1, 5));
+                Assert.True(Player.RunUntil(() => Session.Find<PokerOnhandCardController>("ListPlayerUI[0]/UserUI/OnHandCardView").ListCard.Count == 0, 5));
                 Assert.True(Player.RunUntil(() => GameObject.Find("BtnStart") != null, 5));
             }
         }

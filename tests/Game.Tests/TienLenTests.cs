@@ -138,7 +138,7 @@ namespace Game.Tests
                 }
                 Player.Execute("SamLocScene DanhAction");
                 Assert.True(Player.RunUntil(() => hand.ListCard.Count == 1 && Session.Find<Button>("BtnDanh").interactable, 5));
-                Assert.Equal("Báo sâm", Seat(0).BetStatus.text);
+                Assert.Equal("Báo", Seat(0).BetStatus.text);
                 Player.Execute("click " + hand.ListCard[0].name);
                 Player.Execute("SamLocScene DanhAction");
                 Assert.True(Player.RunUntil(() => Seat(0).EndStatus.text == "Thắng", 5));

@@ -32,6 +32,7 @@ namespace Game.Tests
                 Player.Execute("ToPopUp CallPopupAction");
                 Assert.True(Player.RunUntil(() => Hand(0).ListCard.Count == 4 && Session.Find<Button>("BtnXemBai").interactable, 5));
                 Assert.Equal("Tổng: 10K", Text("TotalBet"));
+                Assert.Equal("2.000", Seat(0).BetMoney.text);
 
                 Player.Execute("BtnXemBai ViewCardAction");
                 Assert.True(Player.RunUntil(() => Hand(0).ListCard.Count == 5 && Session.Find<Button>("BtnXemBai").interactable, 5));

@@ -9,7 +9,7 @@ public class IngamePlayerController : MonoBehaviour
 {
     private static readonly string[] Ranks = { "", "Nhất", "Nhì", "Ba", "Bét" };
 
-    private static readonly string[] BetTypes = { "Úp bỏ", "Xem", "Theo", "Tố", "Tố hết", "Báo sâm", "Bỏ lượt" };
+    private static readonly string[] BetTypes = { "Úp bỏ", "Xem", "Theo", "Tố", "Tố hết", "Báo", "Bỏ lượt" };
 
     public GameObject UserUI;
 
@@ -47,6 +47,7 @@ public class IngamePlayerController : MonoBehaviour
         OwnerIcon.SetActive(user.Owner);
         UserReady(user.Ready && !user.Owner);
         UpdatePlayerMoney(user);
+        UpdateBetMoney(user);
     }
 
     // the avatar's button: the player's profile (67)
@@ -78,6 +79,11 @@ public class IngamePlayerController : MonoBehaviour
         {
             hand.ClearOnHandCard();
         }
+        PokerOnhandCardController cards = OnHandCardView.GetComponent<PokerOnhandCardController>();
+        if (cards != null)
+        {
+            cards.OpenCardEndGame(string.Empty);
+        }
     }
 
     public void PlayerChat(string msg)
@@ -105,7 +111,7 @@ public class IngamePlayerController : MonoBehaviour
         MoneyChange.text = (money > 0 ? "+" : string.Empty) + MPHelper.FormatGameMoney(money);
     }
 
-    // -1 fold, 0 check, 1 call, 2 raise, 3 all-in, 4 Sâm declared, 5 pass
+    // -1 fold, 0 check, 1 call, 2 raise, 3 all-in, 4 one card left (báo), 5 pass
     public void UpdateBetStatus(int betType)
     {
         BetStatus.text = BetTypes[betType + 1];
