@@ -57,6 +57,7 @@ namespace Game.Tests
                 Assert.True(Player.RunUntil(() => hand.ListCard.Select(card => card.name).SequenceEqual(sorted), 5));
 
                 Discard("c42");
+                Assert.True(Player.RunUntil(() => Seat(1).OnHandCardView.GetComponent<OnhandCardController>().ListCard.Count == 11, 5));
                 foreach (string drawn in new[] { "c50", "c51" })
                 {
                     Assert.True(Player.RunUntil(() => GameObject.Find("BtnRutBai") != null, 5));

@@ -54,9 +54,9 @@ public class OnhandCardController : MonoBehaviour
         }
     }
 
+    // cards face down added to the hand
     public void DrawBlindCard(GameObject from, int count)
     {
-        ClearOnHandCard();
         for (int i = 0; i < count; i++)
         {
             AddCard(from, "-1");
