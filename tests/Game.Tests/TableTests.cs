@@ -8,7 +8,8 @@ namespace Game.Tests
 {
     public class TableTests
     {
-        // I sit at chu's Tiến lên table, get ready, own it when chu leaves, and start: bots take the empty seats.
+        // I sit at chu's Tiến lên table, get ready, own it when chu leaves, and start: bots take the empty seats; the deal
+        // leaves the table named in the label.
         [Fact]
         public void SitGetReadyAndStartWithBots()
         {
@@ -37,6 +38,8 @@ namespace Game.Tests
                 Assert.True(Player.RunUntil(() => GameObject.Find("ListPlayerUI[3]/UserUI/ReadyIcon") != null, 5));
                 // each join is handled on its own task, as the game's code does, so the seats may fill in any order
                 Assert.Equal(new[] { "Bot1", "Bot2", "Bot3" }, new[] { NameAt(1), NameAt(2), NameAt(3) }.OrderBy(name => name));
+                Assert.True(Player.RunUntil(() => Session.Find<OnhandCardController>("ListPlayerUI[0]/OnHandCardView").ListCard.Count == 13, 5));
+                Assert.Equal("Tiến lên - Bàn " + table.MatchId + " - Cược 1.000", Session.Find<Text>("TxtMatchDetail").text);
                 Assert.DoesNotContain("Exception", session.Output);
             }
         }

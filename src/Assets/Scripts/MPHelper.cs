@@ -70,7 +70,7 @@ public static class MPHelper
 
     public static string getMatchDetailText(int gameId, int matchNumb, string matchId, long minBet)
     {
-        return getGameName(gameId) + " - Bàn " + matchNumb + " - Cược " + FormatGameMoney(minBet);
+        return getGameName(gameId) + " - Bàn " + matchId + " - Cược " + FormatGameMoney(minBet);
     }
 
     public static string getNameScenePlay(int gameId)
