@@ -23,8 +23,9 @@ namespace GameServer
         public const string NotForSale = "Cửa này không được bán.";
         public const string TooLittleToBuy = "Bạn không đủ tiền để mua cửa này.";
 
-        // The length of each phase, in milliseconds; a test may shorten them.
-        public static int BettingMillis = 15000;
+        // The length of each phase, in milliseconds (betting: Xóc đĩa's, then Bầu cua's); a test may shorten them.
+        public static int BettingMillis = 20000;
+        public static int BauCuaBettingMillis = 25000;
         public static int ClosedMillis = 5000;
         public static int ResultMillis = 5000;
 
@@ -180,7 +181,7 @@ namespace GameServer
                     covered = false;
                     Tell(Reply.Ok(3).Set("a", round));
                 }
-                Thread.Sleep(BettingMillis);
+                Thread.Sleep(xocDia ? BettingMillis : BauCuaBettingMillis);
                 lock (server.Tables)
                 {
                     Close();

@@ -16,7 +16,7 @@ namespace GameServer
         public const string OneSideOnly = "Bạn chỉ được đặt một cửa trong một ván.";
 
         // The length of each phase, in milliseconds; a test may shorten them.
-        public static int BettingMillis = 10000;
+        public static int BettingMillis = 60000;
         public static int ClosedMillis = 3000;
         public static int ResultMillis = 5000;
 

@@ -18,7 +18,7 @@ namespace Game.Tests
 
         public void Dispose()
         {
-            TaiXiuHandlers.BettingMillis = 10000;
+            TaiXiuHandlers.BettingMillis = 60000;
             TaiXiuHandlers.ClosedMillis = 3000;
             TaiXiuHandlers.ResultMillis = 5000;
         }

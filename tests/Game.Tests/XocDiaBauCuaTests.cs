@@ -13,13 +13,15 @@ namespace Game.Tests
         {
             BowlGame.ResultMillis = 3000;
             BowlGame.BettingMillis = 3000;
+            BowlGame.BauCuaBettingMillis = 3000;
             BowlGame.ClosedMillis = 1500;
         }
 
         public void Dispose()
         {
             BowlGame.ResultMillis = 5000;
-            BowlGame.BettingMillis = 15000;
+            BowlGame.BettingMillis = 20000;
+            BowlGame.BauCuaBettingMillis = 25000;
             BowlGame.ClosedMillis = 5000;
         }
 
