@@ -23,10 +23,12 @@ namespace GameServer
         public const string NotForSale = "Cửa này không được bán.";
         public const string TooLittleToBuy = "Bạn không đủ tiền để mua cửa này.";
 
-        // The length of each phase, in milliseconds (betting: Xóc đĩa's, then Bầu cua's); a test may shorten them.
+        // The length of each phase, in milliseconds (betting: Xóc đĩa's, then Bầu cua's; after it, the wait for the throw
+        // without a dealer, or the dealer's turn); a test may shorten them.
         public static int BettingMillis = 20000;
         public static int BauCuaBettingMillis = 25000;
         public static int ClosedMillis = 5000;
+        public static int DealerMillis = 10000;
         public static int ResultMillis = 5000;
 
         // a chip's worth in minimum bets, and the minimum bets a dealer needs
@@ -192,7 +194,7 @@ namespace GameServer
                 {
                     Close();
                 }
-                Thread.Sleep(ClosedMillis);
+                Thread.Sleep(dealing ? DealerMillis : ClosedMillis);
                 lock (server.Tables)
                 {
                     Throw();

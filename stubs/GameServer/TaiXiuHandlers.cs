@@ -17,8 +17,8 @@ namespace GameServer
 
         // The length of each phase, in milliseconds; a test may shorten them.
         public static int BettingMillis = 60000;
-        public static int ClosedMillis = 3000;
-        public static int ResultMillis = 5000;
+        public static int ClosedMillis = 10000;
+        public static int ResultMillis = 10000;
 
         private readonly Server server;
         private readonly object locker = new object();

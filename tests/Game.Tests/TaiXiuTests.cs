@@ -19,8 +19,8 @@ namespace Game.Tests
         public void Dispose()
         {
             TaiXiuHandlers.BettingMillis = 60000;
-            TaiXiuHandlers.ClosedMillis = 3000;
-            TaiXiuHandlers.ResultMillis = 5000;
+            TaiXiuHandlers.ClosedMillis = 10000;
+            TaiXiuHandlers.ResultMillis = 10000;
         }
 
         [Fact]

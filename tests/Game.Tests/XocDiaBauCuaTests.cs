@@ -15,6 +15,7 @@ namespace Game.Tests
             BowlGame.BettingMillis = 3000;
             BowlGame.BauCuaBettingMillis = 3000;
             BowlGame.ClosedMillis = 1500;
+            BowlGame.DealerMillis = 1500;
         }
 
         public void Dispose()
@@ -23,6 +24,7 @@ namespace Game.Tests
             BowlGame.BettingMillis = 20000;
             BowlGame.BauCuaBettingMillis = 25000;
             BowlGame.ClosedMillis = 5000;
+            BowlGame.DealerMillis = 10000;
         }
 
         // The house deals: my bets, cancelled, doubled, then the coins pay chẵn or lẻ and the pot of their reds.
