@@ -135,9 +135,17 @@ namespace GameServer
             return reply;
         }
 
+        // the player dealer; one who left the table gave the seat up
         private Account Dealer
         {
-            get { return dealer != null && table.SeatOf(dealer) >= 0 ? dealer : null; }
+            get
+            {
+                if (dealer != null && table.SeatOf(dealer) < 0)
+                {
+                    dealer = null;
+                }
+                return dealer;
+            }
         }
 
         private int DealerUid

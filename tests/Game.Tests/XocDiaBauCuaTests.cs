@@ -167,7 +167,7 @@ namespace Game.Tests
         }
 
         // Bets over my money, after the close or by the dealer; the dealer's seat with too little money or taken; a
-        // dealer's action by a player; a buy of a pot not on sale.
+        // dealer's action by a player; a buy of a pot not on sale. A dealer who left and sat again bets.
         [Fact]
         public void RefusedByTheServer()
         {
@@ -196,6 +196,12 @@ namespace Game.Tests
                 Player.Execute("XocDiaScene BuyPotAction 1");
                 Assert.Equal(BowlGame.NotForSale, Session.TakeNotification());
                 Assert.Equal(BowlGame.DealerDoesNotBet, Do(session, me, g => g.Bet(binh, 0)).Get("2"));
+                new TableHandlers(session.Server).Leave(binh);
+                lock (session.Server.Tables)
+                {
+                    Assert.Null(session.Server.Tables.Join(binh, session.Server.Tables.TableOf(me)));
+                }
+                Assert.NotEqual(BowlGame.DealerDoesNotBet, Do(session, me, g => g.Bet(binh, 0))?.Get("2"));
             }
         }
 
