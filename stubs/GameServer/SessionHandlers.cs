@@ -80,7 +80,7 @@ namespace GameServer
                 {
                     return Reply.Refused(1, BadLogin);
                 }
-                return LogIn(connection, server.Accounts.FacebookAccount(facebookId, request.Get("h")));
+                return LogIn(connection, server.Accounts.FacebookAccount(facebookId, request.Get("a")));
             }
             if (kind == 3)
             {

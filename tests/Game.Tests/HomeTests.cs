@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -12,10 +13,14 @@ namespace Game.Tests
         public void EnterHomeShowsThePlayerAndFetchesTheShop()
         {
             GameServer.AppSettings.CashOut = 0;
+            // a device whose numbers read 2,5 (the server writes 2.5)
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("vi-VN");
             try
             {
                 using (Session session = new Session())
                 {
+                    session.Server.HttpHandlers.Register(50, (connection, request) => GameServer.AppSettings.AppConfig().Set("h", "2.5"));
                     GameServer.Account account = session.Server.Accounts.Register("em", "pw");
                     account.Unread = 3;
                     account.Money = 1250000;
@@ -32,7 +37,7 @@ namespace Game.Tests
                     Assert.Equal("3", Session.Find<Text>("TxtUnReadMsg").text);
                     Assert.Equal(GameServer.AppSettings.HeadLine, Session.Find<Text>("ThongBao").text);
                     Assert.Equal(GameServer.AppSettings.EventMessage, Session.Find<Text>("TxtEventMsg").text);
-                    Assert.Equal("+10%", Session.Find<Text>("TxtEventRate").text);
+                    Assert.Equal("+2,5%", Session.Find<Text>("TxtEventRate").text);
                     Assert.False(GameObject.Find("BtnCashOut") != null);
                     Assert.NotNull(Session.Find<SysazaTimer>("pingServer").dataSend);
                 }
@@ -40,6 +45,7 @@ namespace Game.Tests
             finally
             {
                 GameServer.AppSettings.CashOut = 1;
+                CultureInfo.CurrentCulture = culture;
             }
         }
 

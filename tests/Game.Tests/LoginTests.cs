@@ -72,11 +72,15 @@ namespace Game.Tests
             {
                 using (Session session = new Session())
                 {
+                    GameServer.Request login = null;
+                    Func<GameServer.Connection, GameServer.Request, GameServer.Reply> logIn = session.Server.TcpHandlers.HandlerOf(1);
+                    session.Server.TcpHandlers.Register(1, (connection, request) => logIn(connection, login = request));
                     session.StartAtLogin();
                     Player.Execute("LoginScene LoginWithFbAction");
                     session.WaitForScene("HomeScene");
                     int uid = BaseGameController.myPlayer.Uid;
                     Assert.Equal("Lan Nguyen", BaseGameController.myPlayer.UserName);
+                    Assert.Equal(SystemInfo.deviceUniqueIdentifier, login.Get("h"));
                     Assert.Equal(uid, session.Server.Accounts.FindByFacebookId("fb42").Uid);
 
                     session.Restart();

@@ -122,6 +122,44 @@ namespace Game.Tests
             }
         }
 
+        // At chu's Tiến lên table, mine once he leaves, the server passes the table to binh: I am told once it is done. A
+        // start whose order names a player not yet shown deals to the players shown.
+        [Fact]
+        public void OwnerLeftAndAStartWithAPlayerNotYetShown()
+        {
+            using (Session session = new Session())
+            {
+                Table table = session.Server.Tables.Of(7, 1000)[0];
+                Account chu = AtChusTable(session, table);
+                new TableHandlers(session.Server).Leave(chu);
+                Session.TakeNotification();
+                Account binh = Joins(session, "binh", table);
+                Assert.True(Player.RunUntil(() => NameAt(1) == "binh", 5));
+                TableHandlers.Tell(session.Server, table, Reply.Ok(11).Set("a", binh.Uid), null);
+                Assert.True(Player.RunUntil(() => Notified("TienLenScene", "Bạn đã mất quyền chủ bàn."), 5));
+
+                Account em = RoomTests.Seat(session, "em", table);
+                new TableHandlers(session.Server).Ready(em);
+                new TableHandlers(session.Server).Ready(binh);
+                new TableHandlers(session.Server).Start(session.Server.Accounts.FindByName("an"));
+                Assert.True(Player.RunUntil(() => Session.Find<OnhandCardController>("ListPlayerUI[0]/OnHandCardView").ListCard.Count == 13, 5));
+            }
+        }
+
+        // At my Phỏm table the server passes the table to binh: I am told once it is done.
+        [Fact]
+        public void OwnerChangedAtMyTable()
+        {
+            using (Session session = new Session())
+            {
+                Table table = session.Server.Tables.TableOf(TienLenTests.AtMyNewTable(session, "PHOM SelectGame", "PhomScene"));
+                Account binh = Joins(session, "binh", table);
+                Assert.True(Player.RunUntil(() => NameAt(1) == "binh", 5));
+                TableHandlers.Tell(session.Server, table, Reply.Ok(5).Set("z", binh.Uid), null);
+                Assert.True(Player.RunUntil(() => Notified("PhomScene", "Bạn đã mất quyền chủ bàn."), 5));
+            }
+        }
+
         // Logs in as "an", opens the game's tables with its lobby button, sits (the given line) and waits for the seats.
         internal static Account SitAt(Session session, string game, string sit, string scene)
         {
@@ -148,6 +186,19 @@ namespace Game.Tests
             Account account = RoomTests.Seat(session, name, table);
             TableHandlers.Tell(session.Server, table, TableHandlers.Joined(account), account);
             return account;
+        }
+
+        // Whether an in-game notification with the text is shown.
+        private static bool Notified(string scene, string text)
+        {
+            foreach (Transform child in GameObject.Find(scene).transform)
+            {
+                if (child.name == "notification(Clone)" && child.GetComponentInChildren<Text>().text == text)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private static string NameAt(int seat)

@@ -215,7 +215,7 @@ public class RequestDataModel
         testar.AddField("h", BaseGameController.appConfig.DeviceId);
         testar.AddField("d", Application.version);
         testar.AddField("g", openID);
-        testar.AddField("h", name);
+        testar.AddField("a", name);
         string mTime = System.DateTime.Now.Ticks.ToString();
         string mkey = SYSAZAClientUtil.HashSHA1(mTime + "YOUR_SECRET_KEY" + BaseGameController.appConfig.DeviceId);
         testar.AddField("s", mkey);

@@ -467,10 +467,10 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
 								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
 							}
+							if (_MatchManager.GameId != 1) {
+								_MatchManager.OwnerID = newOwner;
+							}
 						});
-						if (_MatchManager.GameId != 1) {
-							_MatchManager.OwnerID = newOwner;
-						}
 					}
 				}
 			});
@@ -509,9 +509,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
 								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
 							}
+							if (_MatchManager.GameId != 1)
+								_MatchManager.OwnerID = newOwner;
 						});
-						if (_MatchManager.GameId != 1)
-							_MatchManager.OwnerID = newOwner;
 					}
 				}
 			});

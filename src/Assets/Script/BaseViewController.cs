@@ -555,6 +555,10 @@ public class BaseViewController : MonoBehaviour
 	{
 		WWW www = new WWW(url);
 		yield return www;
+		if (www.error != null)
+		{
+			yield break;
+		}
 		int size = (www.texture.width < www.texture.height) ? www.texture.width : www.texture.height;
 		image.sprite = Sprite.Create(www.texture, new Rect(0f, 0f, size, size), new Vector2(0.5f, 0.5f));
 	}

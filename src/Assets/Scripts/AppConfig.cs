@@ -79,7 +79,7 @@ public class AppConfig
             config.ListGameId.Add(int.Parse(gameIds[i]));
         }
         config.msgEventSafe = response["g"].ToString();
-        config.percentSafe = float.Parse(response["h"].ToString());
+        config.percentSafe = Convert.ToSingle(response["h"], System.Globalization.CultureInfo.InvariantCulture);
         gameConFig = config;
     }
 

@@ -35,6 +35,11 @@ public class BaseGameController : MonoBehaviour
         Application.runInBackground = true;
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Resources.UnloadUnusedAssets();
+        if (appConfig == null)
+        {
+            appConfig = new AppConfig();
+            appConfig.GetAppConfig();
+        }
         if (MusicBg != null)
         {
             if (appConfig.BackGroundSound)
@@ -61,11 +66,6 @@ public class BaseGameController : MonoBehaviour
         }
         MPHelper.getGameScale();
 
-        if (appConfig == null)
-        {
-            appConfig = new AppConfig();
-            appConfig.GetAppConfig();
-        }
         appConfig.Version = Application.version;
         if (pingServer == null)
         {
@@ -141,6 +141,7 @@ public class BaseGameController : MonoBehaviour
         {
             popupLoading.GetComponent<LoadingController>().ShowLoading(false);
             Destroy(popupLoading, 0.5f);
+            popupLoading = null;
         }
     }
 
@@ -277,16 +278,15 @@ public class BaseGameController : MonoBehaviour
 				if (response ["a"] != null)
 				{
 					string eventSafeMsg = response ["2"].ToString ();
-					float percenSafe = float.Parse (response ["a"].ToString ());
+					float percenSafe = Convert.ToSingle (response ["a"], System.Globalization.CultureInfo.InvariantCulture);
 					appConfig.gameConFig.msgEventSafe = eventSafeMsg;
 					appConfig.gameConFig.percentSafe = percenSafe;
 				}
 
-                ListShop.Clear();
-
 				UnityMainThreadDispatcher.Instance().Enqueue(() =>
 					{
 						if (response ["j"] == null) return;
+						ListShop.Clear();
 						IList _shopsList = (IList)response ["j"];
 						for (int i = 0; i < _shopsList.Count; i++) {
 							IDictionary _data = (IDictionary)_shopsList [i];
@@ -534,6 +534,7 @@ public class BaseGameController : MonoBehaviour
     IEnumerator OpenFacebookPage()
     {
         yield return true;
+        leftApp = false;
         Application.OpenURL("fb://page/000000000000000");
         yield return new WaitForSeconds(1.0f);
 

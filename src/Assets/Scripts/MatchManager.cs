@@ -296,6 +296,10 @@ public class MatchManager
             IDictionary dictionary = (IDictionary)Order[j];
             int uID = int.Parse(dictionary["7"].ToString());
             UserModel playerByUid = this.GetPlayerByUid(uID);
+            if (playerByUid == null)
+            {
+                continue;
+            }
             playerByUid.Seat = j;
             playerByUid.IsObserve = false;
             playerByUid.IsOutGame = false;

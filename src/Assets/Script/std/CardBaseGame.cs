@@ -11,8 +11,10 @@ public abstract class CardBaseGame : BaseGameController
 
     protected MatchManager _MatchManager;
 
+    [SerializeField]
     private GameObject notification;
 
+    [SerializeField]
     private GameObject LoadingIngame;
 
     protected bool isPlaying;
@@ -99,14 +101,14 @@ public abstract class CardBaseGame : BaseGameController
     {
         if (spritesId == null || spritesId.Count == 0)
         {
-            return null;
+            return string.Empty;
         }
         string cardData = string.Empty;
         foreach (string str in spritesId)
         {
             cardData = cardData + "#" + str;
         }
-        return cardData;
+        return cardData.Substring(1);
     }
 
     protected abstract void SetupMusic();

@@ -86,7 +86,7 @@ public class Corners : MonoBehaviour
     public static Texture2D CalculateTexture(int h, int w, float r, float cx, float cy, Texture2D sourceTex)
     {
         Color[] rectangle = sourceTex.GetPixels(0, 0, sourceTex.width, sourceTex.height);
-        Texture2D texture = new Texture2D(h, w);
+        Texture2D texture = new Texture2D(w, h);
 
         for (int i = 0; i < h * w; i++)
         {
