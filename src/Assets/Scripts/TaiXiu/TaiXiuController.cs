@@ -165,8 +165,6 @@ public class TaiXiuController : BaseGameController {
 					if (response["g"] != null) {
 						minBet = (long)Int16.Parse(response["g"].ToString());
 					}
-					chipView.GetComponent<ChipController>().setChipMoney(minBet);
-					TxtMinBet.text = MPHelper.FormatGameMoney(minBet);
 
 					string[] delim = new string[] { "#" };
 
@@ -193,6 +191,8 @@ public class TaiXiuController : BaseGameController {
 
 					long _money = long.Parse(response["5"].ToString());
 					UnityMainThreadDispatcher.Instance().Enqueue(() => {
+						chipView.GetComponent<ChipController>().setChipMoney(minBet);
+						TxtMinBet.text = MPHelper.FormatGameMoney(minBet);
 						// Update tien cua moi user
 						myPlayer.Money = _money;
 						MyPlayerUI.GetComponent<OutGamePlayerController>().UpdatePlayerMoney(myPlayer);
