@@ -497,8 +497,8 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 				break;
 			case 5://match end
 				
+				_MatchManager.XocdiaComponent.MatchStatus = 1;
 				Task.Run(() => {
-					_MatchManager.XocdiaComponent.MatchStatus = 1;
 					string result = response ["d"].ToString ();
 					string[] arrayResult = result.Split (new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
 					int temd = 0;
@@ -588,7 +588,6 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 							_user.PlayerUI.GetComponent<PlayerController> ().showEndMoneyAnitmtion (_endUserData);
 						});
 					}
-				}, 0);
 				
 				//show the begin of match Button
 
@@ -613,6 +612,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 					StartCoroutine (UpdatePlayerEnd ());
 					
 				});
+				}, 0);
 				break;
 			
 			//action
@@ -622,6 +622,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 				var bossQuit = (short.Parse (response ["b"].ToString ()) == 1);
 				var _LastDealrId = int.Parse (response ["3"].ToString ());
 
+				UnityMainThreadDispatcher.Instance().Enqueue(() => {
 				if (!bossQuit){
 				_MatchManager.XocdiaComponent.DealerId = _dealerId; 
 				if (_dealerId == myPlayer.Uid) {
@@ -637,7 +638,6 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 						bool _outGame = (short.Parse (response ["c"].ToString()) == 1);
 						DealerUser.IsOutGame = _outGame;
 				}
-						UnityMainThreadDispatcher.Instance().Enqueue(() => {
 							
 							if (response ["2"] != null) {
 								string notication = response ["2"].ToString ();

@@ -726,8 +726,6 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                             });
                         }
                         //</show User Win>
-                    }
-                    );
                     //<Update User Dealer Match END>
                     UnityMainThreadDispatcher.Instance().Enqueue(() => // run your action on main thread
                     {
@@ -753,6 +751,8 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
 
                     });
                     //<Update User Dealer Match END>
+                    }
+                    );
                     break;
                 }
             case 78:
@@ -762,6 +762,8 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                         var newDealadeId = int.Parse(response["a"].ToString());
                         bool _IsdealderNew = short.Parse(response["b"].ToString()) == 1;
                         var _lastDealderId = int.Parse(response["3"].ToString());
+                        UnityMainThreadDispatcher.Instance().Enqueue(() => // run your action on main thread
+                        {
                         if (_IsdealderNew==false)
                         {
                             _MatchManager.BauCuaComponent.DealerId = newDealadeId;
@@ -786,8 +788,6 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                             bool _IsOutGame = short.Parse(response["c"].ToString()) == 1;
                             _user.IsOutGame = _IsOutGame;
                         }
-                        UnityMainThreadDispatcher.Instance().Enqueue(() => // run your action on main thread
-                        {
                             if (response["2"] != null)
                             {
                                 var _Mess = response["2"].ToString();
