@@ -29,7 +29,7 @@ namespace Game.Tests
                 Assert.Equal(50000, account.Money);
 
                 string shown = Session.TakeNotification();
-                long prize = new long[] { 50, 100, 200, 300, 500 }[(int)(wheel.eulerAngles.z % 360 / 60)];
+                long prize = new long[] { 50, 100, 200, 300, 500, 1000 }[(int)(wheel.eulerAngles.z % 360 / 60)];
                 Assert.Equal("Bạn đã nhận được " + prize + " Gold. Số dư hiện tại là " + MPHelper.FormatGameMoney(50000 + prize) + " Gold", shown);
                 Assert.Equal(50000 + prize, account.Money);
                 Assert.Equal(MPHelper.FormatGameMoney(50000 + prize), Session.Find<Text>("PlayerMoney").text);
@@ -39,6 +39,27 @@ namespace Game.Tests
                 Player.Execute("HomeScene OutGameAction 6");
                 session.WaitForScene("LuckySpinScene");
                 Assert.True(Player.RunUntil(() => Session.Find<TextMesh>("txtNumbSpin").text == "2", 5));
+            }
+        }
+
+        // The wheel's last stop, the 1000 prize, comes up too (the scene is told at once that the wheel stopped).
+        [Fact]
+        public void TheLastPrizeCanBeDrawn()
+        {
+            using (Session session = new Session())
+            {
+                GameServer.Account account = session.LogInToHome("hoa");
+                account.SpinDay = DateTime.Today;
+                account.SpinsLeft = 100;
+                Player.Execute("HomeScene OutGameAction 6");
+                session.WaitForScene("LuckySpinScene");
+                Assert.True(Player.RunUntil(() => Session.Find<TextMesh>("txtNumbSpin").text == "100", 5));
+                for (int i = 0; i < 100; i++)
+                {
+                    Player.Execute("LuckySpinScene startSpin");
+                    Player.Execute("LuckySpinScene FinishWheel");
+                }
+                Assert.True(Player.RunUntil(() => session.Output.Contains("\"5\":\"1000\""), 2));
             }
         }
 

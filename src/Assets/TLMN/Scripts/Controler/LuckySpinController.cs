@@ -77,7 +77,7 @@ public class LuckySpinController : BaseGameController
                 return;
             }
 
-            spinWheel = Random.Range(0, 5);
+            spinWheel = Random.Range(0, 6);
             Spin.GetComponent<LuckySpinWheel>().startWheel(60 * (spinWheel));
             spinRemain -= 1;
             txtNumbSpin.text = spinRemain.ToString();
