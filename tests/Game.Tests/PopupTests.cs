@@ -154,7 +154,8 @@ namespace Game.Tests
             }
         }
 
-        // A wrong OTP is caught, the right one moves the money with its fee; the history then shows it.
+        // A wrong OTP is caught, the right one moves the money (an amount past a float's exact whole numbers) with its
+        // fee; the history then shows it.
         [Fact]
         public void TransferWithOtpThenItsHistory()
         {
@@ -162,27 +163,29 @@ namespace Game.Tests
             {
                 GameServer.Account to = session.Server.Accounts.Register("xuan", "pw");
                 GameServer.Account from = session.LogInToHome("yen");
+                from.Money = 20000000;
                 Open(GameTagAction.TagMoveMoney);
                 Player.Run(0.2f);
                 Player.Execute("NguoiNhan = xuan");
-                Player.Execute("SoTienChuyen = 10000");
+                Player.Execute("SoTienChuyen = 16777217");
                 Player.Execute("PopUpMoveMoney(Clone)/Dialog SeclectVerifile");
                 Assert.True(Player.RunUntil(() => Session.Find<Text>("IdOTP1").text.Length == 6, 5));
-                Assert.Equal("200", Session.Find<Text>("PhiGD").text);
+                Assert.Equal("335.544", Session.Find<Text>("PhiGD").text);
+                Assert.Equal("16.777.217", Session.Find<Text>("SoTienDaChuyen").text);
                 Player.Execute("IdOTP2 = 000000x");
                 Player.Execute("PopUpMoveMoney(Clone)/Dialog SeclectComplete");
                 Assert.True(GameObject.Find("ImgFalse") != null);
                 Player.Execute("IdOTP2 = " + Session.Find<Text>("IdOTP1").text);
                 Player.Execute("PopUpMoveMoney(Clone)/Dialog SeclectComplete");
-                Assert.Equal("Đã chuyển 10000 tới xuan, phí 200.", Session.TakeNotification());
-                Assert.Equal(39800, from.Money);
-                Assert.Equal(60000, to.Money);
-                Assert.Equal("39.800", Session.Find<Text>("PlayerMoney").text);
+                Assert.Equal("Đã chuyển 16777217 tới xuan, phí 335544.", Session.TakeNotification());
+                Assert.Equal(2887239, from.Money);
+                Assert.Equal(16827217, to.Money);
+                Assert.Equal("2.887.239", Session.Find<Text>("PlayerMoney").text);
 
                 Player.Execute("\"Lich Su Giao Dich\" SelectTap 3");
                 Transform row = Rows("ListHisUI", 1).GetChild(0);
                 Assert.Equal("xuan", TextOf(row, "UserName"));
-                Assert.Equal("-10.000", TextOf(row, "Money"));
+                Assert.Equal("-16.777.217", TextOf(row, "Money"));
             }
         }
 

@@ -143,7 +143,7 @@ public class MoveMoneyController : MonoBehaviour
         jsonMessage.AddField("0", (int) CODE.REQUEST_OTP_TRANSFER_MONEY);
         jsonMessage.AddField("d", userName);
         jsonMessage.AddField("n", note);
-        jsonMessage.AddField("6", (float)money);
+        jsonMessage.AddField("6", money.ToString());
         jsonMessage.AddField("s", 1);
         return jsonMessage;
     }
@@ -161,7 +161,7 @@ public class MoveMoneyController : MonoBehaviour
         jsonMessage.AddField("0", (int) CODE.REQUEST_OTP_TRANSFER_MONEY);
         jsonMessage.AddField("d", userName);
         jsonMessage.AddField("n", note);
-        jsonMessage.AddField("6", (float)money);
+        jsonMessage.AddField("6", money.ToString());
         jsonMessage.AddField("o", OTP);
         jsonMessage.AddField("s", 2);
         return jsonMessage;
@@ -268,6 +268,7 @@ public class MoveMoneyController : MonoBehaviour
         {
             case (int) CODE.TRANSFER_MONEY:
                 Task.Run(() => {
+                    UnityMainThreadDispatcher.Instance().Enqueue(()=> {
                     ListAgency.Clear();
                     IList data_rank = (IList) response["l"];
                     for (int i = 0; i < data_rank.Count; i++)
@@ -279,7 +280,6 @@ public class MoveMoneyController : MonoBehaviour
                         ListAgency.Add(agencyModel);
                     }
 
-                    UnityMainThreadDispatcher.Instance().Enqueue(()=> {
                         StartCoroutine(LoadAgencyUI());
                     });
                 }); 
@@ -325,6 +325,7 @@ public class MoveMoneyController : MonoBehaviour
                 break;
             case (int) CODE.GET_MONEY_LOG:
                 Task.Run(() => {
+                    UnityMainThreadDispatcher.Instance().Enqueue(()=> {
                     ListHis.Clear();
                     IList data_his = (IList) response["l"];
                     for (int i = 0; i < data_his.Count; i++)
@@ -335,7 +336,6 @@ public class MoveMoneyController : MonoBehaviour
                         ListHis.Add(agencyModel);
                     }
 
-                    UnityMainThreadDispatcher.Instance().Enqueue(()=> {
                         StartCoroutine(LoadHistoryMoneyUI());
                     });
                 });                
