@@ -277,7 +277,7 @@ public class BaseGameController : MonoBehaviour
 				if (response ["a"] != null)
 				{
 					string eventSafeMsg = response ["2"].ToString ();
-					float percenSafe = float.Parse (response ["a"].ToString ());
+					float percenSafe = Convert.ToSingle (response ["a"], System.Globalization.CultureInfo.InvariantCulture);
 					appConfig.gameConFig.msgEventSafe = eventSafeMsg;
 					appConfig.gameConFig.percentSafe = percenSafe;
 				}

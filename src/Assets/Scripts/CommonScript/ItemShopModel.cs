@@ -30,7 +30,7 @@ public class ItemShopModel
         VirtualAmt = long.Parse(response["e"].ToString());
         if (response["a"] != null)
         {
-            percentRate = float.Parse(response["a"].ToString());
+            percentRate = System.Convert.ToSingle(response["a"], System.Globalization.CultureInfo.InvariantCulture);
         }
         if (type == 1 && response["i"] != null)
         {
