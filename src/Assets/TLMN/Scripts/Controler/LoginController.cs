@@ -374,6 +374,11 @@ public class LoginController : BaseGameController {
             showProgressLoading("Đăng nhập ...");
             UDPConnection.getInstance().sendRequest(RequestDataModel.loginWithOpenID(fbID,_name));
         }
+        if (_txtBaoLoi.Length > 0)
+        {
+            hideProgressLoading();
+            showNotificationmsg(_txtBaoLoi);
+        }
     }
 
 
