@@ -18,6 +18,7 @@ namespace Game.Tests
         public void Dispose()
         {
             TienLenGame.Deck = Cards.Shuffled;
+            TienLenGame.SamMillis = 20000;
         }
 
         // In each game I leave the app on my turn and start it again: the login's rejoin seats me in the match with my
@@ -92,6 +93,37 @@ namespace Game.Tests
                 Assert.True(Player.RunUntil(() => Session.Find<PokerOnhandCardController>("GeneralCard").ListCard.Count == 3 && Interactable("BtnAllIn"), 5));
                 Player.Execute("BtnAllIn ALlInAction");
                 LetGo(session, binh, 49500);
+            }
+        }
+
+        // binh leaves my Tiến lên, Sâm or Liêng table as the match starts, and my table lets him go at once: the server
+        // passes or folds for him, and the match ends with the results of the others.
+        [Fact]
+        public void GoneFromMyTableDuringTheMatch()
+        {
+            TienLenGame.SamMillis = 500;
+            foreach (string game in new[] { "TLMNDL SelectGame/TienLenScene", "HomeScene SelectGameWin52 12/SamLocScene", "LIENG SelectGame/LiengScene" })
+            {
+                using (Session session = new Session())
+                {
+                    string scene = game.Split('/')[1];
+                    Account binh = WithBinh(session, game.Split('/')[0], scene);
+                    Assert.True(Player.RunUntil(() => Hand(0).ListCard.Count > 0, 5));
+                    TableHandlers.Tell(session.Server, session.Server.Tables.TableOf(binh), Reply.Ok(6).Set("3", binh.Uid), binh);
+                    new TableHandlers(session.Server).Leave(binh);
+                    string act = scene == "LiengScene" ? "BtnUpBo" : "BtnDanh";
+                    Assert.True(Player.RunUntil(() => GameObject.Find("ListPlayerUI[1]/UserUI") == null && GameObject.Find("BtnHuySam") == null && Interactable(act), 5), scene);
+                    for (int play = 1; act == "BtnDanh" && play > 0; play = Hand(0).ListCard.Count)
+                    {
+                        int held = Hand(0).ListCard.Count;
+                        Hand(0).ListCard.Take(play).ToList().ForEach(card => Player.Execute("click " + card.name));
+                        Player.Execute(scene + " DanhAction");
+                        Assert.True(Player.RunUntil(() => Hand(0).ListCard.Count == held - play && (held == play || Interactable(act)), 5), scene);
+                    }
+                    Player.Execute("BtnUpBo UpboAction");
+                    Assert.True(Player.RunUntil(() => GameObject.Find("BtnStart") != null && Text("ListPlayerUI[0]/EndStatus") != string.Empty, 8), scene);
+                    Assert.DoesNotContain("Exception", session.Output);
+                }
             }
         }
 

@@ -435,7 +435,7 @@ public class SamLocController : BaseGamePlayController<IngamePlayerController>
 		}	
 		if(_turnModel.isGiveUp){
 			MPSoundManager.getInstance ().PlaySound ("fold");
-			if(!currPlayerTurn.SamAlert)
+			if(currPlayerTurn !=null && !currPlayerTurn.SamAlert)
 			{
 				currPlayerTurn.PlayerUI.GetComponent<IngamePlayerController>().UpdateBetStatus(5);
 			}
@@ -499,6 +499,10 @@ public class SamLocController : BaseGamePlayController<IngamePlayerController>
 			EndResultModel _endResult	= _endModel.ListPlayerResult[i];
 			
 			UserModel _userModel = _MatchManager.GetPlayerByUid((int)_endResult.uid);
+			if(_userModel ==null)
+			{
+				continue;
+			}
 			_userModel.IsOutGame = _endResult.outGame ;
 			_userModel.Money=_endResult.cash;
 			_userModel.SamAlert = false;
@@ -509,7 +513,7 @@ public class SamLocController : BaseGamePlayController<IngamePlayerController>
 				myPlayer.IsOutGame=_userModel.IsOutGame;
 			}
 			//Show animation coin
-			if(_userModel.Uid!= _endModel.uidWin)
+			if(_userModel.Uid!= _endModel.uidWin && winPlayer !=null)
 			{
 				ShowCoin (_userModel.PlayerUI.transform.root.gameObject,_userModel.PlayerUI, winPlayer.PlayerUI, new Vector3( 30,70, 0));
 			}

@@ -438,6 +438,10 @@ public class PlayLiengController : BaseGamePlayController<IngamePlayerController
                         {
                             updateTotalBet(potMoney, true);
                             UserModel _endPlayer = _MatchManager.GetPlayerByUid(_endUserData.Uid);
+                            if (_endPlayer == null)
+                            {
+                                return;
+                            }
                             _endPlayer.Money = _endUserData.Cash;
                             _endPlayer.IsOutGame = _endUserData.OutGame;
                             _endPlayer.PlayerUI.GetComponent<IngamePlayerController>().UpdateData(_endPlayer);

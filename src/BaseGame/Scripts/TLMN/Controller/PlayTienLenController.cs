@@ -304,7 +304,10 @@ public class PlayTienLenController : BaseGamePlayController<IngamePlayerControll
             if (_turnModel.isGiveUp)
             {
                 MPSoundManager.getInstance().PlaySound("fold");
-                currPlayerTurn.PlayerUI.GetComponent<IngamePlayerController>().UpdateBetStatus(5);
+                if (currPlayerTurn != null)
+                {
+                    currPlayerTurn.PlayerUI.GetComponent<IngamePlayerController>().UpdateBetStatus(5);
+                }
             }
             if (_turnModel.isNewRound)
             {
@@ -372,7 +375,7 @@ public class PlayTienLenController : BaseGamePlayController<IngamePlayerControll
                         List<GameObject> _listCardPlaying = turnModel.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.GetComponent<OnhandCardController>().GetListCardPlay(_endModel.lastCards);
                         CenterPlayingCard.GetComponent<CenterCardPlaying>().SetPlayingCard(_endModel.lastCards, _listCardPlaying, turnModel.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.transform.position);
                     }
-                    else
+                    else if (turnModel != null)
                     {
                         CenterPlayingCard.GetComponent<CenterCardPlaying>().SetPlayingCard(_endModel.lastCards, null, turnModel.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.transform.position);
                     }
@@ -398,6 +401,10 @@ public class PlayTienLenController : BaseGamePlayController<IngamePlayerControll
             {
                 EndResultModel _endResult = _endModel.ListPlayerResult[i];
                 UserModel _userModel = _MatchManager.GetPlayerByUid((int)_endResult.uid);
+                if (_userModel == null)
+                {
+                    continue;
+                }
                 _userModel.IsOutGame = _endResult.outGame;
                 _userModel.Money = _endResult.cash;
                 _userModel.PlayerUI.GetComponent<IngamePlayerController>().PlayerThingking(false);
@@ -406,7 +413,7 @@ public class PlayTienLenController : BaseGamePlayController<IngamePlayerControll
                     myPlayer.Money = _userModel.Money;
                     myPlayer.IsOutGame = _userModel.IsOutGame;
                 }
-                if (_userModel.Uid != _endModel.uidWin)
+                if (_userModel.Uid != _endModel.uidWin && winPlayer != null)
                 {
                     ShowCoin(_userModel.PlayerUI.transform.root.gameObject, _userModel.PlayerUI, winPlayer.PlayerUI, new Vector3(30, 70, 0));
                 }
@@ -453,6 +460,10 @@ public class PlayTienLenController : BaseGamePlayController<IngamePlayerControll
             {
                 EndResultModel _endResult = _endModel.ListPlayerResult[i];
                 UserModel _userModel = _MatchManager.GetPlayerByUid((int)_endResult.uid);
+                if (_userModel == null)
+                {
+                    continue;
+                }
                 _userModel.IsOutGame = _endResult.outGame;
                 _userModel.Money = _endResult.cash;
                 _userModel.PlayerUI.GetComponent<IngamePlayerController>().PlayerThingking(false);
@@ -461,7 +472,7 @@ public class PlayTienLenController : BaseGamePlayController<IngamePlayerControll
                     myPlayer.Money = _userModel.Money;
                     myPlayer.IsOutGame = _userModel.IsOutGame;
                 }
-                if (_userModel.Uid != _endModel.uidWin)
+                if (_userModel.Uid != _endModel.uidWin && winPlayer != null)
                 {
                     ShowCoin(_userModel.PlayerUI.transform.root.gameObject, _userModel.PlayerUI, winPlayer.PlayerUI, new Vector3(30, 70, 0));
                 }
