@@ -268,10 +268,10 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 		_MatchManager.curTurnId = nextId;
 		UnityMainThreadDispatcher.Instance().Enqueue(() =>
 	    {
+		    BtnXemBai.GetComponentInChildren<Text>().text = "XEM BÀI";
 	        checkMyTurn(nextId, MaxBet > MinBet);
 
 		    MPSoundManager.getInstance().PlaySound("myturn");
-		    BtnXemBai.GetComponentInChildren<Text>().text = "XEM BÀI";
 		    for (int i = 0; i < ListPlayerUI.Length; i++)
 		    {
 			    ListPlayerUI[i].GetComponent<IngamePlayerController>().PlayerThingking(false);
@@ -449,6 +449,10 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 						long BetMoney = long.Parse(response["e"].ToString());
 
 						UserModel playerTurn = _MatchManager.GetPlayerByUid(uid);
+						if (playerTurn == null)
+						{
+							return;
+						}
 						playerTurn.Money = Money;
 						playerTurn.MoneyBet = BetMoney;
 						long potMoney = long.Parse(response["d"].ToString());
@@ -484,10 +488,13 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 						if (isNewRound)
 						{
 							XiToNewRound(response);
-						    if (SelectCard.activeSelf)
+						    UnityMainThreadDispatcher.Instance().Enqueue(() =>
 						    {
-						        SelectCard.SetActive(false);
-						    }
+						        if (SelectCard.activeSelf)
+						        {
+						            SelectCard.SetActive(false);
+						        }
+						    });
 						}
 						else
 						{
@@ -537,6 +544,10 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 				            UnityMainThreadDispatcher.Instance().Enqueue(() =>
 				            {
 				                UserModel _playerData = _MatchManager.GetPlayerByUid(_endUserData.Uid);
+				                if (_playerData == null)
+				                {
+				                    return;
+				                }
 				                _playerData.Money = _endUserData.Cash;
 				                _playerData.IsOutGame = _endUserData.OutGame;
 				                _playerData.PlayerUI.GetComponent<IngamePlayerController>().UpdateData(_playerData);

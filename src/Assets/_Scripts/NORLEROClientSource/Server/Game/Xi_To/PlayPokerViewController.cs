@@ -219,12 +219,15 @@ public class PlayPokerViewController : BaseGamePlayController<IngamePlayerContro
        {
 
            TotalBet.text = "Tổng: " + MPHelper.FormatMoney(_turnModel.TotalBet);
-           _curPlayer.PlayerUI.GetComponent<IngamePlayerController>().PlayerThingking(false);
-           _curPlayer.MoneyBet = _turnModel.CurBet;
+           if (_curPlayer != null)
+           {
+               _curPlayer.PlayerUI.GetComponent<IngamePlayerController>().PlayerThingking(false);
+               _curPlayer.MoneyBet = _turnModel.CurBet;
 
-           _curPlayer.Money = _turnModel.Cash;
-           _curPlayer.PlayerUI.GetComponent<IngamePlayerController>().UpdateData(_curPlayer);
-           _curPlayer.PlayerUI.GetComponent<IngamePlayerController>().UpdateBetStatus(_turnModel.BetType);
+               _curPlayer.Money = _turnModel.Cash;
+               _curPlayer.PlayerUI.GetComponent<IngamePlayerController>().UpdateData(_curPlayer);
+               _curPlayer.PlayerUI.GetComponent<IngamePlayerController>().UpdateBetStatus(_turnModel.BetType);
+           }
            checkMyTurn(_turnModel.NextID);
            if (_nextPlayer != null)
            {
@@ -369,6 +372,10 @@ public class PlayPokerViewController : BaseGamePlayController<IngamePlayerContro
                                        new Action(() =>
                                        {
                                            UserModel playerUIData = _MatchManager.GetPlayerByUid(_endUserData.Uid);
+                                           if (playerUIData == null)
+                                           {
+                                               return;
+                                           }
                                            playerUIData.Money = _endUserData.Cash;
                                            playerUIData.IsOutGame = _endUserData.OutGame;
                                            playerUIData.PlayerUI.GetComponent<IngamePlayerController>().UpdateData(playerUIData);
