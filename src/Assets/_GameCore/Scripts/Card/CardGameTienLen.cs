@@ -268,13 +268,12 @@ public class CardGameTienLen : CardGame
         UserModel _playerJoined = new UserModel();
         _playerJoined.PasterDataJoined(response);
 
-        if (GetPlayerById(_playerJoined.Uid) != null)
-        {
-            return;
-        }
-
         UnityMainThreadDispatcher.Instance().Enqueue(() =>
         {
+            if (GetPlayerById(_playerJoined.Uid) != null)
+            {
+                return;
+            }
             var playerOutGame = GetPlayerOutGame();
             var script = playerOutGame.GetComponent<CardPlayer>();
             script.InGame(_playerJoined);

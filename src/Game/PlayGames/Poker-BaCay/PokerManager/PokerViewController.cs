@@ -195,8 +195,6 @@ public class PokerViewController : BaseGamePlayController<PokerPlayerControler>
 						_MatchManager.MatchNumb = int.Parse(response["a"].ToString());
 						string Cards = response["b"].ToString();
 						IList MatchPlayerList = (IList)response["d"];
-						_MatchManager.ResortPlayerWithOrder(MatchPlayerList);
-						_MatchManager.IsPlaying = true;
 						int PlayerId = int.Parse(response["e"].ToString());
 						_MatchManager.updateDataPoker(response);
 						MinBet = long.Parse(response["l"].ToString());
@@ -207,6 +205,8 @@ public class PokerViewController : BaseGamePlayController<PokerPlayerControler>
 
 						UnityMainThreadDispatcher.Instance().Enqueue(() =>
 						{
+							_MatchManager.ResortPlayerWithOrder(MatchPlayerList);
+							_MatchManager.IsPlaying = true;
 							resetCardCenter();
 							UpdateMatchStatus(false);
 							for (int i = 0; i < _MatchManager.ListPlayer.Count; i++)
@@ -358,13 +358,12 @@ public class PokerViewController : BaseGamePlayController<PokerPlayerControler>
 										user.PlayerUI.GetComponent<PokerPlayerControler>().OnHandCardView.GetComponent<PokerOnhandCardController>().updateTypeCard(_endUserData.CardType);
 									}                                    
 								}
-
-								_MatchManager.pokerComponent.reset();
 							});
 						}
 
 						UnityMainThreadDispatcher.Instance().Enqueue(() =>
 						{
+							_MatchManager.pokerComponent.reset();
 							StartCoroutine(UpdatePlayerEndMatch());
 							StartCoroutine(ResetMatchUI());
 							BtnXemBai.GetComponentInChildren<Text>().text = "Xem Bài";
