@@ -276,8 +276,8 @@ public class BacayViewController : BaseGamePlayController<BacayPlayControler> {
 				_MatchManager.ResortPlayerWithOrder (_playerList);
 				_MatchManager.IsPlaying = true;
 
-                MinBet = int.Parse (response ["e"].ToString());
-				MaxBet = int.Parse (response ["f"].ToString());
+                MinBet = long.Parse (response ["e"].ToString());
+				MaxBet = long.Parse (response ["f"].ToString());
 
 				IList betMoneyList = (IList)response ["l"];
 
