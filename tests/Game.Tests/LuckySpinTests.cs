@@ -30,7 +30,7 @@ namespace Game.Tests
 
                 string shown = Session.TakeNotification();
                 long prize = new long[] { 50, 100, 200, 300, 500, 1000 }[(int)(wheel.eulerAngles.z % 360 / 60)];
-                Assert.Equal("Bạn đã nhận được " + prize + " Gold. Số dư hiện tại là " + MPHelper.FormatGameMoney(50000 + prize) + " Gold", shown);
+                Assert.Equal("Bạn đã nhận được " + MPHelper.FormatGameMoney(prize) + " Gold. Số dư hiện tại là " + MPHelper.FormatGameMoney(50000 + prize) + " Gold", shown);
                 Assert.Equal(50000 + prize, account.Money);
                 Assert.Equal(MPHelper.FormatGameMoney(50000 + prize), Session.Find<Text>("PlayerMoney").text);
 
