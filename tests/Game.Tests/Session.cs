@@ -20,6 +20,9 @@ namespace Game.Tests
 
         private readonly TextWriter console = Console.Out;
 
+        // What Console.Out writes through: one writer at a time, and Output reads under the same lock.
+        private readonly TextWriter synchronizedOutput;
+
         public Session(bool withServer = true)
         {
             Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
@@ -31,7 +34,8 @@ namespace Game.Tests
                 Server = new GameServer.Server();
                 Server.Start();
             }
-            Console.SetOut(TextWriter.Synchronized(new Tee(output, console)));
+            synchronizedOutput = TextWriter.Synchronized(new Tee(output, console));
+            Console.SetOut(synchronizedOutput);
         }
 
         // A new start of the program (its saved settings stay): the engine and the statics of the last run are gone.
@@ -60,7 +64,13 @@ namespace Game.Tests
         // Everything the client printed (Debug.Log) so far.
         public string Output
         {
-            get { return output.ToString(); }
+            get
+            {
+                lock (synchronizedOutput)
+                {
+                    return output.ToString();
+                }
+            }
         }
 
         public void Dispose()
