@@ -48,12 +48,7 @@ namespace Game.Tests
         {
             using (Session session = new Session())
             {
-                GameServer.Account account = session.LogInToHome("hoa");
-                account.SpinDay = DateTime.Today;
-                account.SpinsLeft = 100;
-                Player.Execute("HomeScene OutGameAction 6");
-                session.WaitForScene("LuckySpinScene");
-                Assert.True(Player.RunUntil(() => Session.Find<TextMesh>("txtNumbSpin").text == "100", 5));
+                OpenWithSpins(session, "hoa", 100);
                 for (int i = 0; i < 100; i++)
                 {
                     Player.Execute("LuckySpinScene startSpin");
@@ -69,12 +64,7 @@ namespace Game.Tests
         {
             using (Session session = new Session())
             {
-                GameServer.Account account = session.LogInToHome("minh");
-                account.SpinDay = DateTime.Today;
-                account.SpinsLeft = 1;
-                Player.Execute("HomeScene OutGameAction 6");
-                session.WaitForScene("LuckySpinScene");
-                Assert.True(Player.RunUntil(() => Session.Find<TextMesh>("txtNumbSpin").text == "1", 5));
+                GameServer.Account account = OpenWithSpins(session, "minh", 1);
 
                 Player.Execute("LuckySpinScene startSpin");
                 account.SpinsLeft = 0;
@@ -89,6 +79,18 @@ namespace Game.Tests
                 Player.Run(0.5f);
                 Assert.Equal(stopped, wheel.eulerAngles.z);
             }
+        }
+
+        // Logs in with the day's spins set and opens the lucky spin, which shows them.
+        private static GameServer.Account OpenWithSpins(Session session, string name, int spins)
+        {
+            GameServer.Account account = session.LogInToHome(name);
+            account.SpinDay = DateTime.Today;
+            account.SpinsLeft = spins;
+            Player.Execute("HomeScene OutGameAction 6");
+            session.WaitForScene("LuckySpinScene");
+            Assert.True(Player.RunUntil(() => Session.Find<TextMesh>("txtNumbSpin").text == spins.ToString(), 5));
+            return account;
         }
     }
 }
