@@ -70,9 +70,9 @@ namespace GameServer
         public static void RegisterAll(Server server, Dispatcher dispatcher)
         {
             Table.Deals[10] = Table.Deals[17] = (s, table) => Of(s, table).Start();
-            Func<Connection, Request, Reply> join = dispatcher.HandlerOf(59);
+            Func<Connection, Request, Reply> join = dispatcher.HandlerOf(RoomHandlers.JoinRoom);
             Func<Connection, Request, Reply> play = dispatcher.HandlerOf(4);
-            dispatcher.Register(59, (connection, request) => Joined(server, connection.Account, join(connection, request)));
+            dispatcher.Register(RoomHandlers.JoinRoom, (connection, request) => Joined(server, connection.Account, join(connection, request)));
             dispatcher.Register(4, (connection, request) => Act(server, connection, 4, (game, account) =>
                 game.Bet(account, int.Parse(request.Get("a").Split('#').Last())), play, request));
             dispatcher.Register(78, (connection, request) => Act(server, connection, 78, (game, account) =>

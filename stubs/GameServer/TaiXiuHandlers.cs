@@ -43,10 +43,10 @@ namespace GameServer
         // A join of another game, and a leave or chat of someone not in the round, go on to the handler registered before.
         public void RegisterAll(Dispatcher dispatcher)
         {
-            Func<Connection, Request, Reply> join = dispatcher.HandlerOf(59);
+            Func<Connection, Request, Reply> join = dispatcher.HandlerOf(RoomHandlers.JoinRoom);
             Func<Connection, Request, Reply> leave = dispatcher.HandlerOf(6);
             Func<Connection, Request, Reply> chat = dispatcher.HandlerOf(92);
-            dispatcher.Register(59, (connection, request) => request.Get("a") == GameId ? Join(connection, request) : join(connection, request));
+            dispatcher.Register(RoomHandlers.JoinRoom, (connection, request) => request.Get("a") == GameId ? Join(connection, request) : join(connection, request));
             dispatcher.Register(6, (connection, request) => InRound(connection) ? Leave(connection, request) : leave(connection, request));
             dispatcher.Register(92, (connection, request) => InRound(connection) ? Chat(connection, request) : chat(connection, request));
             dispatcher.Register(88, Bet);
@@ -76,7 +76,7 @@ namespace GameServer
                     thread.Name = "GameServer tai xiu";
                     thread.Start();
                 }
-                Reply reply = Reply.Ok(59)
+                Reply reply = Reply.Ok(RoomHandlers.JoinRoom)
                     .Set("8", TableId)
                     .Set("e", betting ? 2 : 1)
                     .Set("a", Side(1))
