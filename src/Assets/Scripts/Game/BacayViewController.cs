@@ -270,8 +270,7 @@ public class BacayViewController : BaseGamePlayController<BacayPlayControler> {
 			Task.Run(()=> {
 				isFinishUpdateEndMatch = false;
 				_MatchManager.MatchNumb = int.Parse(response ["a"].ToString());
-				string myCards = response["b"].ToString();
-				myCard = myCards;
+				myCard = response["b"].ToString();
 				IList _playerList = (IList)response ["d"];
 				_MatchManager.ResortPlayerWithOrder (_playerList);
 				_MatchManager.IsPlaying = true;

@@ -76,8 +76,7 @@ public class CardTypeComponent : MonoBehaviour {
                 break;
         }
         
-        Sprite _Sprite = Resources.Load(path, typeof(Sprite)) as Sprite;
-        ImgCardType.sprite = _Sprite;
+        ImgCardType.sprite = Resources.Load(path, typeof(Sprite)) as Sprite;
     }
 
 

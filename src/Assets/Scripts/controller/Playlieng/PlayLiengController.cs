@@ -298,8 +298,7 @@ public class PlayLiengController : BaseGamePlayController<IngamePlayerController
     public override void pasterDataResponse(IDictionary response)
     {
         base.pasterDataResponse(response);
-        var status = response["9"];
-        if (status == null)
+        if (response["9"] == null)
         {
             return;
         }

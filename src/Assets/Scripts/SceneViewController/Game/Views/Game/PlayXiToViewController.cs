@@ -412,8 +412,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 					long potMoney = long.Parse(response["c"].ToString());
 					string cards = response["b"].ToString();
 					
-					IList tmpList = (IList)response["d"];
-					_MatchManager.ResortPlayerWithOrder(tmpList);
+					_MatchManager.ResortPlayerWithOrder((IList)response["d"]);
 
 					_MatchManager.IsPlaying = true;
 
