@@ -30,7 +30,7 @@ public class CardTypeComponent : MonoBehaviour {
         switch (type)
         {
             case CARD_BAI_CAO:
-                if (BaseGameController.appConfig.gameID == 2)
+                if (BaseGameController.appConfig.gameID == (int)MPGameId.XITO)
                 {
 					path = "Win52/text_mau_thau";
                 }

@@ -405,7 +405,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 		}
 		switch (int.Parse(_pre))
 		{
-			case (3)://GAME_START_3-- rải lần 1
+			case (int)GameResquest.PLAY_GAME_RESULT://GAME_START_3-- rải lần 1
 				Task.Run(() =>
 				{
 					_MatchManager.MatchNumb = int.Parse(response["a"].ToString());
@@ -434,7 +434,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 				    });
 				});
 				break;
-			case (4)://GAME_START_4-- rải lần 2
+			case (int)GameResquest.JOIN_TURN://GAME_START_4-- rải lần 2
 				Task.Run(() =>
 				{
 					bool cardVisible = short.Parse(response["k"].ToString()) == 1;
@@ -502,7 +502,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 					}
 				});
 				break;
-			case (5)://GAME_END
+			case (int)GameResquest.MATCH_END://GAME_END
 				UnityMainThreadDispatcher.Instance().Enqueue(() =>
 				{
 					for (int i = 0; i < _MatchManager.ListPlayer.Count; i++)
