@@ -339,10 +339,10 @@ public class PlayLiengController : BaseGamePlayController<IngamePlayerController
                     IList _listPlayerStart = (IList)response["l"];//Mang list danh sach nguoi duoc phep choi
                     for (int i = 0; i < _listPlayerStart.Count; i++)
                     {
-                        IDictionary _PlayerStartDataInspector = (IDictionary)_listPlayerStart[i];
+                        IDictionary _playerStartData = (IDictionary)_listPlayerStart[i];
 
-                        int playerUid = int.Parse(_PlayerStartDataInspector["3"].ToString());
-                        long playerMoney = long.Parse(_PlayerStartDataInspector["5"].ToString());
+                        int playerUid = int.Parse(_playerStartData["3"].ToString());
+                        long playerMoney = long.Parse(_playerStartData["5"].ToString());
 
                         UserModel player = _MatchManager.GetPlayerByUid(playerUid);
                         if (player != null)

@@ -381,7 +381,7 @@ public class PokerViewController : BaseGamePlayController<PokerPlayerControler>
 						MinBet = long.Parse(response["e"].ToString());
 						MaxBet = long.Parse(response["f"].ToString());
 
-						long TotalBet = long.Parse(response["g"].ToString());
+						long potMoney = long.Parse(response["g"].ToString());
 
 						UserModel playerTurn = _MatchManager.GetPlayerByUid(PlayerId);
 
@@ -392,7 +392,7 @@ public class PokerViewController : BaseGamePlayController<PokerPlayerControler>
 							UpdateMyPlayerStatus();
 							checkMyTurn(playerTurn, MaxBet > MinBet);
 							resetRoundBetView();
-							updateTotalBet(TotalBet, true);
+							updateTotalBet(potMoney, true);
 							ResetBetTypeWithRound();
 						});
 					});

@@ -38,7 +38,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 			yield return false;
 		}
 
-		int temd = 0;
+		int cardsLength = 0;
 
 		if (!_MatchManager.IsPlaying)
 		{
@@ -110,7 +110,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 						{
 							_userData.Cards = "-1#-1";
 						}
-						temd = _userData.Cards.Length;
+						cardsLength = _userData.Cards.Length;
 						if (_userData.IsFold)
 						{
 							string[] separators = new string[] { "#" };
@@ -142,7 +142,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 					}
 				}
 			}
-			MPSoundManager.getInstance().PlaySound("cardPlace1", temd, .2f);
+			MPSoundManager.getInstance().PlaySound("cardPlace1", cardsLength, .2f);
 		}
 		if (listRespone.Count > 0)
 		{
@@ -397,13 +397,13 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 		{
 			return;
 		}
-		string _pre = response["0"].ToString();
+		string _commandCode = response["0"].ToString();
 		int _retVal = Convert.ToInt32(response["9"].ToString());
 		if (_retVal == 0)
 		{
 			return;
 		}
-		switch (int.Parse(_pre))
+		switch (int.Parse(_commandCode))
 		{
 			case (int)GameResquest.PLAY_GAME_RESULT://GAME_START_3-- rải lần 1
 				Task.Run(() =>
