@@ -38,7 +38,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 			yield return false;
 		}
 
-		int temd = 0;
+		int cardsLength = 0;
 
 		if (!_MatchManager.IsPlaying)
 		{
@@ -110,7 +110,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 						{
 							_userData.Cards = "-1#-1";
 						}
-						temd = _userData.Cards.Length;
+						cardsLength = _userData.Cards.Length;
 						if (_userData.IsFold)
 						{
 							string[] separators = new string[] { "#" };
@@ -142,7 +142,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 					}
 				}
 			}
-			MPSoundManager.getInstance().PlaySound("cardPlace1", temd, .2f);
+			MPSoundManager.getInstance().PlaySound("cardPlace1", cardsLength, .2f);
 		}
 		if (listRespone.Count > 0)
 		{
@@ -397,23 +397,22 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 		{
 			return;
 		}
-		string _pre = response["0"].ToString();
+		string _commandCode = response["0"].ToString();
 		int _retVal = Convert.ToInt32(response["9"].ToString());
 		if (_retVal == 0)
 		{
 			return;
 		}
-		switch (int.Parse(_pre))
+		switch (int.Parse(_commandCode))
 		{
-			case (3)://GAME_START_3-- rải lần 1
+			case (int)GameResquest.PLAY_GAME_RESULT://GAME_START_3-- rải lần 1
 				Task.Run(() =>
 				{
 					_MatchManager.MatchNumb = int.Parse(response["a"].ToString());
 					long potMoney = long.Parse(response["c"].ToString());
 					string cards = response["b"].ToString();
 					
-					IList tmpList = (IList)response["d"];
-					_MatchManager.ResortPlayerWithOrder(tmpList);
+					_MatchManager.ResortPlayerWithOrder((IList)response["d"]);
 
 					_MatchManager.IsPlaying = true;
 
@@ -435,7 +434,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 				    });
 				});
 				break;
-			case (4)://GAME_START_4-- rải lần 2
+			case (int)GameResquest.JOIN_TURN://GAME_START_4-- rải lần 2
 				Task.Run(() =>
 				{
 					bool cardVisible = short.Parse(response["k"].ToString()) == 1;
@@ -503,7 +502,7 @@ public class PlayXiToViewController : BaseGamePlayController<IngamePlayerControl
 					}
 				});
 				break;
-			case (5)://GAME_END
+			case (int)GameResquest.MATCH_END://GAME_END
 				UnityMainThreadDispatcher.Instance().Enqueue(() =>
 				{
 					for (int i = 0; i < _MatchManager.ListPlayer.Count; i++)
