@@ -301,13 +301,13 @@ public class CardGameTienLen : CardGame
                 {
                     return;
                 }
-                var s1 = newOwner.GetComponent<CardPlayer>();
-                var s2 = outOwner.GetComponent<CardPlayer>();
+                var newOwnerScript = newOwner.GetComponent<CardPlayer>();
+                var outOwnerScript = outOwner.GetComponent<CardPlayer>();
 
-                s2.ImgCrown.SetActive(false);
-                s2.ImgReady.SetActive(false);
+                outOwnerScript.ImgCrown.SetActive(false);
+                outOwnerScript.ImgReady.SetActive(false);
 
-                if (s2.Id == MyCardPlayer.Id)
+                if (outOwnerScript.Id == MyCardPlayer.Id)
                 {
                     showNotificationmsg("Bạn đã mất quyền " + textTemp + " vì không bắt đầu trận đấu.");
                     if (isPlaying == false)
@@ -316,23 +316,23 @@ public class CardGameTienLen : CardGame
                     }
                 }
 
-                if (s1.Id == MyCardPlayer.Id && MyCardPlayer.ImgCrown.activeSelf == false)
+                if (newOwnerScript.Id == MyCardPlayer.Id && MyCardPlayer.ImgCrown.activeSelf == false)
                 {
                     showNotificationmsg("Bạn trở thành " + textTemp + " mới.");
-                    s1.ImgCrown.SetActive(true);
+                    newOwnerScript.ImgCrown.SetActive(true);
                     if (isPlaying == false)
                     {
                         BeforeStart();
                     }
                 }
-                else if (s1.Id != currentOwnerId)
+                else if (newOwnerScript.Id != currentOwnerId)
                 {
-                    ShowNotificatonOnGame("Người chơi " + s1.UserName + " đã trở thành " + textTemp + ".");
+                    ShowNotificatonOnGame("Người chơi " + newOwnerScript.UserName + " đã trở thành " + textTemp + ".");
                 }
 
-                s1.ImgCrown.SetActive(true);
-                s1.ImgReady.SetActive(true);
-                currentOwnerId = s1.Id;
+                newOwnerScript.ImgCrown.SetActive(true);
+                newOwnerScript.ImgReady.SetActive(true);
+                currentOwnerId = newOwnerScript.Id;
             }
             else
             {

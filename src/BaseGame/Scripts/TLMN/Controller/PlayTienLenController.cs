@@ -128,14 +128,14 @@ public class PlayTienLenController : BaseGamePlayController<IngamePlayerControll
     public void DanhAction()
     {
         UserModel _myPlayer = _MatchManager.GetPlayerByUid(myPlayer.Uid);
-        string _list = _myPlayer.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.GetComponent<OnhandCardController>().GetListCardSelect();
-        if(_list.Length == 0)
+        string cards = _myPlayer.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.GetComponent<OnhandCardController>().GetListCardSelect();
+        if(cards.Length == 0)
         {
             return;
         }
         sendData = true;
         StartCoroutine(TienLenShowLoading("Đánh bài"));
-        UDPConnection.getInstance().sendRequest(RequestDataModel.PlayerPlayCard(_MatchManager.Match_id, _list, false));
+        UDPConnection.getInstance().sendRequest(RequestDataModel.PlayerPlayCard(_MatchManager.Match_id, cards, false));
     }
 
     public void BoLuotAction()
@@ -369,15 +369,15 @@ public class PlayTienLenController : BaseGamePlayController<IngamePlayerControll
             {
                 if (_endModel.uidTurn > 0)
                 {
-                    UserModel turnModel = _MatchManager.GetPlayerByUid((int)_endModel.uidTurn);
+                    UserModel turnPlayer = _MatchManager.GetPlayerByUid((int)_endModel.uidTurn);
                     if(_endModel.uidTurn == myPlayer.Uid)
                     {
-                        List<GameObject> _listCardPlaying = turnModel.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.GetComponent<OnhandCardController>().GetListCardPlay(_endModel.lastCards);
-                        CenterPlayingCard.GetComponent<CenterCardPlaying>().SetPlayingCard(_endModel.lastCards, _listCardPlaying, turnModel.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.transform.position);
+                        List<GameObject> _listCardPlaying = turnPlayer.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.GetComponent<OnhandCardController>().GetListCardPlay(_endModel.lastCards);
+                        CenterPlayingCard.GetComponent<CenterCardPlaying>().SetPlayingCard(_endModel.lastCards, _listCardPlaying, turnPlayer.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.transform.position);
                     }
-                    else if (turnModel != null)
+                    else if (turnPlayer != null)
                     {
-                        CenterPlayingCard.GetComponent<CenterCardPlaying>().SetPlayingCard(_endModel.lastCards, null, turnModel.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.transform.position);
+                        CenterPlayingCard.GetComponent<CenterCardPlaying>().SetPlayingCard(_endModel.lastCards, null, turnPlayer.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.transform.position);
                     }
                 }
                 else
