@@ -369,7 +369,7 @@ public class PlayTienLenController : BaseGamePlayController<IngamePlayerControll
             {
                 if (_endModel.uidTurn > 0)
                 {
-                    UserModel turnPlayer = _MatchManager.GetPlayerByUid((int)_endModel.uidTurn);
+                    UserModel turnPlayer = _MatchManager.GetPlayerByUid(_endModel.uidTurn);
                     if(_endModel.uidTurn == myPlayer.Uid)
                     {
                         List<GameObject> _listCardPlaying = turnPlayer.PlayerUI.GetComponent<IngamePlayerController>().OnHandCardView.GetComponent<OnhandCardController>().GetListCardPlay(_endModel.lastCards);
