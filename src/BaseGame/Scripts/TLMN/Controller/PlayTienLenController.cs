@@ -502,7 +502,7 @@ public class PlayTienLenController : BaseGamePlayController<IngamePlayerControll
                     }
                 }
                 _userModel.PlayerUI.GetComponent<IngamePlayerController>().PlayerChat(_endResult.note);
-                if (_MatchManager.GameId != 8)
+                if (_MatchManager.GameId != (int)MPGameId.TLMN)
                 {
                     _userModel.PlayerUI.GetComponent<IngamePlayerController>().EndgameStatus(_endResult.money);
                 }
