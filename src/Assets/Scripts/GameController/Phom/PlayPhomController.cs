@@ -52,10 +52,10 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
     private bool isAnBai;
     public static bool isHaBai;
     public static bool isGuiBai;
-    public static bool fistHaBai;
+    public static bool firstHaBai;
     private bool sendData;
 
-    private GameObject _cardTemd;
+    private GameObject _cardCanEat;
 
     // Use this for initialization
     protected override void Start () {
@@ -156,7 +156,7 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
                     {
                         curPlayerStatus = PhomStatus.Habai;
                         isHaBai = true;
-                        fistHaBai = true;
+                        firstHaBai = true;
                     }
                     else if(_MatchManager.phomComponent.phomStatus == 4)
                     {
@@ -232,7 +232,7 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
 
     void UpdatePhomPlayerStatus()
     {
-        fistHaBai = false;
+        firstHaBai = false;
         switch (curPlayerStatus)
         {
             case PhomStatus.BocBai:
@@ -274,7 +274,7 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
                 BtnHaBai.SetActive(isHaBai);
                 BtnU.SetActive(isU);
                 BtnGuiBai.SetActive(isGuiBai);
-                fistHaBai = isHaBai;
+                firstHaBai = isHaBai;
                 break;
             case PhomStatus.Habai:
                 BtnAn.SetActive(false);
@@ -283,7 +283,7 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
                 BtnHaBai.SetActive(true);
                 BtnU.SetActive(isU);
                 BtnGuiBai.SetActive(false);
-                fistHaBai = isHaBai;
+                firstHaBai = isHaBai;
                 break;
             case PhomStatus.NgoiXem:
                 BtnAn.SetActive(false);
@@ -312,17 +312,17 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
             return;
         }
 
-        string V = response["0"].ToString();
+        string code = response["0"].ToString();
         int errorCode = int.Parse(response["9"].ToString());
         if(errorCode == 0)
         {
             this.sendData = false;
             return;
         }
-        if(int.Parse(V) != 0){
+        if(int.Parse(code) != 0){
             this.sendData = false;
         }
-        switch (int.Parse(V))
+        switch (int.Parse(code))
         {
             //Bắt đầu ván mới
             case 3:
@@ -400,10 +400,10 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
                             currPlayerTurn.PlayerUI.GetComponent<PhomPlayerController>().PlayerThingking(false);
                             nextPlayer.PlayerUI.GetComponent<PhomPlayerController>().PlayerBocBaiTimer();
 
-                            if(_cardTemd != null)
+                            if(_cardCanEat != null)
                             {
-                                _cardTemd.GetComponent<PhomCardController>().ShowAnimationCanEat(false);
-                                _cardTemd = null;
+                                _cardCanEat.GetComponent<PhomCardController>().ShowAnimationCanEat(false);
+                                _cardCanEat = null;
                             }
                             GameObject cardPlay;
                             if (curID == BaseGameController.myPlayer.Uid)
@@ -439,7 +439,7 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
                                 curPlayerStatus = PhomStatus.BocBai;
                                 if(canEat == 1) {
                                    cardPlay.GetComponent<PhomCardController>().ShowAnimationCanEat(true);
-                                    _cardTemd = cardPlay;
+                                    _cardCanEat = cardPlay;
                                 }
                                 isAnBai = (canEat == 1);
                             }
@@ -462,10 +462,10 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
                     {
                         StartCoroutine(BocBaiAnylytics(_bocbaiModel));
                         this.ImgBoBai.GetComponentInChildren<Text>().text = _bocbaiModel.cardRemain.ToString("00");
-                        if(_cardTemd != null)
+                        if(_cardCanEat != null)
                         {
-                            _cardTemd.GetComponent<PhomCardController>().ShowAnimationCanEat(false);
-                            _cardTemd = null;
+                            _cardCanEat.GetComponent<PhomCardController>().ShowAnimationCanEat(false);
+                            _cardCanEat = null;
                         }
 
                     });
@@ -482,10 +482,10 @@ public class PlayPhomController : BaseGamePlayController<IngamePlayerController>
 
                     UnityMainThreadDispatcher.Instance().Enqueue(() =>
                     {
-                        if(_cardTemd != null)
+                        if(_cardCanEat != null)
                         {
-                            _cardTemd.GetComponent<PhomCardController>().ShowAnimationCanEat(false);
-                            _cardTemd = null;
+                            _cardCanEat.GetComponent<PhomCardController>().ShowAnimationCanEat(false);
+                            _cardCanEat = null;
                         }
                         StartCoroutine(AnBaiAnylytics(_phomAnBai));
 
