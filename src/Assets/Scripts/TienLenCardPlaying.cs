@@ -27,7 +27,7 @@ public class TienLenCardPlaying : MonoBehaviour
         }, StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < array.Length; i++)
         {
-            GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.Card, this.Card.transform.position, Quaternion.identity);
+            GameObject gameObject = UnityEngine.Object.Instantiate(this.Card, this.Card.transform.position, Quaternion.identity);
             gameObject.transform.SetParent(base.gameObject.transform);
             gameObject.SetActive(true);
             gameObject.GetComponent<CardController>().OpenCard(array[i]);
