@@ -35,13 +35,11 @@ public class TienLenCardPlaying : MonoBehaviour
             this.ListCard.Add(gameObject);
             if (i == 0)
             {
-                TweenRotation component = TweenRotation.Begin(gameObject, 0.2f, Quaternion.Euler(new Vector3(0f, 0f, 10f)));
-                component.onFinished.Clear();
+                TweenRotation.Begin(gameObject, 0.2f, Quaternion.Euler(new Vector3(0f, 0f, 10f))).onFinished.Clear();
             }
             else if (i > 0 && i % 2 == 0)
             {
-                TweenRotation component2 = TweenRotation.Begin(gameObject, 0.2f, Quaternion.Euler(new Vector3(0f, 0f, -10f)));
-                component2.onFinished.Clear();
+                TweenRotation.Begin(gameObject, 0.2f, Quaternion.Euler(new Vector3(0f, 0f, -10f))).onFinished.Clear();
             }
         }
     }
@@ -50,8 +48,7 @@ public class TienLenCardPlaying : MonoBehaviour
     {
         for (int i = 0; i < this.ListCard.Count; i++)
         {
-            GameObject gameObject = this.ListCard[i];
-            gameObject.GetComponent<CardController>().FadeCard();
+            this.ListCard[i].GetComponent<CardController>().FadeCard();
         }
     }
 }
