@@ -21,25 +21,25 @@ public class TienLenCardPlaying : MonoBehaviour
 
     public void setCardPlaying(string cardsValue)
     {
-        string[] array = cardsValue.Split(new string[]
+        string[] cards = cardsValue.Split(new string[]
         {
             "#"
         }, StringSplitOptions.RemoveEmptyEntries);
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < cards.Length; i++)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate(this.Card, this.Card.transform.position, Quaternion.identity);
-            gameObject.transform.SetParent(base.gameObject.transform);
-            gameObject.SetActive(true);
-            gameObject.GetComponent<CardController>().OpenCard(array[i]);
-            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            this.ListCard.Add(gameObject);
+            GameObject newCard = UnityEngine.Object.Instantiate(this.Card, this.Card.transform.position, Quaternion.identity);
+            newCard.transform.SetParent(base.gameObject.transform);
+            newCard.SetActive(true);
+            newCard.GetComponent<CardController>().OpenCard(cards[i]);
+            newCard.transform.localScale = new Vector3(1f, 1f, 1f);
+            this.ListCard.Add(newCard);
             if (i == 0)
             {
-                TweenRotation.Begin(gameObject, 0.2f, Quaternion.Euler(new Vector3(0f, 0f, 10f))).onFinished.Clear();
+                TweenRotation.Begin(newCard, 0.2f, Quaternion.Euler(new Vector3(0f, 0f, 10f))).onFinished.Clear();
             }
             else if (i > 0 && i % 2 == 0)
             {
-                TweenRotation.Begin(gameObject, 0.2f, Quaternion.Euler(new Vector3(0f, 0f, -10f))).onFinished.Clear();
+                TweenRotation.Begin(newCard, 0.2f, Quaternion.Euler(new Vector3(0f, 0f, -10f))).onFinished.Clear();
             }
         }
     }
