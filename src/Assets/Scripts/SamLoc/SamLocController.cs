@@ -605,8 +605,8 @@ public class SamLocController : BaseGamePlayController<IngamePlayerController>
 		
 		UpdateMyPlayerStatus();
 		
-		string[] splitter1 = new string[] { "#" };
-		string[] cardArray = _turnModel.cards.Split(splitter1, StringSplitOptions.RemoveEmptyEntries);
+		string[] splitter = new string[] { "#" };
+		string[] cardArray = _turnModel.cards.Split(splitter, StringSplitOptions.RemoveEmptyEntries);
 		
 		if(numbCurrCard<cardArray.Length )
 		{
