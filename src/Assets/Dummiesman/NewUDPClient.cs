@@ -26,7 +26,7 @@ public class UDPConnection : MonoBehaviour
         return instance;
     }
 
-	private DefaultClientTCP _crossUDP;
+	private DefaultClientTCP _tcpClient;
 	
 	private readonly object _locker = new object();
 
@@ -43,9 +43,9 @@ public class UDPConnection : MonoBehaviour
 	{
 	}
 
-    public void setGameController(BaseGameController gameControllers)
+    public void setGameController(BaseGameController gameController)
     {
-        this.gameController = gameControllers;
+        this.gameController = gameController;
     }
 
     public BaseGameController getGameController()
@@ -53,15 +53,15 @@ public class UDPConnection : MonoBehaviour
         return this.gameController;
     }
 
-	private IEnumerator connectToserver2()
+	private IEnumerator connectToserverCoroutine()
 	{
 
-		_crossUDP = new DefaultClientTCP();
-        _crossUDP.Connect(myHost, myPort);
+		_tcpClient = new DefaultClientTCP();
+        _tcpClient.Connect(myHost, myPort);
 
         yield return null;
 
-        if(_crossUDP.Connected){
+        if(_tcpClient.Connected){
             Debug.Log("Connection Established");
         } else {
             Debug.Log("error connect");
@@ -70,35 +70,35 @@ public class UDPConnection : MonoBehaviour
 
 
     public void connectToserver(){
-        StartCoroutine(connectToserver2());
+        StartCoroutine(connectToserverCoroutine());
     }
 
-	public void sendRequest(JSONObject theLine)
+	public void sendRequest(JSONObject request)
 	{
 		lock (_locker)
 		{
-			if (_crossUDP == null || !_crossUDP.Connected)
+			if (_tcpClient == null || !_tcpClient.Connected)
 			{
 				connectToserver();
 			}
-			JSONObject testar = new JSONObject(JSONObject.Type.ARRAY);
+			JSONObject requests = new JSONObject(JSONObject.Type.ARRAY);
 
 			List<JSONObject> _messages = new List<JSONObject>();
 			lock (_locker)
 			{
-				_messages.Add(theLine);
+				_messages.Add(request);
 			}
 			foreach (JSONObject _msg in _messages)
 			{
-				testar.Add(_msg);
+				requests.Add(_msg);
 			}
 			
 			JSONObject dta = new JSONObject(JSONObject.Type.OBJECT);
-			dta.AddField("req", testar);
+			dta.AddField("req", requests);
 			string str = dta.ToString();
             MPHelper.DebugLog("send data : " + str);
-			byte[] junkData = SYSAZAClientUtil.packRequest(str);
-            _crossUDP.Send(junkData, junkData.Length, null);
+			byte[] frame = SYSAZAClientUtil.packRequest(str);
+            _tcpClient.Send(frame, frame.Length, null);
         }
 	}
 
@@ -119,9 +119,9 @@ public class UDPConnection : MonoBehaviour
         {
             lock (_readLocker)
             {
-                if (_crossUDP != null)
+                if (_tcpClient != null)
                 {
-                    _crossUDP.Close();
+                    _tcpClient.Close();
                 }
                 _received.Clear();
                 isLogged = false;
@@ -133,12 +133,12 @@ public class UDPConnection : MonoBehaviour
     {
         lock (_readLocker)
         {
-            if (_crossUDP == null || !_crossUDP.Connected || _crossUDP.Available == 0)
+            if (_tcpClient == null || !_tcpClient.Connected || _tcpClient.Available == 0)
             {
                 return;
             }
-            byte[] buffer = new byte[_crossUDP.Available];
-            int count = _crossUDP.GetStream().Read(buffer, 0, buffer.Length);
+            byte[] buffer = new byte[_tcpClient.Available];
+            int count = _tcpClient.GetStream().Read(buffer, 0, buffer.Length);
             for (int i = 0; i < count; i++)
             {
                 _received.Add(buffer[i]);
