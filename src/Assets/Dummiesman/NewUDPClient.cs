@@ -190,363 +190,363 @@ public class RequestDataModel
     public static int VERSION = 1;
     public static JSONObject loginData(string userName, string pass)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 1);
-        testar.AddField("a", userName);
-        testar.AddField("c", pass);
-        testar.AddField("e", BaseGameController.appConfig.ClientType);
-        testar.AddField("b", BaseGameController.appConfig.PartnerID);
-        testar.AddField("f", 0);
-        testar.AddField("d", BaseGameController.appConfig.Version.ToString());
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 1);
+        request.AddField("a", userName);
+        request.AddField("c", pass);
+        request.AddField("e", BaseGameController.appConfig.ClientType);
+        request.AddField("b", BaseGameController.appConfig.PartnerID);
+        request.AddField("f", 0);
+        request.AddField("d", BaseGameController.appConfig.Version.ToString());
         string mTime = System.DateTime.Now.Ticks.ToString();
         string mkey = SYSAZAClientUtil.HashSHA1(mTime + "YOUR_SECRET_KEY" + BaseGameController.appConfig.DeviceId);
-        testar.AddField("s", mkey);
-        testar.AddField("t", mTime);
-        return testar;
+        request.AddField("s", mkey);
+        request.AddField("t", mTime);
+        return request;
     }
 
     public static JSONObject loginWithOpenID(string openID, string name)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 1);
-        testar.AddField("e", BaseGameController.appConfig.ClientType);
-        testar.AddField("b", BaseGameController.appConfig.PartnerID);
-        testar.AddField("f", 1);
-        testar.AddField("h", BaseGameController.appConfig.DeviceId);
-        testar.AddField("d", Application.version);
-        testar.AddField("g", openID);
-        testar.AddField("a", name);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 1);
+        request.AddField("e", BaseGameController.appConfig.ClientType);
+        request.AddField("b", BaseGameController.appConfig.PartnerID);
+        request.AddField("f", 1);
+        request.AddField("h", BaseGameController.appConfig.DeviceId);
+        request.AddField("d", Application.version);
+        request.AddField("g", openID);
+        request.AddField("a", name);
         string mTime = System.DateTime.Now.Ticks.ToString();
         string mkey = SYSAZAClientUtil.HashSHA1(mTime + "YOUR_SECRET_KEY" + BaseGameController.appConfig.DeviceId);
-        testar.AddField("s", mkey);
-        testar.AddField("t", mTime);
-        return testar;
+        request.AddField("s", mkey);
+        request.AddField("t", mTime);
+        return request;
     }
 
     public static JSONObject QuickPlayLogin(string userName, string pass, bool quickPlay)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 1);
-        testar.AddField("e", BaseGameController.appConfig.ClientType);
-        testar.AddField("b", BaseGameController.appConfig.PartnerID);
-        testar.AddField("f", 3);
-        testar.AddField("h", SystemInfo.deviceUniqueIdentifier);
-        testar.AddField("d", BaseGameController.appConfig.Version.ToString());
-        testar.AddField("g", BaseGameController.appConfig.DeviceId);
-        testar.AddField("i", BaseGameController.appConfig.CapCha);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 1);
+        request.AddField("e", BaseGameController.appConfig.ClientType);
+        request.AddField("b", BaseGameController.appConfig.PartnerID);
+        request.AddField("f", 3);
+        request.AddField("h", SystemInfo.deviceUniqueIdentifier);
+        request.AddField("d", BaseGameController.appConfig.Version.ToString());
+        request.AddField("g", BaseGameController.appConfig.DeviceId);
+        request.AddField("i", BaseGameController.appConfig.CapCha);
         string mTime = System.DateTime.Now.Ticks.ToString();
         string mkey = SYSAZAClientUtil.HashSHA1(mTime + "YOUR_SECRET_KEY" + BaseGameController.appConfig.DeviceId);
-        testar.AddField("s", mkey);
-        testar.AddField("t", mTime);
-        return testar;
+        request.AddField("s", mkey);
+        request.AddField("t", mTime);
+        return request;
     }
 
     public static JSONObject RegisterAccount(string userName, string pass)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 2);
-        testar.AddField("a", userName);
-        testar.AddField("b", pass);
-        testar.AddField("c", BaseGameController.appConfig.ClientType);
-        testar.AddField("d", BaseGameController.appConfig.PartnerID);
-        testar.AddField("e", BaseGameController.appConfig.DeviceId);
-        testar.AddField("f", BaseGameController.appConfig.Version.ToString());
-        testar.AddField("g", BaseGameController.appConfig.CapCha);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 2);
+        request.AddField("a", userName);
+        request.AddField("b", pass);
+        request.AddField("c", BaseGameController.appConfig.ClientType);
+        request.AddField("d", BaseGameController.appConfig.PartnerID);
+        request.AddField("e", BaseGameController.appConfig.DeviceId);
+        request.AddField("f", BaseGameController.appConfig.Version.ToString());
+        request.AddField("g", BaseGameController.appConfig.CapCha);
         string mTime = System.DateTime.Now.Ticks.ToString();
         string mkey = SYSAZAClientUtil.HashSHA1(mTime + "YOUR_SECRET_KEY" + BaseGameController.appConfig.DeviceId);
-        testar.AddField("s", mkey);
-        testar.AddField("t", mTime);
-        return testar;
+        request.AddField("s", mkey);
+        request.AddField("t", mTime);
+        return request;
     }
 
 	public static JSONObject PingToServer()
 	{
-		JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-		testar.AddField("0", 0);
-		return testar;
+		JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+		request.AddField("0", 0);
+		return request;
 	}
 	public static JSONObject PingToServer2()
     {
-		JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-		testar.AddField("0", 0);
-		return testar;
+		JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+		request.AddField("0", 0);
+		return request;
 	}
 
     public static JSONObject GetWaitingList(int type, int gameID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 83);
-        testar.AddField("zone", gameID.ToString());
-        testar.AddField("level", type.ToString());
-        testar.AddField("v", "1");
-        testar.AddField("page", "1");
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 83);
+        request.AddField("zone", gameID.ToString());
+        request.AddField("level", type.ToString());
+        request.AddField("v", "1");
+        request.AddField("page", "1");
 
-        return testar;
+        return request;
     }
 
     public static JSONObject JoinGame(bool quickPlay, string matchID, int gameID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 59);
-        testar.AddField("b", quickPlay ? 1 : 0);
-        testar.AddField("8", matchID);
-        testar.AddField("a", gameID.ToString());
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 59);
+        request.AddField("b", quickPlay ? 1 : 0);
+        request.AddField("8", matchID);
+        request.AddField("a", gameID.ToString());
+        return request;
     }
 
     public static JSONObject JoinGame2(bool quickPlay, string matchID, int gameID, string money)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 59);
-        testar.AddField("b", quickPlay ? 1 : 0);
-        testar.AddField("8", matchID);
-        testar.AddField("a", gameID.ToString());
-        testar.AddField("6", money);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 59);
+        request.AddField("b", quickPlay ? 1 : 0);
+        request.AddField("8", matchID);
+        request.AddField("a", gameID.ToString());
+        request.AddField("6", money);
+        return request;
     }
     public static JSONObject QuickPlayGame(bool quickPlay, string matchID, int gameID, double money)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 59);
-        testar.AddField("b", quickPlay ? 1 : 0);
-        testar.AddField("3", BaseGameController.myPlayer.Uid.ToString());
-        testar.AddField("a", gameID.ToString());
-        testar.AddField("6", money.ToString());
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 59);
+        request.AddField("b", quickPlay ? 1 : 0);
+        request.AddField("3", BaseGameController.myPlayer.Uid.ToString());
+        request.AddField("a", gameID.ToString());
+        request.AddField("6", money.ToString());
+        return request;
     }
 
     public static JSONObject NewJoinGame(bool quickPlay, string matchID, int gameID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 59);
-        testar.AddField("b", quickPlay ? 1 : 0);
-        testar.AddField("3", BaseGameController.myPlayer.Uid.ToString());
-        testar.AddField("8", matchID);
-        testar.AddField("d", gameID.ToString());
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 59);
+        request.AddField("b", quickPlay ? 1 : 0);
+        request.AddField("3", BaseGameController.myPlayer.Uid.ToString());
+        request.AddField("8", matchID);
+        request.AddField("d", gameID.ToString());
     
-        return testar;
+        return request;
     }
 
     public static JSONObject ReadyAction(string matchID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 61);
-        testar.AddField("8", matchID);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 61);
+        request.AddField("8", matchID);
+        return request;
     }
 
 
     public static JSONObject GetProfile(int uid)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 67);
-        testar.AddField("3", uid);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 67);
+        request.AddField("3", uid);
+        return request;
     }
     
     public static JSONObject KickPlayer(string matchID, int uid)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 63);
-        testar.AddField("8", matchID);
-        testar.AddField("3", uid);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 63);
+        request.AddField("8", matchID);
+        request.AddField("3", uid);
+        return request;
     }
 
 	public static JSONObject StartMatchAction(string matchID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 62);
-        testar.AddField("8", matchID);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 62);
+        request.AddField("8", matchID);
+        return request;
     }
 
     public static JSONObject QuitMatch(string matchID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 6);
-        testar.AddField("8", matchID);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 6);
+        request.AddField("8", matchID);
+        return request;
     }
 
     public static JSONObject OpenXiToCard(string card, string matchID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 4);
-        testar.AddField("8", matchID);
-        testar.AddField("d", card);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 4);
+        request.AddField("8", matchID);
+        request.AddField("d", card);
+        return request;
     }
     #region LIENG
 
 	public static JSONObject XiToCallAction(long money, string matchID, bool fold)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 4);
-        testar.AddField("8", matchID);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 4);
+        request.AddField("8", matchID);
         if (fold)
         {
-            testar.AddField("b", 1);
+            request.AddField("b", 1);
         }
         else
         {
-            testar.AddField("b", 0); ;
+            request.AddField("b", 0); ;
         }
 
-        testar.AddField("6", money.ToString());
-        return testar;
+        request.AddField("6", money.ToString());
+        return request;
     }
 
     public static JSONObject XocDiaBetAction(string matchID, int action)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 4);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 4);
         string value = matchID + "#" + action.ToString();
-        testar.AddField("a", value);
-        testar.AddField("8", matchID);
-        return testar;
+        request.AddField("a", value);
+        request.AddField("8", matchID);
+        return request;
     }
     public static JSONObject CallBossAction(string matchID,bool giveUp)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 78);
-        testar.AddField("8", matchID);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 78);
+        request.AddField("8", matchID);
         if (giveUp)
         {
-            testar.AddField("a", 1);
+            request.AddField("a", 1);
         }
         else
         {
-            testar.AddField("a", 0);
+            request.AddField("a", 0);
         }
-        return testar;
+        return request;
     }
 
     public static JSONObject DealerAction(string matchID, int type, int action)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 81);
-        testar.AddField("8", matchID);
-        testar.AddField("a", type);
-        testar.AddField("1", action);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 81);
+        request.AddField("8", matchID);
+        request.AddField("a", type);
+        request.AddField("1", action);
+        return request;
     }
 
     public static JSONObject DealerSellPot(string matchID, int type, int action)
 	{
-		JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-		testar.AddField("0", 79);
-		testar.AddField("8", matchID);
-		testar.AddField("a", type);
-		testar.AddField("1", action);
-		return testar;
+		JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+		request.AddField("0", 79);
+		request.AddField("8", matchID);
+		request.AddField("a", type);
+		request.AddField("1", action);
+		return request;
 	}
 
 	public static JSONObject PlayerBuyPot(string matchID, int type, int action)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 79);
-        testar.AddField("8", matchID);
-        testar.AddField("a", type);
-        testar.AddField("1", action);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 79);
+        request.AddField("8", matchID);
+        request.AddField("a", type);
+        request.AddField("1", action);
+        return request;
     }
     #endregion
 
     #region BAU CUA
     public static JSONObject BauCuaBetAction(string matchID, int action)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 4);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 4);
         string value = matchID + "#" + action.ToString();
-        testar.AddField("a", value);
-        testar.AddField("8", matchID);
+        request.AddField("a", value);
+        request.AddField("8", matchID);
 
-        return testar;
+        return request;
     }
     #endregion
 
     public static JSONObject GetShopList()
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 51);
-        testar.AddField("3", BaseGameController.myPlayer.Uid);
-        testar.AddField("c", BaseGameController.appConfig.Version.ToString());
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 51);
+        request.AddField("3", BaseGameController.myPlayer.Uid);
+        request.AddField("c", BaseGameController.appConfig.Version.ToString());
+        return request;
     }
 
     public static JSONObject LogOutGame()
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 71);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 71);
+        return request;
     }
 
     public static JSONObject GetNumberSpin()
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 65);
-        testar.AddField("1", (int)2);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 65);
+        request.AddField("1", (int)2);
+        return request;
     }
 
     public static JSONObject GetFreeCoinSpin(double money)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 66);
-        testar.AddField("1", (int)2);
-        testar.AddField("5", money.ToString());
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 66);
+        request.AddField("1", (int)2);
+        request.AddField("5", money.ToString());
+        return request;
     }
 
     public static JSONObject PlayerPlayCard(string matchID,string cards, bool isGiveup)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 4);
-        testar.AddField("8", matchID);
-        testar.AddField("a", cards);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 4);
+        request.AddField("8", matchID);
+        request.AddField("a", cards);
         if (isGiveup)
         {
-            testar.AddField("b", 1);
+            request.AddField("b", 1);
         }
         else
         {
-            testar.AddField("b", 0);
+            request.AddField("b", 0);
         }
-        return testar;
+        return request;
     }
 
     public static JSONObject GetBaoSam(string match_id, bool SamCall)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 4);
-        testar.AddField("8", match_id);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 4);
+        request.AddField("8", match_id);
         if (SamCall)
         {
-            testar.AddField("c", 1);
+            request.AddField("c", 1);
         }
         else
         {
-            testar.AddField("c", 0);
+            request.AddField("c", 0);
         }
-        return testar;
+        return request;
     }
 
     public static JSONObject UserChat(string msg)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 92);
-        testar.AddField("a", msg);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 92);
+        request.AddField("a", msg);
+        return request;
     }
 
     public static JSONObject UserChat(string matchID,string msg)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 70);
-        testar.AddField("8", matchID);
-        testar.AddField("2", msg);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 70);
+        request.AddField("8", matchID);
+        request.AddField("2", msg);
+        return request;
     }
 
 
@@ -554,41 +554,41 @@ public class RequestDataModel
 
     public static JSONObject TaiXiuBetAction(string matchID, long money)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 88);
-        testar.AddField("8", matchID);
-        testar.AddField("a", money.ToString());
-        testar.AddField("uid", BaseGameController.myPlayer.Uid.ToString());
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 88);
+        request.AddField("8", matchID);
+        request.AddField("a", money.ToString());
+        request.AddField("uid", BaseGameController.myPlayer.Uid.ToString());
+        return request;
     }
     #endregion
 
     public static JSONObject GetCapCha()
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 98);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 98);
+        return request;
     }
 
     public static JSONObject GetHistoryTaiXiu(string matchID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 95);
-        testar.AddField("a", BaseGameController.appConfig.gameID);
-        testar.AddField("8", matchID);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 95);
+        request.AddField("a", BaseGameController.appConfig.gameID);
+        request.AddField("8", matchID);
         
-        return testar;
+        return request;
     }
 
     public static JSONObject GetAppConfig()
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 50);
-        testar.AddField("a", BaseGameController.appConfig.PartnerID);
-        testar.AddField("b", BaseGameController.appConfig.ClientType);
-        testar.AddField("c", BaseGameController.appConfig.Version.ToString());
-        testar.AddField("g", 2);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 50);
+        request.AddField("a", BaseGameController.appConfig.PartnerID);
+        request.AddField("b", BaseGameController.appConfig.ClientType);
+        request.AddField("c", BaseGameController.appConfig.Version.ToString());
+        request.AddField("g", 2);
+        return request;
     }
 
     public static string GetStringHttpRequest(JSONObject jsonData)
@@ -615,45 +615,45 @@ public class RequestDataModel
 
     public static JSONObject GetOnHandCardPlayer(string MatchID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 4);
-        testar.AddField("8", MatchID);
-        testar.AddField("1", (int)1);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 4);
+        request.AddField("8", MatchID);
+        request.AddField("1", (int)1);
+        return request;
     }
 
     public static JSONObject EnterZone(int zoneID, bool QuitZone)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 57);
-        testar.AddField("a", zoneID);
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 57);
+        request.AddField("a", zoneID);
         if (QuitZone)
         {
-            testar.AddField("b", 1);
+            request.AddField("b", 1);
         }
-        return testar;
+        return request;
     }
 
     public static JSONObject PhomJoinGame(bool quickPlay, string matchID, int gameID, string money)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 59);
-        testar.AddField("b", quickPlay ? 1 : 0);
-        testar.AddField("8", matchID);
-        testar.AddField("a", gameID.ToString());
-        testar.AddField("6", money);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 59);
+        request.AddField("b", quickPlay ? 1 : 0);
+        request.AddField("8", matchID);
+        request.AddField("a", gameID.ToString());
+        request.AddField("6", money);
+        return request;
     }
 
     public static JSONObject JoinGame(bool quickPlay, string matchID, int gameID, string money)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 59);
-        testar.AddField("b", quickPlay ? 1 : 0);
-        testar.AddField("8", matchID);
-        testar.AddField("a", gameID.ToString());
-        testar.AddField("6", money);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 59);
+        request.AddField("b", quickPlay ? 1 : 0);
+        request.AddField("8", matchID);
+        request.AddField("a", gameID.ToString());
+        request.AddField("6", money);
+        return request;
     }
 
 
@@ -661,70 +661,70 @@ public class RequestDataModel
 
     public static JSONObject PhomDanhBai(string matchID, string cards)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 4);
-        testar.AddField("8", matchID);
-        testar.AddField("a", cards);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 4);
+        request.AddField("8", matchID);
+        request.AddField("a", cards);
+        return request;
     }
 
     public static JSONObject PhomBocBai(string matchID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 40);
-        testar.AddField("8", matchID);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 40);
+        request.AddField("8", matchID);
+        return request;
     }
 
     public static JSONObject PhomAnBai(string matchID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 41);
-        testar.AddField("8", matchID);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 41);
+        request.AddField("8", matchID);
+        return request;
     }
 
     public static JSONObject PhomHaBai(string matchID, string cards)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 42);
-        testar.AddField("8", matchID);
-        testar.AddField("a", cards);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 42);
+        request.AddField("8", matchID);
+        request.AddField("a", cards);
+        return request;
     }
 
     public static JSONObject PhomU(string matchID)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 44);
-        testar.AddField("8", matchID);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 44);
+        request.AddField("8", matchID);
+        return request;
     }
 
     public static JSONObject PhomGuiBai(string matchID, string cards)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 43);
-        testar.AddField("8", matchID);
-        testar.AddField("a", cards);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 43);
+        request.AddField("8", matchID);
+        request.AddField("a", cards);
+        return request;
     }
 
     public static JSONObject ReadMsgBox(int idMsg)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", 75);
-        testar.AddField("7", idMsg);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", 75);
+        request.AddField("7", idMsg);
+        return request;
     }
 
     // the lobby popups' requests: the command, and the id of the row it is about (0 for none)
     public static JSONObject GetPopupData(MPCommandCode code, int id)
     {
-        JSONObject testar = new JSONObject(JSONObject.Type.OBJECT);
-        testar.AddField("0", (int)code);
-        testar.AddField("7", id);
-        return testar;
+        JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
+        request.AddField("0", (int)code);
+        request.AddField("7", id);
+        return request;
     }
 
     #endregion
