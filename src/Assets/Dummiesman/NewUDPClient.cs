@@ -486,7 +486,7 @@ public class RequestDataModel
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
         request.AddField("0", 65);
-        request.AddField("1", (int)2);
+        request.AddField("1", 2);
         return request;
     }
 
@@ -494,7 +494,7 @@ public class RequestDataModel
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
         request.AddField("0", 66);
-        request.AddField("1", (int)2);
+        request.AddField("1", 2);
         request.AddField("5", money.ToString());
         return request;
     }
@@ -618,7 +618,7 @@ public class RequestDataModel
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
         request.AddField("0", 4);
         request.AddField("8", MatchID);
-        request.AddField("1", (int)1);
+        request.AddField("1", 1);
         return request;
     }
 
