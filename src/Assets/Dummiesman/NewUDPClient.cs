@@ -191,7 +191,7 @@ public class RequestDataModel
     public static JSONObject loginData(string userName, string pass)
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
-        request.AddField("0", 1);
+        request.AddField("0", (int)MPCommandCode.SERVER_LOGIN);
         request.AddField("a", userName);
         request.AddField("c", pass);
         request.AddField("e", BaseGameController.appConfig.ClientType);
@@ -208,7 +208,7 @@ public class RequestDataModel
     public static JSONObject loginWithOpenID(string openID, string name)
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
-        request.AddField("0", 1);
+        request.AddField("0", (int)MPCommandCode.SERVER_LOGIN);
         request.AddField("e", BaseGameController.appConfig.ClientType);
         request.AddField("b", BaseGameController.appConfig.PartnerID);
         request.AddField("f", 1);
@@ -226,7 +226,7 @@ public class RequestDataModel
     public static JSONObject QuickPlayLogin(string userName, string pass, bool quickPlay)
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
-        request.AddField("0", 1);
+        request.AddField("0", (int)MPCommandCode.SERVER_LOGIN);
         request.AddField("e", BaseGameController.appConfig.ClientType);
         request.AddField("b", BaseGameController.appConfig.PartnerID);
         request.AddField("f", 3);
@@ -287,7 +287,7 @@ public class RequestDataModel
     public static JSONObject JoinGame(bool quickPlay, string matchID, int gameID)
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
-        request.AddField("0", 59);
+        request.AddField("0", (int)MPCommandCode.JOIN_ROOM);
         request.AddField("b", quickPlay ? 1 : 0);
         request.AddField("8", matchID);
         request.AddField("a", gameID.ToString());
@@ -297,7 +297,7 @@ public class RequestDataModel
     public static JSONObject JoinGame2(bool quickPlay, string matchID, int gameID, string money)
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
-        request.AddField("0", 59);
+        request.AddField("0", (int)MPCommandCode.JOIN_ROOM);
         request.AddField("b", quickPlay ? 1 : 0);
         request.AddField("8", matchID);
         request.AddField("a", gameID.ToString());
@@ -307,7 +307,7 @@ public class RequestDataModel
     public static JSONObject QuickPlayGame(bool quickPlay, string matchID, int gameID, double money)
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
-        request.AddField("0", 59);
+        request.AddField("0", (int)MPCommandCode.JOIN_ROOM);
         request.AddField("b", quickPlay ? 1 : 0);
         request.AddField("3", BaseGameController.myPlayer.Uid.ToString());
         request.AddField("a", gameID.ToString());
@@ -318,7 +318,7 @@ public class RequestDataModel
     public static JSONObject NewJoinGame(bool quickPlay, string matchID, int gameID)
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
-        request.AddField("0", 59);
+        request.AddField("0", (int)MPCommandCode.JOIN_ROOM);
         request.AddField("b", quickPlay ? 1 : 0);
         request.AddField("3", BaseGameController.myPlayer.Uid.ToString());
         request.AddField("8", matchID);
@@ -637,7 +637,7 @@ public class RequestDataModel
     public static JSONObject PhomJoinGame(bool quickPlay, string matchID, int gameID, string money)
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
-        request.AddField("0", 59);
+        request.AddField("0", (int)MPCommandCode.JOIN_ROOM);
         request.AddField("b", quickPlay ? 1 : 0);
         request.AddField("8", matchID);
         request.AddField("a", gameID.ToString());
@@ -648,7 +648,7 @@ public class RequestDataModel
     public static JSONObject JoinGame(bool quickPlay, string matchID, int gameID, string money)
     {
         JSONObject request = new JSONObject(JSONObject.Type.OBJECT);
-        request.AddField("0", 59);
+        request.AddField("0", (int)MPCommandCode.JOIN_ROOM);
         request.AddField("b", quickPlay ? 1 : 0);
         request.AddField("8", matchID);
         request.AddField("a", gameID.ToString());

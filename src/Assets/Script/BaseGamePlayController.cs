@@ -533,7 +533,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 				}));
             });
 			break;
-	case 97://nhận tiền
+	case (int)MPCommandCode.SERVER_ADD_MONEY_NEW://nhận tiền
 			Task.Run(() =>
 			{
 				long cash = long.Parse(response["5"].ToString());
