@@ -161,7 +161,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		for (int i = 0; i < ListPlayerUI.Length; i++) {
 			GameObject _tempPlayerUI = ListPlayerUI [i];
 			_tempPlayerUI.GetComponent<IngamePlayerController>().UserUI.SetActive (false);
-			if (_MatchManager.GameId == 4) {
+			if (_MatchManager.GameId == (int)MPGameId.PHOM) {
 				_tempPlayerUI.GetComponent<PhomPlayerController> ().ResetPhomPlayer ();
 			}
 		}
@@ -303,7 +303,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 			Task.Run(() =>
             {
 				string textTemp = "chủ bàn";
-				if (_MatchManager.GameId == 1)
+				if (_MatchManager.GameId == (int)MPGameId.BACAY)
 					textTemp = "CHƯƠNG";
 				int newOwner = 0;
 				if (response ["z"] != null) {
@@ -324,7 +324,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 						_oldOwner.Ready = false;
 						_oldOwner.Owner = false;
 						_newOwner.PlayerUI.GetComponent<IngamePlayerController> ().UpdateData (_newOwner);
-						if (_MatchManager.GameId == 1) {
+						if (_MatchManager.GameId == (int)MPGameId.BACAY) {
 							if (_oldOwner.Uid == myPlayer.Uid) {
                                 appConfig.kickOut = true;
                                 SceneManager.LoadScene("RoomScene");
@@ -342,7 +342,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 								showNotificationmsg ("Bạn đã mất quyền "+textTemp+" vì không bắt đầu trận đấu.");
 								myPlayer.Owner = false;
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
-								if (_MatchManager.GameId == 1) {
+								if (_MatchManager.GameId == (int)MPGameId.BACAY) {
 									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
 								} else {
 									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
@@ -373,7 +373,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 			Task.Run(() =>
 			{
 				string textTemp = "chủ bàn";
-				if (_MatchManager.GameId == 1)
+				if (_MatchManager.GameId == (int)MPGameId.BACAY)
 					textTemp = "CHƯƠNG";
 				int uidQuit = int.Parse(response["3"].ToString());
 				if (uidQuit == myPlayer.Uid) {
@@ -414,7 +414,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 									showNotificationmsg ("Bạn đã mất quyền "+textTemp+" vì không bắt đầu trận đấu.");
 									myPlayer.Owner = false;
 								} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
-									if (_MatchManager.GameId == 1) {
+									if (_MatchManager.GameId == (int)MPGameId.BACAY) {
 										showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
 									} else {
 										showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
@@ -436,7 +436,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		case 5://chủ bàn thay đổi : CUPLON
 			Task.Run (() => {
 				string textTemp = "chủ bàn";
-				if (_MatchManager.GameId == 1)
+				if (_MatchManager.GameId == (int)MPGameId.BACAY)
 					textTemp = "CHƯƠNG";
 				if (_MatchManager.GameId == 17 || _MatchManager.GameId == 10) {
 					return;
@@ -458,7 +458,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 								ShowNotificatonOnGame ("Bạn đã mất quyền "+textTemp+".");
 								myPlayer.Owner = false;
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
-								if (_MatchManager.GameId == 1) {
+								if (_MatchManager.GameId == (int)MPGameId.BACAY) {
 									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
 								} else {
 									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
@@ -467,7 +467,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
 								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
 							}
-							if (_MatchManager.GameId != 1) {
+							if (_MatchManager.GameId != (int)MPGameId.BACAY) {
 								_MatchManager.OwnerID = newOwner;
 							}
 						});
@@ -478,7 +478,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		case 11://chủ bàn rời bàn
 			Task.Run (() => {
 				string textTemp = "chủ bàn";
-				if (_MatchManager.GameId == 1)
+				if (_MatchManager.GameId == (int)MPGameId.BACAY)
 					textTemp = "CHƯƠNG";
 				if (_MatchManager.GameId == 17 || _MatchManager.GameId == 10) {
 					return;
@@ -500,7 +500,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 								ShowNotificatonOnGame ("Bạn đã mất quyền "+textTemp+".");
 								myPlayer.Owner = false;
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
-								if (_MatchManager.GameId == 1) {
+								if (_MatchManager.GameId == (int)MPGameId.BACAY) {
 									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
 								} else {
 									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
@@ -509,7 +509,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
 								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
 							}
-							if (_MatchManager.GameId != 1)
+							if (_MatchManager.GameId != (int)MPGameId.BACAY)
 								_MatchManager.OwnerID = newOwner;
 						});
 					}
@@ -562,7 +562,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
                     GameObject _popupUserProfile = Instantiate(GameUIInstance.GetPopupUserProfile());
                     _popupUserProfile.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                     _popupUserProfile.GetComponent<CanvasManager>().Dialog.GetComponent<ProfileCompoment>().setDataProfile(profileModel);
-                    if (_MatchManager.GameId == 13 || _MatchManager.GameId == 8 || _MatchManager.GameId == 7 || _MatchManager.GameId == 12 || _MatchManager.GameId == 2 || _MatchManager.GameId == 1 || _MatchManager.GameId == 3 || _MatchManager.GameId == 4) {
+                    if (_MatchManager.GameId == 13 || _MatchManager.GameId == (int)MPGameId.TLMN || _MatchManager.GameId == 7 || _MatchManager.GameId == 12 || _MatchManager.GameId == (int)MPGameId.XITO || _MatchManager.GameId == (int)MPGameId.BACAY || _MatchManager.GameId == 3 || _MatchManager.GameId == (int)MPGameId.PHOM) {
                         if (_MatchManager.OwnerID == myPlayer.Uid && profileModel.Uid != myPlayer.Uid) {
                             _popupUserProfile.GetComponent<CanvasManager>().Dialog.GetComponent<ProfileCompoment>().btnKick.SetActive(true);
                             _popupUserProfile.GetComponent<CanvasManager>().Dialog.GetComponent<ProfileCompoment>()._matchID = _MatchManager.Match_id;

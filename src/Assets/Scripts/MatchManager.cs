@@ -108,7 +108,7 @@ public class MatchManager
                 this.BauCuaComponent = new BauCuaComponentData();
                 this.BauCuaComponent.pasterDataMatch(respone);
             }
-            if (this.GameId == 8 || this.GameId == 7 || this.GameId == 12)
+            if (this.GameId == (int)MPGameId.TLMN || this.GameId == 7 || this.GameId == 12)
             {
                 if (this.IsPlaying)
                 {
@@ -116,7 +116,7 @@ public class MatchManager
                     this.TienLenComponent.PasterDataMatchJoind(respone);
                 }
             }
-            if (this.GameId == 2 || this.GameId == 1 || this.GameId == 13)
+            if (this.GameId == (int)MPGameId.XITO || this.GameId == (int)MPGameId.BACAY || this.GameId == 13)
             {
                 if (this.IsPlaying)
                 {
@@ -175,7 +175,7 @@ public class MatchManager
                         userModel2.Ready = true;
                         userModel2.Owner = true;
                     }
-                    if (!this.IsPlaying && this.GameId == 1)
+                    if (!this.IsPlaying && this.GameId == (int)MPGameId.BACAY)
                     {
                         userModel2.MoneyBet = 0L;
                     }
@@ -247,7 +247,7 @@ public class MatchManager
         this.ListPlayer.Remove(_quitPlayer);
         _quitPlayer.PlayerUI.GetComponent<IngamePlayerController>().ResetUI();
         _quitPlayer.PlayerUI.GetComponent<IngamePlayerController>().UserUI.SetActive(false);
-        if (this.GameId == 4)
+        if (this.GameId == (int)MPGameId.PHOM)
         {
             _quitPlayer.PlayerUI.GetComponent<PhomPlayerController>().ResetPhomPlayer();
         }
