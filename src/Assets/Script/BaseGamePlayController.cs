@@ -168,7 +168,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		for (int i = 0; i < _MatchManager.ListPlayer.Count; i++) {
 			if (i < ListPlayerUI.Length) {
 				GameObject _tempPlayerUI = ListPlayerUI [i];
-                ((IngamePlayerController)_tempPlayerUI.GetComponent<T>()).UserUI.SetActive(true);
+                _tempPlayerUI.GetComponent<T>().UserUI.SetActive(true);
                 _tempPlayerUI.GetComponent<T>().UpdateData(_MatchManager.ListPlayer[i]);
                 _MatchManager.ListPlayer[i].PlayerUI = _tempPlayerUI;
 			}
@@ -186,7 +186,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		}
 	}
 	public void ShowNotificatonOnGame(string content){
-		GameObject ms = (GameObject)Instantiate (notification, notification.transform.position, Quaternion.identity);
+		GameObject ms = Instantiate (notification, notification.transform.position, Quaternion.identity);
 		ms.SetActive (true);
 		ms.transform.SetParent (notification.transform.parent.transform);
 		ms.GetComponent<NotificationController> ().ChangeContent (content);
@@ -642,8 +642,8 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		yield return new WaitForSeconds(delay);
         Debug.Log("win money:  " + moneyWin);
         string pathtMoneylodePref = "prefab/money_text";
-        GameObject moneyPref = (GameObject)Resources.Load(pathtMoneylodePref) as GameObject;
-        GameObject money = (GameObject)Instantiate(moneyPref, _gameObject.transform.position, Quaternion.identity);
+        GameObject moneyPref = (GameObject)Resources.Load(pathtMoneylodePref);
+        GameObject money = Instantiate(moneyPref, _gameObject.transform.position, Quaternion.identity);
         money.name = "money_text";
         money.SetActive(true);
         money.transform.SetParent(_gameObject.transform);

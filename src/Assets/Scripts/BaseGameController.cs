@@ -127,7 +127,7 @@ public class BaseGameController : MonoBehaviour
         else
         {
             GameObject _popUp = Resources.Load("Popups/PopUpLoading") as GameObject;
-            popupLoading = Instantiate(_popUp) as GameObject;
+            popupLoading = Instantiate(_popUp);
             _popUp.SetActive(true);
             popupLoading.GetComponent<LoadingController>().Content.text = msg;
             popupLoading.GetComponent<LoadingController>().ShowLoading(true);
@@ -148,7 +148,7 @@ public class BaseGameController : MonoBehaviour
     public GameObject showNotificationmsg(string msg)
     {
 		GameUIInstance.InitInstance();
-        GameObject notification = Instantiate(GameUIInstance.GetNotificationOutGame()) as GameObject;
+        GameObject notification = Instantiate(GameUIInstance.GetNotificationOutGame());
         notification.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().setNotificationText(msg); 
         notification.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
         return notification;
@@ -164,7 +164,7 @@ public class BaseGameController : MonoBehaviour
             string msg = response["2"].ToString();
             UnityMainThreadDispatcher.Instance().Enqueue(() =>
             {
-                GameObject notification = Instantiate(GameUIInstance.GetNotificationOutGame()) as GameObject;
+                GameObject notification = Instantiate(GameUIInstance.GetNotificationOutGame());
                 notification.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().setNotificationText(msg);
                 notification.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 DontDestroyOnLoad(notification);
@@ -450,14 +450,14 @@ public class BaseGameController : MonoBehaviour
         switch (gameAction)
         {
             case GameTagAction.TagTop:
-                GameObject _popUp = Instantiate(GameUIInstance.GetPopupTop()) as GameObject;
+                GameObject _popUp = Instantiate(GameUIInstance.GetPopupTop());
                 _popUp.SetActive(true);
                 DialogManager _dm = _popUp.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
                 _dm.showDialog(true);
                 currentPopup = _popUp.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagSetting:
-                GameObject _popUpSetting = Instantiate(GameUIInstance.GetPopupSetting()) as GameObject;
+                GameObject _popUpSetting = Instantiate(GameUIInstance.GetPopupSetting());
                 _popUpSetting.SetActive(true);
                 DialogManager _dm1 = _popUpSetting.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
                 _dm1.showDialog(true);
@@ -469,7 +469,7 @@ public class BaseGameController : MonoBehaviour
                 break;
             case GameTagAction.TagMessages:
                 appConfig.MsgTab = true;
-                GameObject _popUp2 = Instantiate(GameUIInstance.GetPopupFriends()) as GameObject;
+                GameObject _popUp2 = Instantiate(GameUIInstance.GetPopupFriends());
                 _popUp2.SetActive(true);
                 DialogManager _dm2 = _popUp2.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
                 _dm2.showDialog(true);
@@ -477,7 +477,7 @@ public class BaseGameController : MonoBehaviour
                 break;
             case GameTagAction.TagFriends:
                 appConfig.MsgTab = false;
-                GameObject _popUp3 = Instantiate(GameUIInstance.GetPopupFriends()) as GameObject;
+                GameObject _popUp3 = Instantiate(GameUIInstance.GetPopupFriends());
                 _popUp3.SetActive(true);
                 DialogManager _dm3 = _popUp3.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
                 _dm3.showDialog(true);
@@ -491,7 +491,7 @@ public class BaseGameController : MonoBehaviour
                 break;
             case GameTagAction.TagEvent:
 
-                GameObject popUpEvent = Instantiate(GameUIInstance.GetPopupEvent()) as GameObject;
+                GameObject popUpEvent = Instantiate(GameUIInstance.GetPopupEvent());
                 popUpEvent.SetActive(true);
                 DialogManager _dEvent = popUpEvent.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
                 _dEvent.showDialog(true);
@@ -499,14 +499,14 @@ public class BaseGameController : MonoBehaviour
 
                 break;
             case GameTagAction.TagCashOut:
-                GameObject popUpDoithuong = Instantiate(GameUIInstance.GetPopupDoiThuong()) as GameObject;
+                GameObject popUpDoithuong = Instantiate(GameUIInstance.GetPopupDoiThuong());
                 popUpDoithuong.SetActive(true);
                 DialogManager _dPopUpDoithuong = popUpDoithuong.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
                 _dPopUpDoithuong.showDialog(true);
                 currentPopup = popUpDoithuong.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagMyProfile:
-                GameObject popUpProfile = Instantiate(GameUIInstance.GetPopupProfile()) as GameObject;
+                GameObject popUpProfile = Instantiate(GameUIInstance.GetPopupProfile());
                 popUpProfile.SetActive(true);
                 DialogManager _popUpProfile = popUpProfile.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
                 _popUpProfile.showDialog(true);
@@ -519,7 +519,7 @@ public class BaseGameController : MonoBehaviour
                     return;
                 }
 
-                GameObject popUpMoveMoney = Instantiate(GameUIInstance.GetPopupMoveMoney()) as GameObject;
+                GameObject popUpMoveMoney = Instantiate(GameUIInstance.GetPopupMoveMoney());
                 popUpMoveMoney.SetActive(true);
                 DialogManager _popUpMoveMoney = popUpMoveMoney.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
                 _popUpMoveMoney.showDialog(true);
@@ -609,7 +609,7 @@ public class BaseGameController : MonoBehaviour
     {
         float scale = Canvas.GetComponent<RectTransform>().localScale.x;
 
-        GameObject coinEffect = Instantiate(GameUIInstance.GetCoinGroup(), From.transform.position + deltaPos * scale, Quaternion.identity) as GameObject;
+        GameObject coinEffect = Instantiate(GameUIInstance.GetCoinGroup(), From.transform.position + deltaPos * scale, Quaternion.identity);
         coinEffect.transform.SetParent(Canvas.transform);
         coinEffect.transform.localScale = Vector3.one;
         CoinAnim anim = coinEffect.GetComponent<CoinAnim>();

@@ -122,7 +122,7 @@ public abstract class CardBaseGame : BaseGameController
 
     public void ShowNotificatonOnGame(string content)
     {
-        GameObject newNotify = (GameObject)UnityEngine.Object.Instantiate(notification, notification.transform.position, Quaternion.identity);
+        GameObject newNotify = UnityEngine.Object.Instantiate(notification, notification.transform.position, Quaternion.identity);
         newNotify.SetActive(true);
         newNotify.transform.SetParent(notification.transform.parent.transform);
         newNotify.GetComponent<NotificationController>().ChangeContent(content);
