@@ -51,8 +51,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
         StartCoroutine(checkButton());
         StartCoroutine (LoadUIStartScene ());
 		if (popupLoading != null) {
-			DialogManager currentDialog = popupLoading.GetComponent<CanvasManager> ().Dialog.GetComponent<DialogManager> ();
-			currentDialog.CloseAction ();			//hide dialog if need
+			popupLoading.GetComponent<CanvasManager> ().Dialog.GetComponent<DialogManager> ().CloseAction ();			//hide dialog if need
 			Destroy (popupLoading, 0.4f);
 		}
 	}
@@ -631,8 +630,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
     public void showProgressLoadingIngame(string msg)
     {
         LoadingIngame.SetActive(true);
-        DialogManager mDialogClass = LoadingIngame.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-        mDialogClass.contentText.text = msg;
+        LoadingIngame.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().contentText.text = msg;
     }
 
 	
@@ -641,8 +639,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 			yield break;
 		yield return new WaitForSeconds(delay);
         Debug.Log("win money:  " + moneyWin);
-        string pathtMoneylodePref = "prefab/money_text";
-        GameObject moneyPref = (GameObject)Resources.Load(pathtMoneylodePref);
+        GameObject moneyPref = (GameObject)Resources.Load("prefab/money_text");
         GameObject money = Instantiate(moneyPref, _gameObject.transform.position, Quaternion.identity);
         money.name = "money_text";
         money.SetActive(true);

@@ -59,8 +59,7 @@ public class BaseGameController : MonoBehaviour
         }
 
         BaseGameController.topController = this;
-		UnityMainThreadDispatcher mt = base.gameObject.GetComponent<UnityMainThreadDispatcher>();
-        if (mt == null)
+        if (base.gameObject.GetComponent<UnityMainThreadDispatcher>() == null)
         {
             base.gameObject.AddComponent<UnityMainThreadDispatcher>();
         }
@@ -452,15 +451,13 @@ public class BaseGameController : MonoBehaviour
             case GameTagAction.TagTop:
                 GameObject _popUp = Instantiate(GameUIInstance.GetPopupTop());
                 _popUp.SetActive(true);
-                DialogManager _dm = _popUp.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dm.showDialog(true);
+                _popUp.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = _popUp.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagSetting:
                 GameObject _popUpSetting = Instantiate(GameUIInstance.GetPopupSetting());
                 _popUpSetting.SetActive(true);
-                DialogManager _dm1 = _popUpSetting.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dm1.showDialog(true);
+                _popUpSetting.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 break;
             case GameTagAction.TagNotification:
                 break;
@@ -471,16 +468,14 @@ public class BaseGameController : MonoBehaviour
                 appConfig.MsgTab = true;
                 GameObject _popUp2 = Instantiate(GameUIInstance.GetPopupFriends());
                 _popUp2.SetActive(true);
-                DialogManager _dm2 = _popUp2.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dm2.showDialog(true);
+                _popUp2.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = _popUp2.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagFriends:
                 appConfig.MsgTab = false;
                 GameObject _popUp3 = Instantiate(GameUIInstance.GetPopupFriends());
                 _popUp3.SetActive(true);
-                DialogManager _dm3 = _popUp3.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dm3.showDialog(true);
+                _popUp3.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = _popUp3.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagFreeChip:
@@ -493,23 +488,20 @@ public class BaseGameController : MonoBehaviour
 
                 GameObject popUpEvent = Instantiate(GameUIInstance.GetPopupEvent());
                 popUpEvent.SetActive(true);
-                DialogManager _dEvent = popUpEvent.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dEvent.showDialog(true);
+                popUpEvent.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = popUpEvent.GetComponent<CanvasManager>().Dialog;
 
                 break;
             case GameTagAction.TagCashOut:
                 GameObject popUpDoithuong = Instantiate(GameUIInstance.GetPopupDoiThuong());
                 popUpDoithuong.SetActive(true);
-                DialogManager _dPopUpDoithuong = popUpDoithuong.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dPopUpDoithuong.showDialog(true);
+                popUpDoithuong.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = popUpDoithuong.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagMyProfile:
                 GameObject popUpProfile = Instantiate(GameUIInstance.GetPopupProfile());
                 popUpProfile.SetActive(true);
-                DialogManager _popUpProfile = popUpProfile.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _popUpProfile.showDialog(true);
+                popUpProfile.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = popUpProfile.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagMoveMoney:
@@ -521,8 +513,7 @@ public class BaseGameController : MonoBehaviour
 
                 GameObject popUpMoveMoney = Instantiate(GameUIInstance.GetPopupMoveMoney());
                 popUpMoveMoney.SetActive(true);
-                DialogManager _popUpMoveMoney = popUpMoveMoney.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _popUpMoveMoney.showDialog(true);
+                popUpMoveMoney.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = popUpMoveMoney.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagHelp:

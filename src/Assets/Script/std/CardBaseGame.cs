@@ -131,8 +131,7 @@ public abstract class CardBaseGame : BaseGameController
     public void ShowProgressLoadingIngame(string msg)
     {
         LoadingIngame.SetActive(true);
-        DialogManager dialog = LoadingIngame.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-        dialog.contentText.text = msg;
+        LoadingIngame.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().contentText.text = msg;
     }
 
     public void ShowPopupExit()

@@ -15,8 +15,7 @@ public class SocketReceivedThread : MonoBehaviour
 
     public void Start()
     {
-        bool isInternetAvail = checkInternetAvail();
-        if (!isInternetAvail)
+        if (!checkInternetAvail())
         {
             InternetIsNotAvailable();
             return;
