@@ -301,9 +301,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		case 63://kick ng dùng ra khỏi bàn
 			Task.Run(() =>
             {
-				string textTemp = "chủ bàn";
+				string ownerTitle = "chủ bàn";
 				if (_MatchManager.GameId == (int)MPGameId.BACAY)
-					textTemp = "CHƯƠNG";
+					ownerTitle = "CHƯƠNG";
 				int newOwner = 0;
 				if (response ["z"] != null) {
 					newOwner = int.Parse (response ["z"].ToString ());
@@ -328,27 +328,27 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
                                 appConfig.kickOut = true;
                                 SceneManager.LoadScene("RoomScene");
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
-								showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
+								showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");
 								myPlayer.Owner = true;
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
-								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
+								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+ownerTitle+".");
 							}
 							UICancelMatch(uidKick);
 							_MatchManager.RemovePlayerOut (_oldOwner);
 						} else {
 							_oldOwner.PlayerUI.GetComponent<IngamePlayerController> ().UpdateData (_oldOwner);
 							if (_oldOwner.Uid == myPlayer.Uid) {
-								showNotificationmsg ("Bạn đã mất quyền "+textTemp+" vì không bắt đầu trận đấu.");
+								showNotificationmsg ("Bạn đã mất quyền "+ownerTitle+" vì không bắt đầu trận đấu.");
 								myPlayer.Owner = false;
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
 								if (_MatchManager.GameId == (int)MPGameId.BACAY) {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");
 								} else {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");	
 								}
 								myPlayer.Owner = true;
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
-								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
+								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+ownerTitle+".");
 							}
 						}
 						_MatchManager.OwnerID = newOwner;
@@ -371,9 +371,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		case 6://rời bàn chơi
 			Task.Run(() =>
 			{
-				string textTemp = "chủ bàn";
+				string ownerTitle = "chủ bàn";
 				if (_MatchManager.GameId == (int)MPGameId.BACAY)
-					textTemp = "CHƯƠNG";
+					ownerTitle = "CHƯƠNG";
 				int uidQuit = int.Parse(response["3"].ToString());
 				if (uidQuit == myPlayer.Uid) {
 					UnityMainThreadDispatcher.Instance().Enqueue((() =>{
@@ -410,17 +410,17 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 								_newOwner.PlayerUI.GetComponent<IngamePlayerController> ().UpdateData (_newOwner);
 								_oldOwner.PlayerUI.GetComponent<IngamePlayerController> ().UpdateData (_oldOwner);
 								if (_oldOwner.Uid == myPlayer.Uid) {
-									showNotificationmsg ("Bạn đã mất quyền "+textTemp+" vì không bắt đầu trận đấu.");
+									showNotificationmsg ("Bạn đã mất quyền "+ownerTitle+" vì không bắt đầu trận đấu.");
 									myPlayer.Owner = false;
 								} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
 									if (_MatchManager.GameId == (int)MPGameId.BACAY) {
-										showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
+										showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");
 									} else {
-										showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
+										showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");	
 									}
 									myPlayer.Owner = true;
 								} else if (_newOwner.Uid != _MatchManager.OwnerID) {
-									ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
+									ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+ownerTitle+".");
 								}
 								UpdateMyPlayerStatus ();
 							}
@@ -434,9 +434,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		break;
 		case 5://chủ bàn thay đổi : CUPLON
 			Task.Run (() => {
-				string textTemp = "chủ bàn";
+				string ownerTitle = "chủ bàn";
 				if (_MatchManager.GameId == (int)MPGameId.BACAY)
-					textTemp = "CHƯƠNG";
+					ownerTitle = "CHƯƠNG";
 				if (_MatchManager.GameId == 17 || _MatchManager.GameId == 10) {
 					return;
 				}
@@ -454,17 +454,17 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 							_newOwner.Ready = true;
 							_newOwner.Owner = true;
 							if (_MatchManager.OwnerID == myPlayer.Uid && _newOwner.Uid != myPlayer.Uid) {
-								ShowNotificatonOnGame ("Bạn đã mất quyền "+textTemp+".");
+								ShowNotificatonOnGame ("Bạn đã mất quyền "+ownerTitle+".");
 								myPlayer.Owner = false;
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
 								if (_MatchManager.GameId == (int)MPGameId.BACAY) {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");
 								} else {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");	
 								}
 								myPlayer.Owner = true;
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
-								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
+								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+ownerTitle+".");
 							}
 							if (_MatchManager.GameId != (int)MPGameId.BACAY) {
 								_MatchManager.OwnerID = newOwner;
@@ -476,9 +476,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		break;
 		case 11://chủ bàn rời bàn
 			Task.Run (() => {
-				string textTemp = "chủ bàn";
+				string ownerTitle = "chủ bàn";
 				if (_MatchManager.GameId == (int)MPGameId.BACAY)
-					textTemp = "CHƯƠNG";
+					ownerTitle = "CHƯƠNG";
 				if (_MatchManager.GameId == 17 || _MatchManager.GameId == 10) {
 					return;
 				}
@@ -496,17 +496,17 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 							_newOwner.Ready = true;
 							_newOwner.Owner = true;
 							if (_MatchManager.OwnerID == myPlayer.Uid && _newOwner.Uid != myPlayer.Uid) {
-								ShowNotificatonOnGame ("Bạn đã mất quyền "+textTemp+".");
+								ShowNotificatonOnGame ("Bạn đã mất quyền "+ownerTitle+".");
 								myPlayer.Owner = false;
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
 								if (_MatchManager.GameId == (int)MPGameId.BACAY) {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");
 								} else {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");	
 								}
 								myPlayer.Owner = true;
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
-								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
+								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+ownerTitle+".");
 							}
 							if (_MatchManager.GameId != (int)MPGameId.BACAY)
 								_MatchManager.OwnerID = newOwner;
@@ -546,9 +546,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 						showNotificationmsg ("Bạn đã nhận được " + MPHelper.FormatGameMoney (MoneyAdd) + " " + appConfig.gameConFig.Currency + ", số tiền sẽ được cập nhật sau khi kết thúc ván chơi.");
 					} else {
 						showNotificationmsg ("Bạn đã nhận được " + MPHelper.FormatGameMoney (MoneyAdd)+appConfig.gameConFig.Currency + ". Số dư hiện tại là " + MPHelper.FormatGameMoney (cash)+appConfig.gameConFig.Currency);
-						UserModel _playerSeftj = _MatchManager.GetPlayerByUid (myPlayer.Uid);
-						_playerSeftj.Money = myPlayer.Money;
-						_playerSeftj.PlayerUI.GetComponent<IngamePlayerController> ().UpdatePlayerMoney (_playerSeftj);
+						UserModel _playerSelf = _MatchManager.GetPlayerByUid (myPlayer.Uid);
+						_playerSelf.Money = myPlayer.Money;
+						_playerSelf.PlayerUI.GetComponent<IngamePlayerController> ().UpdatePlayerMoney (_playerSelf);
 					}
 				}));
 			});

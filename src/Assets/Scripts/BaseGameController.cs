@@ -466,17 +466,17 @@ public class BaseGameController : MonoBehaviour
                 break;
             case GameTagAction.TagMessages:
                 appConfig.MsgTab = true;
-                GameObject _popUp2 = Instantiate(GameUIInstance.GetPopupFriends());
-                _popUp2.SetActive(true);
-                _popUp2.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
-                currentPopup = _popUp2.GetComponent<CanvasManager>().Dialog;
+                GameObject _popUpMessages = Instantiate(GameUIInstance.GetPopupFriends());
+                _popUpMessages.SetActive(true);
+                _popUpMessages.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
+                currentPopup = _popUpMessages.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagFriends:
                 appConfig.MsgTab = false;
-                GameObject _popUp3 = Instantiate(GameUIInstance.GetPopupFriends());
-                _popUp3.SetActive(true);
-                _popUp3.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
-                currentPopup = _popUp3.GetComponent<CanvasManager>().Dialog;
+                GameObject _popUpFriends = Instantiate(GameUIInstance.GetPopupFriends());
+                _popUpFriends.SetActive(true);
+                _popUpFriends.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
+                currentPopup = _popUpFriends.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagFreeChip:
                 goToScecen("LuckySpinScene");
