@@ -163,23 +163,23 @@ public class MatchManager
             }
             else
             {
-                IList playerList2 = (IList)respone["t"];
+                IList playerList = (IList)respone["t"];
                 this.ListPlayer.Clear();
-                for (int k = 0; k < playerList2.Count; k++)
+                for (int k = 0; k < playerList.Count; k++)
                 {
-                    IDictionary dict2 = (IDictionary)playerList2[k];
-                    UserModel userModel2 = new UserModel();
-                    userModel2.PasterDataInGame(dict2);
-                    if (userModel2.Uid == this.OwnerID)
+                    IDictionary dict = (IDictionary)playerList[k];
+                    UserModel userModel = new UserModel();
+                    userModel.PasterDataInGame(dict);
+                    if (userModel.Uid == this.OwnerID)
                     {
-                        userModel2.Ready = true;
-                        userModel2.Owner = true;
+                        userModel.Ready = true;
+                        userModel.Owner = true;
                     }
                     if (!this.IsPlaying && this.GameId == (int)MPGameId.BACAY)
                     {
-                        userModel2.MoneyBet = 0L;
+                        userModel.MoneyBet = 0L;
                     }
-                    this.ListPlayer.Add(userModel2);
+                    this.ListPlayer.Add(userModel);
                 }
             }
         }
@@ -307,10 +307,10 @@ public class MatchManager
         List<UserModel> list = new List<UserModel>(this.ListPlayer);
         for (int k = 0; k < list.Count; k++)
         {
-            UserModel userModel2 = list[k];
-            if (userModel2.Seat == -1)
+            UserModel userModel = list[k];
+            if (userModel.Seat == -1)
             {
-                this.RemovePlayerOut(userModel2);
+                this.RemovePlayerOut(userModel);
             }
         }
         list = null;
@@ -372,16 +372,16 @@ public class MatchManager
                 list.Add((int)short.Parse(array[i]));
             }
             list.Sort();
-            bool flag = true;
+            bool isFourOfAKind = true;
             for (int i = 0; i < list.Count - 1; i++)
             {
                 if (list[i + 1] - list[i] != 13)
                 {
-                    flag = false;
+                    isFourOfAKind = false;
                     break;
                 }
             }
-            if (flag)
+            if (isFourOfAKind)
             {
                 MPSoundManager.getInstance().PlaySound("tuquy");
             }
