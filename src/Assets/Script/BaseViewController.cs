@@ -377,22 +377,22 @@ public class BaseViewController : MonoBehaviour
 	public void moveBy(float duration, Vector3 deltaPosition, UITweener.Method ease)
 	{
 		Vector3 position = getPosition();
-		Vector3 position2 = default(Vector3);
-		position2.x = position.x + deltaPosition.x;
-		position2.y = position.y + deltaPosition.y;
-		position2.z = position.z + deltaPosition.z;
-		moveTo(duration, position2, ease);
+		Vector3 newPosition = default(Vector3);
+		newPosition.x = position.x + deltaPosition.x;
+		newPosition.y = position.y + deltaPosition.y;
+		newPosition.z = position.z + deltaPosition.z;
+		moveTo(duration, newPosition, ease);
 	}
 
 	public void moveCenterTo(float duration, Vector3 position, UITweener.Method ease)
 	{
-		Vector3 position2 = getPosition();
-		position2.x = getCenterRect();
-		position2.y = getMidRect();
+		Vector3 center = getPosition();
+		center.x = getCenterRect();
+		center.y = getMidRect();
 		Vector3 deltaPosition = default(Vector3);
-		deltaPosition.x = position.x - position2.x;
-		deltaPosition.y = position.y - position2.y;
-		deltaPosition.z = position.z - position2.z;
+		deltaPosition.x = position.x - center.x;
+		deltaPosition.y = position.y - center.y;
+		deltaPosition.z = position.z - center.z;
 		moveBy(duration, deltaPosition, ease);
 	}
 
@@ -413,11 +413,11 @@ public class BaseViewController : MonoBehaviour
 	public void scaleBy(float duration, Vector3 deltaScale, UITweener.Method ease)
 	{
 		Vector3 scale = getScale();
-		Vector3 scale2 = default(Vector3);
-		scale2.x = scale.x * deltaScale.x;
-		scale2.y = scale.y * deltaScale.y;
-		scale2.z = scale.z * deltaScale.z;
-		scaleTo(duration, scale2, ease);
+		Vector3 newScale = default(Vector3);
+		newScale.x = scale.x * deltaScale.x;
+		newScale.y = scale.y * deltaScale.y;
+		newScale.z = scale.z * deltaScale.z;
+		scaleTo(duration, newScale, ease);
 	}
 
 	public void rotationTo(float duration, Vector3 rotation, UITweener.Method ease)
@@ -431,11 +431,11 @@ public class BaseViewController : MonoBehaviour
 	public void rotationBy(float duration, Vector3 deltaRotation, UITweener.Method ease)
 	{
 		Vector3 rotation = getRotation();
-		Vector3 rotation2 = default(Vector3);
-		rotation2.x = rotation.x + deltaRotation.x;
-		rotation2.y = rotation.y + deltaRotation.y;
-		rotation2.z = rotation.z + deltaRotation.z;
-		rotationTo(duration, rotation2, ease);
+		Vector3 newRotation = default(Vector3);
+		newRotation.x = rotation.x + deltaRotation.x;
+		newRotation.y = rotation.y + deltaRotation.y;
+		newRotation.z = rotation.z + deltaRotation.z;
+		rotationTo(duration, newRotation, ease);
 	}
 
 	public void moveTo(float duration, ValueAnimator.Ease ease, Vector3 position)
@@ -453,11 +453,11 @@ public class BaseViewController : MonoBehaviour
 	public void moveBy(float duration, ValueAnimator.Ease ease, Vector3 deltaPosition)
 	{
 		Vector3 position = getPosition();
-		Vector3 position2 = default(Vector3);
-		position2.x = position.x + deltaPosition.x;
-		position2.y = position.y + deltaPosition.y;
-		position2.z = position.z + deltaPosition.z;
-		moveTo(duration, ease, position2);
+		Vector3 newPosition = default(Vector3);
+		newPosition.x = position.x + deltaPosition.x;
+		newPosition.y = position.y + deltaPosition.y;
+		newPosition.z = position.z + deltaPosition.z;
+		moveTo(duration, ease, newPosition);
 	}
 
 	public void alphaTo(float duration, ValueAnimator.Ease ease, float alpha)
