@@ -390,7 +390,7 @@ public class RequestDataModel
         }
         else
         {
-            request.AddField("b", 0); ;
+            request.AddField("b", 0);
         }
 
         request.AddField("6", money.ToString());

@@ -137,7 +137,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 				for (int i = 0; i < _MatchManager.ListPlayer.Count; i++) {
 					UserModel temp = _MatchManager.ListPlayer [i];
 					if (temp.Uid == myPlayer.Uid) {
-						UserModel tempOwn = _MatchManager.ListPlayer [0]; ;
+						UserModel tempOwn = _MatchManager.ListPlayer [0];
 						_MatchManager.ListPlayer [0] = temp;
 						_MatchManager.ListPlayer [i] = tempOwn;
 						break;
