@@ -554,18 +554,18 @@ public class UserModel
 			System.Collections.IList list_value = (System.Collections.IList)response ["f"];
 			for (int i = 0; i < list_value.Count; i++) {
 				System.Collections.IDictionary item_value = (System.Collections.IDictionary)list_value [i];
-				HaPhomModel m_value = new HaPhomModel();
+				HaPhomModel haPhomModel = new HaPhomModel();
 				if (item_value["7"] != null) {
-					m_value.idPhom = short.Parse (item_value["7"].ToString ());
+					haPhomModel.idPhom = short.Parse (item_value["7"].ToString ());
 				}
 				if (item_value["f"] != null) {
-					m_value.phomGoc = item_value["f"].ToString ();
+					haPhomModel.phomGoc = item_value["f"].ToString ();
 				}
 
 				if (item_value["g"] != null) {
-					m_value.cardGui = item_value["g"].ToString ();
+					haPhomModel.cardGui = item_value["g"].ToString ();
 				}
-				listHaPhomModel.Add(m_value);
+				listHaPhomModel.Add(haPhomModel);
 			}
 		}
 	}
