@@ -633,17 +633,17 @@ public class BaseGameController : MonoBehaviour
     {
         string _request = RequestDataModel.GetStringHttpRequest(form);
         Debug.Log("Http Respones: " + _request);
-        WWW postRequest = new WWW("http://" + (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "cardgame.example") + ":8282/webhandler?" + _request);
+        WWW httpRequest = new WWW("http://" + (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "cardgame.example") + ":8282/webhandler?" + _request);
         // check for errors
-        while (!postRequest.isDone && postRequest.error == null)
+        while (!httpRequest.isDone && httpRequest.error == null)
         {
             yield return null;
         }
         hideProgressLoading();
-        if (postRequest.error == null)
+        if (httpRequest.error == null)
         {
-            Debug.Log("WWW Ok!: " + postRequest.text);
-            IDictionary resData = (IDictionary)MiniJSON.Json.Deserialize(postRequest.text);
+            Debug.Log("WWW Ok!: " + httpRequest.text);
+            IDictionary resData = (IDictionary)MiniJSON.Json.Deserialize(httpRequest.text);
             lock (GlobalData.ListRespone)
             {
                 GlobalData.ListRespone.Enqueue(resData);
@@ -651,7 +651,7 @@ public class BaseGameController : MonoBehaviour
         }
         else
         {
-            Debug.Log("WWW Error: " + postRequest.error);
+            Debug.Log("WWW Error: " + httpRequest.error);
         }
     }
 
