@@ -51,8 +51,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
         StartCoroutine(checkButton());
         StartCoroutine (LoadUIStartScene ());
 		if (popupLoading != null) {
-			DialogManager currentDialog = popupLoading.GetComponent<CanvasManager> ().Dialog.GetComponent<DialogManager> ();
-			currentDialog.CloseAction ();			//hide dialog if need
+			popupLoading.GetComponent<CanvasManager> ().Dialog.GetComponent<DialogManager> ().CloseAction ();			//hide dialog if need
 			Destroy (popupLoading, 0.4f);
 		}
 	}
@@ -138,7 +137,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 				for (int i = 0; i < _MatchManager.ListPlayer.Count; i++) {
 					UserModel temp = _MatchManager.ListPlayer [i];
 					if (temp.Uid == myPlayer.Uid) {
-						UserModel tempOwn = _MatchManager.ListPlayer [0]; ;
+						UserModel tempOwn = _MatchManager.ListPlayer [0];
 						_MatchManager.ListPlayer [0] = temp;
 						_MatchManager.ListPlayer [i] = tempOwn;
 						break;
@@ -161,14 +160,14 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		for (int i = 0; i < ListPlayerUI.Length; i++) {
 			GameObject _tempPlayerUI = ListPlayerUI [i];
 			_tempPlayerUI.GetComponent<IngamePlayerController>().UserUI.SetActive (false);
-			if (_MatchManager.GameId == 4) {
+			if (_MatchManager.GameId == (int)MPGameId.PHOM) {
 				_tempPlayerUI.GetComponent<PhomPlayerController> ().ResetPhomPlayer ();
 			}
 		}
 		for (int i = 0; i < _MatchManager.ListPlayer.Count; i++) {
 			if (i < ListPlayerUI.Length) {
 				GameObject _tempPlayerUI = ListPlayerUI [i];
-                ((IngamePlayerController)_tempPlayerUI.GetComponent<T>()).UserUI.SetActive(true);
+                _tempPlayerUI.GetComponent<T>().UserUI.SetActive(true);
                 _tempPlayerUI.GetComponent<T>().UpdateData(_MatchManager.ListPlayer[i]);
                 _MatchManager.ListPlayer[i].PlayerUI = _tempPlayerUI;
 			}
@@ -186,7 +185,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		}
 	}
 	public void ShowNotificatonOnGame(string content){
-		GameObject ms = (GameObject)Instantiate (notification, notification.transform.position, Quaternion.identity);
+		GameObject ms = Instantiate (notification, notification.transform.position, Quaternion.identity);
 		ms.SetActive (true);
 		ms.transform.SetParent (notification.transform.parent.transform);
 		ms.GetComponent<NotificationController> ().ChangeContent (content);
@@ -302,9 +301,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		case 63://kick ng dùng ra khỏi bàn
 			Task.Run(() =>
             {
-				string textTemp = "chủ bàn";
-				if (_MatchManager.GameId == 1)
-					textTemp = "CHƯƠNG";
+				string ownerTitle = "chủ bàn";
+				if (_MatchManager.GameId == (int)MPGameId.BACAY)
+					ownerTitle = "CHƯƠNG";
 				int newOwner = 0;
 				if (response ["z"] != null) {
 					newOwner = int.Parse (response ["z"].ToString ());
@@ -324,32 +323,32 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 						_oldOwner.Ready = false;
 						_oldOwner.Owner = false;
 						_newOwner.PlayerUI.GetComponent<IngamePlayerController> ().UpdateData (_newOwner);
-						if (_MatchManager.GameId == 1) {
+						if (_MatchManager.GameId == (int)MPGameId.BACAY) {
 							if (_oldOwner.Uid == myPlayer.Uid) {
                                 appConfig.kickOut = true;
                                 SceneManager.LoadScene("RoomScene");
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
-								showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
+								showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");
 								myPlayer.Owner = true;
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
-								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
+								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+ownerTitle+".");
 							}
 							UICancelMatch(uidKick);
 							_MatchManager.RemovePlayerOut (_oldOwner);
 						} else {
 							_oldOwner.PlayerUI.GetComponent<IngamePlayerController> ().UpdateData (_oldOwner);
 							if (_oldOwner.Uid == myPlayer.Uid) {
-								showNotificationmsg ("Bạn đã mất quyền "+textTemp+" vì không bắt đầu trận đấu.");
+								showNotificationmsg ("Bạn đã mất quyền "+ownerTitle+" vì không bắt đầu trận đấu.");
 								myPlayer.Owner = false;
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
-								if (_MatchManager.GameId == 1) {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
+								if (_MatchManager.GameId == (int)MPGameId.BACAY) {
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");
 								} else {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");	
 								}
 								myPlayer.Owner = true;
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
-								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
+								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+ownerTitle+".");
 							}
 						}
 						_MatchManager.OwnerID = newOwner;
@@ -372,9 +371,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		case 6://rời bàn chơi
 			Task.Run(() =>
 			{
-				string textTemp = "chủ bàn";
-				if (_MatchManager.GameId == 1)
-					textTemp = "CHƯƠNG";
+				string ownerTitle = "chủ bàn";
+				if (_MatchManager.GameId == (int)MPGameId.BACAY)
+					ownerTitle = "CHƯƠNG";
 				int uidQuit = int.Parse(response["3"].ToString());
 				if (uidQuit == myPlayer.Uid) {
 					UnityMainThreadDispatcher.Instance().Enqueue((() =>{
@@ -411,17 +410,17 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 								_newOwner.PlayerUI.GetComponent<IngamePlayerController> ().UpdateData (_newOwner);
 								_oldOwner.PlayerUI.GetComponent<IngamePlayerController> ().UpdateData (_oldOwner);
 								if (_oldOwner.Uid == myPlayer.Uid) {
-									showNotificationmsg ("Bạn đã mất quyền "+textTemp+" vì không bắt đầu trận đấu.");
+									showNotificationmsg ("Bạn đã mất quyền "+ownerTitle+" vì không bắt đầu trận đấu.");
 									myPlayer.Owner = false;
 								} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
-									if (_MatchManager.GameId == 1) {
-										showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
+									if (_MatchManager.GameId == (int)MPGameId.BACAY) {
+										showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");
 									} else {
-										showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
+										showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");	
 									}
 									myPlayer.Owner = true;
 								} else if (_newOwner.Uid != _MatchManager.OwnerID) {
-									ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
+									ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+ownerTitle+".");
 								}
 								UpdateMyPlayerStatus ();
 							}
@@ -435,9 +434,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		break;
 		case 5://chủ bàn thay đổi : CUPLON
 			Task.Run (() => {
-				string textTemp = "chủ bàn";
-				if (_MatchManager.GameId == 1)
-					textTemp = "CHƯƠNG";
+				string ownerTitle = "chủ bàn";
+				if (_MatchManager.GameId == (int)MPGameId.BACAY)
+					ownerTitle = "CHƯƠNG";
 				if (_MatchManager.GameId == 17 || _MatchManager.GameId == 10) {
 					return;
 				}
@@ -455,19 +454,19 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 							_newOwner.Ready = true;
 							_newOwner.Owner = true;
 							if (_MatchManager.OwnerID == myPlayer.Uid && _newOwner.Uid != myPlayer.Uid) {
-								ShowNotificatonOnGame ("Bạn đã mất quyền "+textTemp+".");
+								ShowNotificatonOnGame ("Bạn đã mất quyền "+ownerTitle+".");
 								myPlayer.Owner = false;
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
-								if (_MatchManager.GameId == 1) {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
+								if (_MatchManager.GameId == (int)MPGameId.BACAY) {
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");
 								} else {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");	
 								}
 								myPlayer.Owner = true;
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
-								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
+								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+ownerTitle+".");
 							}
-							if (_MatchManager.GameId != 1) {
+							if (_MatchManager.GameId != (int)MPGameId.BACAY) {
 								_MatchManager.OwnerID = newOwner;
 							}
 						});
@@ -477,9 +476,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 		break;
 		case 11://chủ bàn rời bàn
 			Task.Run (() => {
-				string textTemp = "chủ bàn";
-				if (_MatchManager.GameId == 1)
-					textTemp = "CHƯƠNG";
+				string ownerTitle = "chủ bàn";
+				if (_MatchManager.GameId == (int)MPGameId.BACAY)
+					ownerTitle = "CHƯƠNG";
 				if (_MatchManager.GameId == 17 || _MatchManager.GameId == 10) {
 					return;
 				}
@@ -497,19 +496,19 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 							_newOwner.Ready = true;
 							_newOwner.Owner = true;
 							if (_MatchManager.OwnerID == myPlayer.Uid && _newOwner.Uid != myPlayer.Uid) {
-								ShowNotificatonOnGame ("Bạn đã mất quyền "+textTemp+".");
+								ShowNotificatonOnGame ("Bạn đã mất quyền "+ownerTitle+".");
 								myPlayer.Owner = false;
 							} else if (_newOwner.Uid == myPlayer.Uid && myPlayer.Owner == false) {
-								if (_MatchManager.GameId == 1) {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");
+								if (_MatchManager.GameId == (int)MPGameId.BACAY) {
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");
 								} else {
-									showNotificationmsg ("Bạn trở thành "+textTemp+" mới.");	
+									showNotificationmsg ("Bạn trở thành "+ownerTitle+" mới.");	
 								}
 								myPlayer.Owner = true;
 							} else if (_newOwner.Uid != _MatchManager.OwnerID) {
-								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+textTemp+".");
+								ShowNotificatonOnGame ("Người chơi "+_newOwner.UserName+" đã trở thành "+ownerTitle+".");
 							}
-							if (_MatchManager.GameId != 1)
+							if (_MatchManager.GameId != (int)MPGameId.BACAY)
 								_MatchManager.OwnerID = newOwner;
 						});
 					}
@@ -533,7 +532,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 				}));
             });
 			break;
-	case 97://nhận tiền
+	case (int)MPCommandCode.SERVER_ADD_MONEY_NEW://nhận tiền
 			Task.Run(() =>
 			{
 				long cash = long.Parse(response["5"].ToString());
@@ -547,9 +546,9 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 						showNotificationmsg ("Bạn đã nhận được " + MPHelper.FormatGameMoney (MoneyAdd) + " " + appConfig.gameConFig.Currency + ", số tiền sẽ được cập nhật sau khi kết thúc ván chơi.");
 					} else {
 						showNotificationmsg ("Bạn đã nhận được " + MPHelper.FormatGameMoney (MoneyAdd)+appConfig.gameConFig.Currency + ". Số dư hiện tại là " + MPHelper.FormatGameMoney (cash)+appConfig.gameConFig.Currency);
-						UserModel _playerSeftj = _MatchManager.GetPlayerByUid (myPlayer.Uid);
-						_playerSeftj.Money = myPlayer.Money;
-						_playerSeftj.PlayerUI.GetComponent<IngamePlayerController> ().UpdatePlayerMoney (_playerSeftj);
+						UserModel _playerSelf = _MatchManager.GetPlayerByUid (myPlayer.Uid);
+						_playerSelf.Money = myPlayer.Money;
+						_playerSelf.PlayerUI.GetComponent<IngamePlayerController> ().UpdatePlayerMoney (_playerSelf);
 					}
 				}));
 			});
@@ -562,7 +561,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
                     GameObject _popupUserProfile = Instantiate(GameUIInstance.GetPopupUserProfile());
                     _popupUserProfile.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                     _popupUserProfile.GetComponent<CanvasManager>().Dialog.GetComponent<ProfileCompoment>().setDataProfile(profileModel);
-                    if (_MatchManager.GameId == 13 || _MatchManager.GameId == 8 || _MatchManager.GameId == 7 || _MatchManager.GameId == 12 || _MatchManager.GameId == 2 || _MatchManager.GameId == 1 || _MatchManager.GameId == 3 || _MatchManager.GameId == 4) {
+                    if (_MatchManager.GameId == 13 || _MatchManager.GameId == (int)MPGameId.TLMN || _MatchManager.GameId == 7 || _MatchManager.GameId == 12 || _MatchManager.GameId == (int)MPGameId.XITO || _MatchManager.GameId == (int)MPGameId.BACAY || _MatchManager.GameId == 3 || _MatchManager.GameId == (int)MPGameId.PHOM) {
                         if (_MatchManager.OwnerID == myPlayer.Uid && profileModel.Uid != myPlayer.Uid) {
                             _popupUserProfile.GetComponent<CanvasManager>().Dialog.GetComponent<ProfileCompoment>().btnKick.SetActive(true);
                             _popupUserProfile.GetComponent<CanvasManager>().Dialog.GetComponent<ProfileCompoment>()._matchID = _MatchManager.Match_id;
@@ -631,8 +630,7 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
     public void showProgressLoadingIngame(string msg)
     {
         LoadingIngame.SetActive(true);
-        DialogManager mDialogClass = LoadingIngame.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-        mDialogClass.contentText.text = msg;
+        LoadingIngame.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().contentText.text = msg;
     }
 
 	
@@ -641,9 +639,8 @@ public class BaseGamePlayController<T> : BaseGameController where T:IngamePlayer
 			yield break;
 		yield return new WaitForSeconds(delay);
         Debug.Log("win money:  " + moneyWin);
-        string pathtMoneylodePref = "prefab/money_text";
-        GameObject moneyPref = (GameObject)Resources.Load(pathtMoneylodePref) as GameObject;
-        GameObject money = (GameObject)Instantiate(moneyPref, _gameObject.transform.position, Quaternion.identity);
+        GameObject moneyPref = (GameObject)Resources.Load("prefab/money_text");
+        GameObject money = Instantiate(moneyPref, _gameObject.transform.position, Quaternion.identity);
         money.name = "money_text";
         money.SetActive(true);
         money.transform.SetParent(_gameObject.transform);

@@ -59,8 +59,7 @@ public class BaseGameController : MonoBehaviour
         }
 
         BaseGameController.topController = this;
-		UnityMainThreadDispatcher mt = base.gameObject.GetComponent<UnityMainThreadDispatcher>();
-        if (mt == null)
+        if (base.gameObject.GetComponent<UnityMainThreadDispatcher>() == null)
         {
             base.gameObject.AddComponent<UnityMainThreadDispatcher>();
         }
@@ -127,7 +126,7 @@ public class BaseGameController : MonoBehaviour
         else
         {
             GameObject _popUp = Resources.Load("Popups/PopUpLoading") as GameObject;
-            popupLoading = Instantiate(_popUp) as GameObject;
+            popupLoading = Instantiate(_popUp);
             _popUp.SetActive(true);
             popupLoading.GetComponent<LoadingController>().Content.text = msg;
             popupLoading.GetComponent<LoadingController>().ShowLoading(true);
@@ -148,7 +147,7 @@ public class BaseGameController : MonoBehaviour
     public GameObject showNotificationmsg(string msg)
     {
 		GameUIInstance.InitInstance();
-        GameObject notification = Instantiate(GameUIInstance.GetNotificationOutGame()) as GameObject;
+        GameObject notification = Instantiate(GameUIInstance.GetNotificationOutGame());
         notification.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().setNotificationText(msg); 
         notification.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
         return notification;
@@ -164,7 +163,7 @@ public class BaseGameController : MonoBehaviour
             string msg = response["2"].ToString();
             UnityMainThreadDispatcher.Instance().Enqueue(() =>
             {
-                GameObject notification = Instantiate(GameUIInstance.GetNotificationOutGame()) as GameObject;
+                GameObject notification = Instantiate(GameUIInstance.GetNotificationOutGame());
                 notification.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().setNotificationText(msg);
                 notification.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 DontDestroyOnLoad(notification);
@@ -450,17 +449,15 @@ public class BaseGameController : MonoBehaviour
         switch (gameAction)
         {
             case GameTagAction.TagTop:
-                GameObject _popUp = Instantiate(GameUIInstance.GetPopupTop()) as GameObject;
+                GameObject _popUp = Instantiate(GameUIInstance.GetPopupTop());
                 _popUp.SetActive(true);
-                DialogManager _dm = _popUp.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dm.showDialog(true);
+                _popUp.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = _popUp.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagSetting:
-                GameObject _popUpSetting = Instantiate(GameUIInstance.GetPopupSetting()) as GameObject;
+                GameObject _popUpSetting = Instantiate(GameUIInstance.GetPopupSetting());
                 _popUpSetting.SetActive(true);
-                DialogManager _dm1 = _popUpSetting.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dm1.showDialog(true);
+                _popUpSetting.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 break;
             case GameTagAction.TagNotification:
                 break;
@@ -469,19 +466,17 @@ public class BaseGameController : MonoBehaviour
                 break;
             case GameTagAction.TagMessages:
                 appConfig.MsgTab = true;
-                GameObject _popUp2 = Instantiate(GameUIInstance.GetPopupFriends()) as GameObject;
-                _popUp2.SetActive(true);
-                DialogManager _dm2 = _popUp2.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dm2.showDialog(true);
-                currentPopup = _popUp2.GetComponent<CanvasManager>().Dialog;
+                GameObject _popUpMessages = Instantiate(GameUIInstance.GetPopupFriends());
+                _popUpMessages.SetActive(true);
+                _popUpMessages.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
+                currentPopup = _popUpMessages.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagFriends:
                 appConfig.MsgTab = false;
-                GameObject _popUp3 = Instantiate(GameUIInstance.GetPopupFriends()) as GameObject;
-                _popUp3.SetActive(true);
-                DialogManager _dm3 = _popUp3.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dm3.showDialog(true);
-                currentPopup = _popUp3.GetComponent<CanvasManager>().Dialog;
+                GameObject _popUpFriends = Instantiate(GameUIInstance.GetPopupFriends());
+                _popUpFriends.SetActive(true);
+                _popUpFriends.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
+                currentPopup = _popUpFriends.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagFreeChip:
                 goToScecen("LuckySpinScene");
@@ -491,25 +486,22 @@ public class BaseGameController : MonoBehaviour
                 break;
             case GameTagAction.TagEvent:
 
-                GameObject popUpEvent = Instantiate(GameUIInstance.GetPopupEvent()) as GameObject;
+                GameObject popUpEvent = Instantiate(GameUIInstance.GetPopupEvent());
                 popUpEvent.SetActive(true);
-                DialogManager _dEvent = popUpEvent.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dEvent.showDialog(true);
+                popUpEvent.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = popUpEvent.GetComponent<CanvasManager>().Dialog;
 
                 break;
             case GameTagAction.TagCashOut:
-                GameObject popUpDoithuong = Instantiate(GameUIInstance.GetPopupDoiThuong()) as GameObject;
+                GameObject popUpDoithuong = Instantiate(GameUIInstance.GetPopupDoiThuong());
                 popUpDoithuong.SetActive(true);
-                DialogManager _dPopUpDoithuong = popUpDoithuong.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _dPopUpDoithuong.showDialog(true);
+                popUpDoithuong.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = popUpDoithuong.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagMyProfile:
-                GameObject popUpProfile = Instantiate(GameUIInstance.GetPopupProfile()) as GameObject;
+                GameObject popUpProfile = Instantiate(GameUIInstance.GetPopupProfile());
                 popUpProfile.SetActive(true);
-                DialogManager _popUpProfile = popUpProfile.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _popUpProfile.showDialog(true);
+                popUpProfile.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = popUpProfile.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagMoveMoney:
@@ -519,10 +511,9 @@ public class BaseGameController : MonoBehaviour
                     return;
                 }
 
-                GameObject popUpMoveMoney = Instantiate(GameUIInstance.GetPopupMoveMoney()) as GameObject;
+                GameObject popUpMoveMoney = Instantiate(GameUIInstance.GetPopupMoveMoney());
                 popUpMoveMoney.SetActive(true);
-                DialogManager _popUpMoveMoney = popUpMoveMoney.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-                _popUpMoveMoney.showDialog(true);
+                popUpMoveMoney.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 currentPopup = popUpMoveMoney.GetComponent<CanvasManager>().Dialog;
                 break;
             case GameTagAction.TagHelp:
@@ -609,7 +600,7 @@ public class BaseGameController : MonoBehaviour
     {
         float scale = Canvas.GetComponent<RectTransform>().localScale.x;
 
-        GameObject coinEffect = Instantiate(GameUIInstance.GetCoinGroup(), From.transform.position + deltaPos * scale, Quaternion.identity) as GameObject;
+        GameObject coinEffect = Instantiate(GameUIInstance.GetCoinGroup(), From.transform.position + deltaPos * scale, Quaternion.identity);
         coinEffect.transform.SetParent(Canvas.transform);
         coinEffect.transform.localScale = Vector3.one;
         CoinAnim anim = coinEffect.GetComponent<CoinAnim>();
@@ -642,17 +633,17 @@ public class BaseGameController : MonoBehaviour
     {
         string _request = RequestDataModel.GetStringHttpRequest(form);
         Debug.Log("Http Respones: " + _request);
-        WWW postRequest = new WWW("http://" + (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "cardgame.example") + ":8282/webhandler?" + _request);
+        WWW httpRequest = new WWW("http://" + (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? "cardgame.example") + ":8282/webhandler?" + _request);
         // check for errors
-        while (!postRequest.isDone && postRequest.error == null)
+        while (!httpRequest.isDone && httpRequest.error == null)
         {
             yield return null;
         }
         hideProgressLoading();
-        if (postRequest.error == null)
+        if (httpRequest.error == null)
         {
-            Debug.Log("WWW Ok!: " + postRequest.text);
-            IDictionary resData = (IDictionary)MiniJSON.Json.Deserialize(postRequest.text);
+            Debug.Log("WWW Ok!: " + httpRequest.text);
+            IDictionary resData = (IDictionary)MiniJSON.Json.Deserialize(httpRequest.text);
             lock (GlobalData.ListRespone)
             {
                 GlobalData.ListRespone.Enqueue(resData);
@@ -660,7 +651,7 @@ public class BaseGameController : MonoBehaviour
         }
         else
         {
-            Debug.Log("WWW Error: " + postRequest.error);
+            Debug.Log("WWW Error: " + httpRequest.error);
         }
     }
 

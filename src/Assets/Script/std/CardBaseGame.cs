@@ -122,7 +122,7 @@ public abstract class CardBaseGame : BaseGameController
 
     public void ShowNotificatonOnGame(string content)
     {
-        GameObject newNotify = (GameObject)UnityEngine.Object.Instantiate(notification, notification.transform.position, Quaternion.identity);
+        GameObject newNotify = UnityEngine.Object.Instantiate(notification, notification.transform.position, Quaternion.identity);
         newNotify.SetActive(true);
         newNotify.transform.SetParent(notification.transform.parent.transform);
         newNotify.GetComponent<NotificationController>().ChangeContent(content);
@@ -131,8 +131,7 @@ public abstract class CardBaseGame : BaseGameController
     public void ShowProgressLoadingIngame(string msg)
     {
         LoadingIngame.SetActive(true);
-        DialogManager dialog = LoadingIngame.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>();
-        dialog.contentText.text = msg;
+        LoadingIngame.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().contentText.text = msg;
     }
 
     public void ShowPopupExit()
