@@ -185,7 +185,7 @@ public class ShopController : MonoBehaviour
                 {
                     // Tao cell
 
-                    GameObject _shopcellUI = (GameObject)Instantiate(_ShopCell, _ShopCell.transform.position, Quaternion.identity);
+                    GameObject _shopcellUI = Instantiate(_ShopCell, _ShopCell.transform.position, Quaternion.identity);
                     _shopcellUI.GetComponent<ShopCellCompoment>().setDataShop(BaseGameController.ListShop[i].ListShopModel[j]);
                     _shopcellUI.transform.SetParent(ListShopUI.transform);
                     _shopcellUI.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
@@ -213,7 +213,7 @@ public class ShopController : MonoBehaviour
                 {
                     // Tao cell
 
-                    GameObject _shopcellUI = (GameObject)Instantiate(ItemMenhGia, Vector3.zero, Quaternion.identity);
+                    GameObject _shopcellUI = Instantiate(ItemMenhGia, Vector3.zero, Quaternion.identity);
                     _shopcellUI.GetComponent<ItemMenhGia>().setDataShop(BaseGameController.ListShop[i].ListShopModel[j]);
                     _shopcellUI.transform.SetParent(ListMenhGia.transform);
                     _shopcellUI.transform.localScale = new Vector3(1f, 1f, 1f);

@@ -40,7 +40,7 @@ public class SplashViewController : BaseGameController
             string notificationText = "Không có kết nối internet, vui lòng kiểm tra lại kết nối mạng.";
             UnityMainThreadDispatcher.Instance().Enqueue(() =>
             {
-                GameObject notify = (GameObject)Instantiate(GameUIInstance.GetNotificationOutGame());
+                GameObject notify = Instantiate(GameUIInstance.GetNotificationOutGame());
                 notify.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().setNotificationText(notificationText);
                 notify.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().showDialog(true);
                 notify.GetComponent<CanvasManager>().Dialog.GetComponent<DialogManager>().btnClose.onClick.AddListener(() =>

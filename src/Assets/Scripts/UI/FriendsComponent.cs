@@ -56,11 +56,11 @@ public class FriendsComponent : MonoBehaviour
         Sprite Item;
         if (userData.Online == 1)
         {
-            Item = (Sprite)Resources.Load<Sprite>("Image/top/bg_point_green");
+            Item = Resources.Load<Sprite>("Image/top/bg_point_green");
         }
         else
         {
-            Item = (Sprite)Resources.Load<Sprite>("Image/top/bg_point_red");
+            Item = Resources.Load<Sprite>("Image/top/bg_point_red");
         }
 
         Online.GetComponent<Image>().sprite = Item;
