@@ -59,7 +59,7 @@ public class HomeController : BaseGameController {
 				UnityEngine.SceneManagement.SceneManager.LoadScene ("Tai Xiu");
 				myPlayer.MatchReJoined = -1;
 			}
-			else if (myPlayer.channel == 4)
+			else if (myPlayer.channel == (int)MPGameId.PHOM)
 			{
 				MPHelper.DebugLog ("select Match: " + myPlayer.MatchReJoined);
 				appConfig.gameID = myPlayer.channel;
@@ -159,7 +159,7 @@ public class HomeController : BaseGameController {
 		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync ("TopScene");
                 return;
             case "XITO":
-                _gameID = 2;
+                _gameID = (int)MPGameId.XITO;
                 break;
             case "XOCDIA":
                 _gameID = 17;
@@ -171,13 +171,13 @@ public class HomeController : BaseGameController {
                 _gameID = 10;
                 break;
             case "3CAY":
-                _gameID = 1;
+                _gameID = (int)MPGameId.BACAY;
                 break;
 		case "POKER":
 			_gameID = 3;
 			break;
 		case "PHOM":
-			_gameID = 4;
+			_gameID = (int)MPGameId.PHOM;
 			break;
         }
 		appConfig.gameID = _gameID;
@@ -233,7 +233,7 @@ public class HomeController : BaseGameController {
         }
         switch (int.Parse(TypeID))
         {
-            case 51:
+            case (int)MPCommandCode.LOTO_TYPE_3_UPDATE:
 			TxtEventMsg.text = appConfig.gameConFig.msgEventSafe;
 			TxtEventRate.text = "+" + appConfig.gameConFig.percentSafe + "%";
                 break;

@@ -461,7 +461,7 @@ public class LoginController : BaseGameController {
         }
         switch (int.Parse(TypeID))
         {
-            case 1:
+            case (int)MPCommandCode.SERVER_LOGIN:
                 UnityMainThreadDispatcher.Instance().Enqueue(() =>
                     {
                         if (IsQuickPlayAction)
