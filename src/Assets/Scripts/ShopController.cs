@@ -189,8 +189,7 @@ public class ShopController : MonoBehaviour
                     _shopcellUI.GetComponent<ShopCellCompoment>().setDataShop(BaseGameController.ListShop[i].ListShopModel[j]);
                     _shopcellUI.transform.SetParent(ListShopUI.transform);
                     _shopcellUI.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
-                    Button tempButton = _shopcellUI.GetComponent<Button>();
-                    tempButton.onClick.AddListener(() => SelectItemList(type));
+                    _shopcellUI.GetComponent<Button>().onClick.AddListener(() => SelectItemList(type));
                 }
             }
         }

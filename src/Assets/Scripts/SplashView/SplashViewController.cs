@@ -151,8 +151,7 @@ public class SplashViewController : BaseGameController
             return;
         }
 
-        int p = int.Parse(requestType);
-        switch (p)
+        switch (int.Parse(requestType))
         {
             case 50:
                 BaseGameController.appConfig.PasterDataConfig(response);

@@ -96,8 +96,7 @@ public class MoveMoneyController : MonoBehaviour
     {
         IdTab = type;
 
-        var eSystem = EventSystem.current;
-        GameObject selectButton = eSystem.currentSelectedGameObject;
+        GameObject selectButton = EventSystem.current.currentSelectedGameObject;
         if (currentTab == selectButton) return;
 
         currentTab = selectButton;
@@ -231,8 +230,7 @@ public class MoveMoneyController : MonoBehaviour
 
     void SelectItemList()
     {
-        var eSystem = EventSystem.current;
-        GameObject selectButton = eSystem.currentSelectedGameObject;
+        GameObject selectButton = EventSystem.current.currentSelectedGameObject;
 
         UnityMainThreadDispatcher.Instance().Enqueue(()=> {
             NguoiNhan.text = selectButton.GetComponentInChildren<Text>().text;
@@ -246,11 +244,9 @@ public class MoveMoneyController : MonoBehaviour
 
     void SelectItemList_callPhone()
     {
-        var eSystem = EventSystem.current;
-        var selectButton = eSystem.currentSelectedGameObject;
+        var selectButton = EventSystem.current.currentSelectedGameObject;
         UnityMainThreadDispatcher.Instance().Enqueue(()=> {
-            var hotLine = selectButton.GetComponentInChildren<Text>().text;
-            HotLineAction(hotLine);
+            HotLineAction(selectButton.GetComponentInChildren<Text>().text);
         });     
     }
 
@@ -307,8 +303,7 @@ public class MoveMoneyController : MonoBehaviour
                 {
                     SeclectBack();
                     UnityMainThreadDispatcher.Instance().Enqueue(()=> {
-                        long money = Int64.Parse(response["5"].ToString());
-                        BaseGameController.myPlayer.Money = money;
+                        BaseGameController.myPlayer.Money = Int64.Parse(response["5"].ToString());
                         if (BaseGameController.topController.PlayerUI != null && BaseGameController.myPlayer != null)
                         {
                             BaseGameController.topController.PlayerUI.GetComponent<OutGamePlayerController>()
