@@ -183,7 +183,7 @@ public class HomeController : BaseGameController {
 		appConfig.gameID = _gameID;
 		UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("RoomScene");
    }
-	private IEnumerator SelectGame2(int GameID) {
+	private IEnumerator ScaleAndSelectGame(int GameID) {
 		bool check = appConfig.checkGameID (GameID);
 		Debug.Log ("check Game id" + check.ToString() + "===" + GameID);
 
@@ -212,7 +212,7 @@ public class HomeController : BaseGameController {
 			return;
 		isSelectGame = true;
 		_btnGameSelect = EventSystem.current.currentSelectedGameObject;
-		StartCoroutine (SelectGame2 (GameID));
+		StartCoroutine (ScaleAndSelectGame (GameID));
 	}
 
     public override void pasterDataResponse(IDictionary response)
