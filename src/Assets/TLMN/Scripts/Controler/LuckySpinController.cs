@@ -38,33 +38,33 @@ public class LuckySpinController : BaseGameController
     public void FinishWheel()
     {
         lockAction = false;
-        double _betValue = 50;
+        double _prizeValue = 50;
         if (spinWheel == 0)
         {
-            _betValue = 50;
+            _prizeValue = 50;
         }
         else if (spinWheel == 1)
         {
-            _betValue = 100;
+            _prizeValue = 100;
         }
         else if (spinWheel == 2)
         {
-            _betValue = 200;
+            _prizeValue = 200;
         }
         else if (spinWheel == 3)
         {
-            _betValue = 300;
+            _prizeValue = 300;
         }
         else if (spinWheel == 4)
         {
-            _betValue = 500;
+            _prizeValue = 500;
         }
         else if (spinWheel == 5)
         {
-            _betValue = 1000;
+            _prizeValue = 1000;
         }
         showProgressLoading("Đang tải dữ liệu...");
-        UDPConnection.getInstance().sendRequest(RequestDataModel.GetFreeCoinSpin(_betValue));
+        UDPConnection.getInstance().sendRequest(RequestDataModel.GetFreeCoinSpin(_prizeValue));
     }
 
     public void startSpin()
