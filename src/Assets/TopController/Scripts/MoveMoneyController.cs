@@ -326,9 +326,9 @@ public class MoveMoneyController : MonoBehaviour
                     for (int i = 0; i < data_his.Count; i++)
                     {
                         IDictionary dataRowList = (IDictionary) data_his[i];
-                        TransferHisMoneyModel agencyModel = new TransferHisMoneyModel();
-                        agencyModel.PasterDataInGame(dataRowList);
-                        ListHis.Add(agencyModel);
+                        TransferHisMoneyModel hisModel = new TransferHisMoneyModel();
+                        hisModel.PasterDataInGame(dataRowList);
+                        ListHis.Add(hisModel);
                     }
 
                         StartCoroutine(LoadHistoryMoneyUI());
