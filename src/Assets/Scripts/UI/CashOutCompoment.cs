@@ -22,20 +22,20 @@ public class CashOutCompoment : MonoBehaviour {
     {
 
     }
-    public void setDataCashOut(CashOutModel userData)
+    public void setDataCashOut(CashOutModel cashOut)
     {
         ListViewImagesComponent cashoutImage = ImgBG.GetComponent<ListViewImagesComponent>();
-        Debug.Log("url image: " + userData.Url);
+        Debug.Log("url image: " + cashOut.Url);
         if (Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
         {
             var image = new ListViewImagesItem();
-            image.Url = userData.Url;
+            image.Url = cashOut.Url;
             image.Height = cashoutImage.Image.rectTransform.sizeDelta.y;
             cashoutImage.SetData(image);
         }
-        Name.text = userData.Name;
-        Price.text = MPHelper.FormatGameMoney(userData.Price);
-        Id = userData.Id;
+        Name.text = cashOut.Name;
+        Price.text = MPHelper.FormatGameMoney(cashOut.Price);
+        Id = cashOut.Id;
     }
 
 }

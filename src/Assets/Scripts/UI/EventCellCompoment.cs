@@ -21,13 +21,13 @@ public class EventCellCompoment : MonoBehaviour {
     {
 
     }
-    public void setDataEvent(EventModel userData)
+    public void setDataEvent(EventModel eventData)
     {   
         ImgNew.SetActive(true);
 
-         TxtComment.text = userData.Comment;
-         TxtDate.text = userData.Date;
-         Id = userData.Id;
+         TxtComment.text = eventData.Comment;
+         TxtDate.text = eventData.Date;
+         Id = eventData.Id;
     }
 
 }

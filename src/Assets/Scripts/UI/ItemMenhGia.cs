@@ -16,9 +16,9 @@ public class ItemMenhGia : MonoBehaviour
    
   }
 
-  public void setDataShop(ItemShopModel userData)
+  public void setDataShop(ItemShopModel item)
   {
-      the.text = MPHelper.FormatGameMoney(userData.Money)+ " VNĐ";
-      menhGia.text = MPHelper.FormatGameMoney(userData.VirtualAmt+userData.VirtualAmt*userData.percentRate/100f) + " GEM";
+      the.text = MPHelper.FormatGameMoney(item.Money)+ " VNĐ";
+      menhGia.text = MPHelper.FormatGameMoney(item.VirtualAmt+item.VirtualAmt*item.percentRate/100f) + " GEM";
   }
 }
