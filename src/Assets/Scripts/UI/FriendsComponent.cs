@@ -53,17 +53,17 @@ public class FriendsComponent : MonoBehaviour
         Level.text = "Level " + userData.Level;
         Money.text = MPHelper.FormatMoney(userData.Money);
         Id = userData.Id;
-        Sprite Item;
+        Sprite statusSprite;
         if (userData.Online == 1)
         {
-            Item = Resources.Load<Sprite>("Image/top/bg_point_green");
+            statusSprite = Resources.Load<Sprite>("Image/top/bg_point_green");
         }
         else
         {
-            Item = Resources.Load<Sprite>("Image/top/bg_point_red");
+            statusSprite = Resources.Load<Sprite>("Image/top/bg_point_red");
         }
 
-        Online.GetComponent<Image>().sprite = Item;
+        Online.GetComponent<Image>().sprite = statusSprite;
         if (TypeTab == 1)
         {
 
