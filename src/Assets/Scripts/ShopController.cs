@@ -61,18 +61,18 @@ public class ShopController : MonoBehaviour
         bool showiap = false;
         for (int i = 0; i < BaseGameController.ListShop.Count; i++)
         {
-            var itemx = BaseGameController.ListShop[i];
-            if (itemx.Type == 1)
+            var shop = BaseGameController.ListShop[i];
+            if (shop.Type == 1)
             {
                 showsms = true;       
             }
 
-            else if (itemx.Type == 2)
+            else if (shop.Type == 2)
             {
                 showcard = true;
             }
 
-            else if (itemx.Type == 3)
+            else if (shop.Type == 3)
             {
                 showiap = true;
             }
