@@ -61,18 +61,18 @@ public class ShopController : MonoBehaviour
         bool showiap = false;
         for (int i = 0; i < BaseGameController.ListShop.Count; i++)
         {
-            var itemx = BaseGameController.ListShop[i];
-            if (itemx.Type == 1)
+            var shop = BaseGameController.ListShop[i];
+            if (shop.Type == 1)
             {
                 showsms = true;       
             }
 
-            else if (itemx.Type == 2)
+            else if (shop.Type == 2)
             {
                 showcard = true;
             }
 
-            else if (itemx.Type == 3)
+            else if (shop.Type == 3)
             {
                 showiap = true;
             }
@@ -185,12 +185,11 @@ public class ShopController : MonoBehaviour
                 {
                     // Tao cell
 
-                    GameObject _shopcellUI = (GameObject)Instantiate(_ShopCell, _ShopCell.transform.position, Quaternion.identity);
+                    GameObject _shopcellUI = Instantiate(_ShopCell, _ShopCell.transform.position, Quaternion.identity);
                     _shopcellUI.GetComponent<ShopCellCompoment>().setDataShop(BaseGameController.ListShop[i].ListShopModel[j]);
                     _shopcellUI.transform.SetParent(ListShopUI.transform);
                     _shopcellUI.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
-                    Button tempButton = _shopcellUI.GetComponent<Button>();
-                    tempButton.onClick.AddListener(() => SelectItemList(type));
+                    _shopcellUI.GetComponent<Button>().onClick.AddListener(() => SelectItemList(type));
                 }
             }
         }
@@ -213,7 +212,7 @@ public class ShopController : MonoBehaviour
                 {
                     // Tao cell
 
-                    GameObject _shopcellUI = (GameObject)Instantiate(ItemMenhGia, Vector3.zero, Quaternion.identity);
+                    GameObject _shopcellUI = Instantiate(ItemMenhGia, Vector3.zero, Quaternion.identity);
                     _shopcellUI.GetComponent<ItemMenhGia>().setDataShop(BaseGameController.ListShop[i].ListShopModel[j]);
                     _shopcellUI.transform.SetParent(ListMenhGia.transform);
                     _shopcellUI.transform.localScale = new Vector3(1f, 1f, 1f);

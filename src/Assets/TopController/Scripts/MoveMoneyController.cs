@@ -96,8 +96,7 @@ public class MoveMoneyController : MonoBehaviour
     {
         IdTab = type;
 
-        var eSystem = EventSystem.current;
-        GameObject selectButton = eSystem.currentSelectedGameObject;
+        GameObject selectButton = EventSystem.current.currentSelectedGameObject;
         if (currentTab == selectButton) return;
 
         currentTab = selectButton;
@@ -198,7 +197,7 @@ public class MoveMoneyController : MonoBehaviour
 
         for (int i = 0; i < ListAgency.Count; i++)
         {
-            GameObject _agencyCellUI = (GameObject) Instantiate(AgencyCell, AgencyCell.transform.position, Quaternion.identity);
+            GameObject _agencyCellUI = Instantiate(AgencyCell, AgencyCell.transform.position, Quaternion.identity);
             _agencyCellUI.GetComponent<AgencyCellComponent>()
                 .setDataTopUser(ListAgency[i]);
             _agencyCellUI.transform.SetParent(ListAgencyUI.transform);
@@ -220,7 +219,7 @@ public class MoveMoneyController : MonoBehaviour
 
         for (int i = 0; i < ListHis.Count; i++)
         {
-            GameObject _hisCellUI = (GameObject) Instantiate(HisCell, HisCell.transform.position, Quaternion.identity);
+            GameObject _hisCellUI = Instantiate(HisCell, HisCell.transform.position, Quaternion.identity);
             _hisCellUI.GetComponent<HisMoneyCellComponent>().setDataTopUser(ListHis[i]);
             _hisCellUI.transform.SetParent(ListHisUI.transform);
             _hisCellUI.transform.localScale = new Vector3(1, 1, 1);
@@ -231,8 +230,7 @@ public class MoveMoneyController : MonoBehaviour
 
     void SelectItemList()
     {
-        var eSystem = EventSystem.current;
-        GameObject selectButton = eSystem.currentSelectedGameObject;
+        GameObject selectButton = EventSystem.current.currentSelectedGameObject;
 
         UnityMainThreadDispatcher.Instance().Enqueue(()=> {
             NguoiNhan.text = selectButton.GetComponentInChildren<Text>().text;
@@ -246,11 +244,9 @@ public class MoveMoneyController : MonoBehaviour
 
     void SelectItemList_callPhone()
     {
-        var eSystem = EventSystem.current;
-        var selectButton = eSystem.currentSelectedGameObject;
+        var selectButton = EventSystem.current.currentSelectedGameObject;
         UnityMainThreadDispatcher.Instance().Enqueue(()=> {
-            var hotLine = selectButton.GetComponentInChildren<Text>().text;
-            HotLineAction(hotLine);
+            HotLineAction(selectButton.GetComponentInChildren<Text>().text);
         });     
     }
 
@@ -307,8 +303,7 @@ public class MoveMoneyController : MonoBehaviour
                 {
                     SeclectBack();
                     UnityMainThreadDispatcher.Instance().Enqueue(()=> {
-                        long money = Int64.Parse(response["5"].ToString());
-                        BaseGameController.myPlayer.Money = money;
+                        BaseGameController.myPlayer.Money = Int64.Parse(response["5"].ToString());
                         if (BaseGameController.topController.PlayerUI != null && BaseGameController.myPlayer != null)
                         {
                             BaseGameController.topController.PlayerUI.GetComponent<OutGamePlayerController>()
@@ -331,9 +326,9 @@ public class MoveMoneyController : MonoBehaviour
                     for (int i = 0; i < data_his.Count; i++)
                     {
                         IDictionary dataRowList = (IDictionary) data_his[i];
-                        TransferHisMoneyModel agencyModel = new TransferHisMoneyModel();
-                        agencyModel.PasterDataInGame(dataRowList);
-                        ListHis.Add(agencyModel);
+                        TransferHisMoneyModel hisModel = new TransferHisMoneyModel();
+                        hisModel.PasterDataInGame(dataRowList);
+                        ListHis.Add(hisModel);
                     }
 
                         StartCoroutine(LoadHistoryMoneyUI());
