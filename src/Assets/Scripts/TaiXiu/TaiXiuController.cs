@@ -152,7 +152,7 @@ public class TaiXiuController : BaseGameController {
 		}
 
 		switch (int.Parse(action)) {
-			case 59: // vo phong choi
+			case (int)MPCommandCode.JOIN_ROOM: // vo phong choi
 				Task.Run(() => {
 					_TaiXiuModel.MatchID = response["8"].ToString();
 					_TaiXiuModel.MatchStatus = Int16.Parse(response["e"].ToString());
