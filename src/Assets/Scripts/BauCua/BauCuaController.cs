@@ -330,7 +330,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
     {
         if (msg.Length == 0)
             msg = "N/A";
-        GameObject ChatBubble = (GameObject)Instantiate(DealerText, DealerText.transform.position, Quaternion.identity);
+        GameObject ChatBubble = Instantiate(DealerText, DealerText.transform.position, Quaternion.identity);
         ChatBubble.SetActive(true);
         ChatBubble.GetComponent<ChatBubbleController>().ShowChatMsg(msg);
         ChatBubble.transform.SetParent(DealerText.transform.parent);

@@ -131,7 +131,7 @@ public class TaiXiuController : BaseGameController {
 			_temdHistory.GetComponent<TaiXiuHistoryItem>().SetSelect(false);
 		}
 
-		GameObject historyItem = (GameObject)Instantiate(ItemHistoryXD, ItemHistoryXD.transform.position, Quaternion.identity);
+		GameObject historyItem = Instantiate(ItemHistoryXD, ItemHistoryXD.transform.position, Quaternion.identity);
 		historyItem.transform.SetParent(HistoryList.transform);
 		historyItem.GetComponent<TaiXiuHistoryItem>().setHistoryTaiXiu(result);
 		historyItem.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -473,7 +473,7 @@ public class TaiXiuController : BaseGameController {
 			return;
 		}
 
-		GameObject copyTxtMoney = (GameObject)Instantiate(TxtWinMoney, TxtWinMoney.transform.position, Quaternion.identity);
+		GameObject copyTxtMoney = Instantiate(TxtWinMoney, TxtWinMoney.transform.position, Quaternion.identity);
 		copyTxtMoney.SetActive(true);
 		copyTxtMoney.transform.SetParent(TxtWinMoney.transform.parent);
 		copyTxtMoney.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -524,7 +524,7 @@ public class TaiXiuController : BaseGameController {
 
 
 	public void ShowNotificatonOnGame(string content) {
-		GameObject copyNotification = (GameObject)Instantiate(notification, notification.transform.position, Quaternion.identity);
+		GameObject copyNotification = Instantiate(notification, notification.transform.position, Quaternion.identity);
 		copyNotification.SetActive(true);
 		copyNotification.transform.SetParent(notification.transform.parent.transform);
 		copyNotification.GetComponent<NotificationController>().ChangeContent(content);

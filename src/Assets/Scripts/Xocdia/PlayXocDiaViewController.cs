@@ -106,7 +106,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 		{
 			msg = "test text";
 		}
-		GameObject obj = (GameObject)Instantiate(DealerText, DealerText.transform.position, Quaternion.identity);
+		GameObject obj = Instantiate(DealerText, DealerText.transform.position, Quaternion.identity);
 		obj.SetActive(true);
 		obj.GetComponent<ChatBubbleController>().ShowChatMsg(msg);
 		obj.transform.SetParent(DealerText.transform.parent);
@@ -117,13 +117,13 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 		switch (chip)
 		{
 			case 1:
-				return (long)_MatchManager.MinBet * 1;
+				return _MatchManager.MinBet * 1;
 			case 2:
-				return (long)_MatchManager.MinBet * 3;
+				return _MatchManager.MinBet * 3;
 			case 3:
-				return (long)_MatchManager.MinBet * 10;
+				return _MatchManager.MinBet * 10;
 			case 4:
-				return (long)_MatchManager.MinBet * 30;
+				return _MatchManager.MinBet * 30;
 		}
 		return 0;
 	}
@@ -170,7 +170,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 		//updata ui
 		GameObject PotUI = ListPotUI[piece - 1];
 		Vector3 BossUi = PotUI.GetComponent<PotBetController>().GetRandomChipPos();
-		GameObject _chipMove = (GameObject) Instantiate(_ChipMove);
+		GameObject _chipMove = Instantiate(_ChipMove);
 		PotUI.GetComponent<PotBetController>().ListChips.Add(_chipMove);
 		_chipMove.transform.SetParent(PotUI.GetComponent<PotBetController>().BetArea.transform);
 		_chipMove.transform.localPosition = new Vector3(0,0,0);
@@ -227,7 +227,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 
 		object _actionValue = response["a"];
 		if (_actionValue != null) {
-			string bettRespon = (string)response ["a"].ToString ();
+			string bettRespon = response ["a"].ToString ();
 			string[] arrBett = bettRespon.Split (new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
 			if (arrBett.Length == 2) {
 				currID = Int32.Parse (arrBett [0]);
@@ -837,7 +837,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 			IEnumerator UpdateHistoryMatch(int result)
 			{
 				yield return new WaitForSeconds(0.5f);
-				var historyItem = (GameObject)Instantiate(ItemHistoryXD, ItemHistoryXD.transform.position, Quaternion.identity);
+				var historyItem = Instantiate(ItemHistoryXD, ItemHistoryXD.transform.position, Quaternion.identity);
 				historyItem.transform.SetParent(HistoryList.transform);
 				if (result % 2 == 0)
 				{
