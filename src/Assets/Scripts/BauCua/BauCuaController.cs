@@ -143,19 +143,16 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
         Debug.Log("chip bet " + ChipController.CurrentChip);
         UserModel _user = this._MatchManager.GetPlayerByUid(BaseGameController.myPlayer.Uid);
         int _bet_type = (((ChipController.CurrentChip - 1) * 8) + pot - 1);
-        var _request = RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, _bet_type);
-        UDPConnection.getInstance().sendRequest(_request);
+        UDPConnection.getInstance().sendRequest(RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, _bet_type));
     }
     public void CancelBetAction()
     {
-        var _request = RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, 50);
-        UDPConnection.getInstance().sendRequest(_request);
+        UDPConnection.getInstance().sendRequest(RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, 50));
 
     }
     public void DoubleBetAction()
     {
-        var _request = RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, 60);
-        UDPConnection.getInstance().sendRequest(_request);
+        UDPConnection.getInstance().sendRequest(RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, 60));
 
     }
     IEnumerator UpdateHistoryMatch(string[] result)
@@ -356,8 +353,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
     public void CallBossAction()
     {
         showProgressLoadingIngame("Xin cái...");
-        var _request = RequestDataModel.CallBossAction(_MatchManager.Match_id,false);
-        UDPConnection.getInstance().sendRequest(_request);
+        UDPConnection.getInstance().sendRequest(RequestDataModel.CallBossAction(_MatchManager.Match_id,false));
     }
 
     void updateMatchDealer()
@@ -785,13 +781,11 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                             _MatchManager.BauCuaComponent.DealerId = 0;
                             _MatchManager.BauCuaComponent.LastdealerID = _lastDealderId;
                             var _user = _MatchManager.GetPlayerByUid(_lastDealderId);
-                            bool _IsOutGame = short.Parse(response["c"].ToString()) == 1;
-                            _user.IsOutGame = _IsOutGame;
+                            _user.IsOutGame = short.Parse(response["c"].ToString()) == 1;
                         }
                             if (response["2"] != null)
                             {
-                                var _Mess = response["2"].ToString();
-                                ShowNotificatonOnGame(_Mess);
+                                ShowNotificatonOnGame(response["2"].ToString());
                             }
                             updateMatchDealer();
                         });

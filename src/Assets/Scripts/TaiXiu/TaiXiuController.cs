@@ -281,15 +281,13 @@ public class TaiXiuController : BaseGameController {
 						BetXiu.text = MPHelper.FormatGameMoney(_TaiXiuModel.XiuBet);
 
 						// 5: cash
-						long _money = long.Parse(response["5"].ToString());
-						myPlayer.Money = _money;
+						myPlayer.Money = long.Parse(response["5"].ToString());
 						MyPlayerUI.GetComponent<OutGamePlayerController>().UpdatePlayerMoney(myPlayer);
 
 
 						if (response["3"] != null) {
 							// Check Tai Xiu
-							string totalBet1 = response["3"].ToString();
-							if (totalBet1.Length > 0) {
+							if (response["3"].ToString().Length > 0) {
 								if (_totalBet  > 0){
 									userBet(PotTai, ChipController.CurrentChip);	
 								}else{
@@ -423,12 +421,10 @@ public class TaiXiuController : BaseGameController {
 					if (uid == myPlayer.Uid) {
 						UnityMainThreadDispatcher.Instance().Enqueue(() => {
 							if (response["5"] != null) {
-								long _money = Int64.Parse(response["5"].ToString());
-								myPlayer.Money = _money;
+								myPlayer.Money = Int64.Parse(response["5"].ToString());
 
 							}else if (response["6"] != null){
-								long _money = Int64.Parse(response["6"].ToString());
-								myPlayer.Money = _money;
+								myPlayer.Money = Int64.Parse(response["6"].ToString());
 							}
 							goToScecen("HomeScene");
 						});

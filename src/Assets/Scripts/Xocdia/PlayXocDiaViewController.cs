@@ -635,13 +635,11 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 						_MatchManager.XocdiaComponent.LastdealerID = _LastDealrId;
 						//show last dealer
 						UserModel DealerUser = _MatchManager.GetPlayerByUid(_LastDealrId);
-						bool _outGame = (short.Parse (response ["c"].ToString()) == 1);
-						DealerUser.IsOutGame = _outGame;
+						DealerUser.IsOutGame = (short.Parse (response ["c"].ToString()) == 1);
 				}
 							
 							if (response ["2"] != null) {
-								string notication = response ["2"].ToString ();
-								ShowNotificatonOnGame (notication);
+								ShowNotificatonOnGame (response ["2"].ToString ());
 							}
 							updateMatchDealer ();
 						});
