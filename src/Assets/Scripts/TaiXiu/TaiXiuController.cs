@@ -39,7 +39,7 @@ public class TaiXiuController : BaseGameController {
 	[SerializeField] private GameObject PopupHistory;
 	[SerializeField] private ScrollRect scrollResultMatch;
 	[SerializeField] private GameObject MyPlayerUI;
-	private GameObject _temdHistory;
+	private GameObject _lastHistoryItem;
 
 	[SerializeField] private GameObject chipView;
 	[SerializeField] private GameObject _ChipMove;
@@ -127,16 +127,16 @@ public class TaiXiuController : BaseGameController {
 	
 	IEnumerator UpdateHistoryMatch(int result) {
 		yield return new WaitForSeconds(0.5f);
-		if (_temdHistory != null) {
-			_temdHistory.GetComponent<TaiXiuHistoryItem>().SetSelect(false);
+		if (_lastHistoryItem != null) {
+			_lastHistoryItem.GetComponent<TaiXiuHistoryItem>().SetSelect(false);
 		}
 
 		GameObject historyItem = Instantiate(ItemHistoryXD, ItemHistoryXD.transform.position, Quaternion.identity);
 		historyItem.transform.SetParent(HistoryList.transform);
 		historyItem.GetComponent<TaiXiuHistoryItem>().setHistoryTaiXiu(result);
 		historyItem.transform.localScale = new Vector3(1f, 1f, 1f);
-		_temdHistory = historyItem;
-		_temdHistory.GetComponent<TaiXiuHistoryItem>().SetSelect(true);
+		_lastHistoryItem = historyItem;
+		_lastHistoryItem.GetComponent<TaiXiuHistoryItem>().SetSelect(true);
 
 		yield return new WaitForSeconds(0.1f);
 		scrollResultMatch.verticalNormalizedPosition = 1f;
@@ -159,7 +159,7 @@ public class TaiXiuController : BaseGameController {
 					string totalTai = response["a"].ToString();
 					string totalXiu = response["b"].ToString();
 					_TaiXiuModel.History = response["d"].ToString();
-					int isBetChange = int.Parse(response["c"].ToString());
+					int myBet = int.Parse(response["c"].ToString());
 					_TaiXiuModel.TimeRemain = Int16.Parse(response["f"].ToString());
 					long minBet = 10;
 					if (response["g"] != null) {
@@ -170,23 +170,23 @@ public class TaiXiuController : BaseGameController {
 
 
 
-					if (isBetChange > 0) {
-						_TaiXiuModel.TaiBet = isBetChange;
+					if (myBet > 0) {
+						_TaiXiuModel.TaiBet = myBet;
 						_TaiXiuModel.XiuBet = 0;
 					} else {
-						_TaiXiuModel.XiuBet = -isBetChange;
+						_TaiXiuModel.XiuBet = -myBet;
 						_TaiXiuModel.TaiBet = 0;
 					}
-					string[] tatList = totalTai.Split(delim, StringSplitOptions.RemoveEmptyEntries);
-					if (tatList.Length == 2) {
-						_TaiXiuModel.NumbTai = int.Parse(tatList[0]);
-						_TaiXiuModel.TotalTaiBet = double.Parse(tatList[1]);
+					string[] taiList = totalTai.Split(delim, StringSplitOptions.RemoveEmptyEntries);
+					if (taiList.Length == 2) {
+						_TaiXiuModel.NumbTai = int.Parse(taiList[0]);
+						_TaiXiuModel.TotalTaiBet = double.Parse(taiList[1]);
 					}
 
-					string[] totalList = totalXiu.Split(delim, StringSplitOptions.RemoveEmptyEntries);
-					if (totalList.Length == 2) {
-						_TaiXiuModel.NumbXiu = int.Parse(totalList[0]);
-						_TaiXiuModel.TotalXiuBet = double.Parse(totalList[1]);
+					string[] xiuList = totalXiu.Split(delim, StringSplitOptions.RemoveEmptyEntries);
+					if (xiuList.Length == 2) {
+						_TaiXiuModel.NumbXiu = int.Parse(xiuList[0]);
+						_TaiXiuModel.TotalXiuBet = double.Parse(xiuList[1]);
 					}
 
 					long _money = long.Parse(response["5"].ToString());
@@ -258,16 +258,16 @@ public class TaiXiuController : BaseGameController {
 					string totalTai = response["b"].ToString();
 					string totalXiu = response["c"].ToString();
 					string[] delim = new string[] { "#" };
-					string[] tatList = totalTai.Split(delim, StringSplitOptions.RemoveEmptyEntries);
-					if (tatList.Length == 2) {
-						_TaiXiuModel.NumbTai = int.Parse(tatList[0]);
-						_TaiXiuModel.TotalTaiBet = double.Parse(tatList[1]);
+					string[] taiList = totalTai.Split(delim, StringSplitOptions.RemoveEmptyEntries);
+					if (taiList.Length == 2) {
+						_TaiXiuModel.NumbTai = int.Parse(taiList[0]);
+						_TaiXiuModel.TotalTaiBet = double.Parse(taiList[1]);
 					}
 
-					string[] totalList = totalXiu.Split(delim, StringSplitOptions.RemoveEmptyEntries);
-					if (totalList.Length == 2) {
-						_TaiXiuModel.NumbXiu = int.Parse(totalList[0]);
-						_TaiXiuModel.TotalXiuBet = double.Parse(totalList[1]);
+					string[] xiuList = totalXiu.Split(delim, StringSplitOptions.RemoveEmptyEntries);
+					if (xiuList.Length == 2) {
+						_TaiXiuModel.NumbXiu = int.Parse(xiuList[0]);
+						_TaiXiuModel.TotalXiuBet = double.Parse(xiuList[1]);
 					}
 					UnityMainThreadDispatcher.Instance().Enqueue(() => {
 						NumbTaiPlayer.text = _TaiXiuModel.NumbTai.ToString();
