@@ -169,7 +169,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 	{
 		//updata ui
 		GameObject PotUI = ListPotUI[piece - 1];
-		Vector3 BossUi = PotUI.GetComponent<PotBetController>().GetRandomChipPos();
+		Vector3 _potPos = PotUI.GetComponent<PotBetController>().GetRandomChipPos();
 		GameObject _chipMove = Instantiate(_ChipMove);
 		PotUI.GetComponent<PotBetController>().ListChips.Add(_chipMove);
 		_chipMove.transform.SetParent(PotUI.GetComponent<PotBetController>().BetArea.transform);
@@ -187,13 +187,13 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 		{
 			GameObject _Chip = ChipViews.GetComponent<ChipController>().getChipWihId(chip);
 			_startPos = _Chip.transform.position;
-			_chipMove.GetComponent<ChipMoveController>().moveChipFromPointToPoint(_startPos, BossUi, uid);
+			_chipMove.GetComponent<ChipMoveController>().moveChipFromPointToPoint(_startPos, _potPos, uid);
 			PotUI.GetComponent<PotBetController>().UpdateBetMoney(getMoneyBetWithChip(chip),getMoneyBetWithChip(chip));
 		}
 		else
 		{
 			_startPos = _user.PlayerUI.transform.position;
-			_chipMove.GetComponent<ChipMoveController>().moveChipFromPointToPoint(_startPos, BossUi, uid);
+			_chipMove.GetComponent<ChipMoveController>().moveChipFromPointToPoint(_startPos, _potPos, uid);
 			PotUI.GetComponent<PotBetController>().UpdateBetMoney(getMoneyBetWithChip(chip),0);
 		}
 	}
@@ -501,33 +501,33 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 				Task.Run(() => {
 					string result = response ["d"].ToString ();
 					string[] arrayResult = result.Split (new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
-					int temd = 0;
+					int sum = 0;
 					for (int i = 0; i < arrayResult.Length; i++) {
-						temd = temd + short.Parse (arrayResult [i]);
+						sum = sum + short.Parse (arrayResult [i]);
 					}
 
-					var _potUI = -1;
-					var _potUI2 = -1;
-					switch (temd) {
+					var _winPot = -1;
+					var _winPot2 = -1;
+					switch (sum) {
 						case 0:
-							_potUI = 0;
-							_potUI2 = 2;
+							_winPot = 0;
+							_winPot2 = 2;
 							break;
 						case 1:
-							_potUI = 1;
-							_potUI2 = 4;
+							_winPot = 1;
+							_winPot2 = 4;
 							break;
 						case 2:
-							_potUI = 0;
-							_potUI2 = 0;
+							_winPot = 0;
+							_winPot2 = 0;
 							break;
 						case 3:
-							_potUI = 1;
-							_potUI2 = 5;
+							_winPot = 1;
+							_winPot2 = 5;
 							break;
 						case 4:
-							_potUI = 0;
-							_potUI2 = 3;
+							_winPot = 0;
+							_winPot2 = 3;
 							break;
 					}
 
@@ -538,7 +538,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 						//show result on pot
 						if (_MatchManager.XocdiaComponent.DealerId > 0) {
 							for (int i = 0; i < ListPotUI.Length; i++) {
-								if (i == _potUI || i == _potUI2) {
+								if (i == _winPot || i == _winPot2) {
 									ListPotUI [i].GetComponent<PotBetController> ().showResultMatch (true, PlayerDealer);
 								} else {
 									ListPotUI [i].GetComponent<PotBetController> ().showResultMatch (false, PlayerDealer);
@@ -546,7 +546,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 							}
 						} else {
 							for (int i = 0; i < ListPotUI.Length; i++) {
-								if (i == _potUI || i == _potUI2) {
+								if (i == _winPot || i == _winPot2) {
 									ListPotUI [i].GetComponent<PotBetController> ().showResultMatch (true, BotDealer);
 								} else {
 									ListPotUI [i].GetComponent<PotBetController> ().showResultMatch (false, BotDealer);
@@ -554,7 +554,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 							}
 						}
 						//update log 
-						StartCoroutine(UpdateHistoryMatch (temd));
+						StartCoroutine(UpdateHistoryMatch (sum));
 					});
 
 					//show dealer effect
