@@ -756,11 +756,11 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                     Task.Run(() =>
                     {
                         var newDealadeId = int.Parse(response["a"].ToString());
-                        bool _IsdealderNew = short.Parse(response["b"].ToString()) == 1;
+                        bool bossQuit = short.Parse(response["b"].ToString()) == 1;
                         var _lastDealderId = int.Parse(response["3"].ToString());
                         UnityMainThreadDispatcher.Instance().Enqueue(() => // run your action on main thread
                         {
-                        if (_IsdealderNew==false)
+                        if (bossQuit==false)
                         {
                             _MatchManager.BauCuaComponent.DealerId = newDealadeId;
 
@@ -799,7 +799,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                     Task.Run(() =>
                     {
 
-                        string mesgWin = response["2"].ToString();
+                        string message = response["2"].ToString();
                         long _TotalSellMoney = long.Parse(response["6"].ToString());
                         int _sellType = short.Parse(response["a"].ToString());
                         int _sellAction = short.Parse(response["1"].ToString());
@@ -827,7 +827,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                                         }
                                         else
                                         {
-                                            ShowNotificatonOnGame(mesgWin);
+                                            ShowNotificatonOnGame(message);
                                         }
                                         break;
                                     }
@@ -838,7 +838,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                                         {
                                             if (i == _sellType - 1)
                                             {
-                                                ListPotUI[i].GetComponent<PotBetController>().NotifiSell(mesgWin);
+                                                ListPotUI[i].GetComponent<PotBetController>().NotifiSell(message);
                                             }
 
                                         }
