@@ -64,7 +64,7 @@ public class BauCuaComponentData {
 
         MatchStatus = 1;
         // Create pot container for UI
-        for (int i = 01; i <= 6; i++)
+        for (int i = 1; i <= 6; i++)
         {
             PotModel potModel = new PotModel();
             potModel.PotID = i;
