@@ -39,7 +39,7 @@ public class TaiXiuController : BaseGameController {
 	[SerializeField] private GameObject PopupHistory;
 	[SerializeField] private ScrollRect scrollResultMatch;
 	[SerializeField] private GameObject MyPlayerUI;
-	private GameObject _temdHistory;
+	private GameObject _lastHistoryItem;
 
 	[SerializeField] private GameObject chipView;
 	[SerializeField] private GameObject _ChipMove;
@@ -127,16 +127,16 @@ public class TaiXiuController : BaseGameController {
 	
 	IEnumerator UpdateHistoryMatch(int result) {
 		yield return new WaitForSeconds(0.5f);
-		if (_temdHistory != null) {
-			_temdHistory.GetComponent<TaiXiuHistoryItem>().SetSelect(false);
+		if (_lastHistoryItem != null) {
+			_lastHistoryItem.GetComponent<TaiXiuHistoryItem>().SetSelect(false);
 		}
 
-		GameObject historyItem = (GameObject)Instantiate(ItemHistoryXD, ItemHistoryXD.transform.position, Quaternion.identity);
+		GameObject historyItem = Instantiate(ItemHistoryXD, ItemHistoryXD.transform.position, Quaternion.identity);
 		historyItem.transform.SetParent(HistoryList.transform);
 		historyItem.GetComponent<TaiXiuHistoryItem>().setHistoryTaiXiu(result);
 		historyItem.transform.localScale = new Vector3(1f, 1f, 1f);
-		_temdHistory = historyItem;
-		_temdHistory.GetComponent<TaiXiuHistoryItem>().SetSelect(true);
+		_lastHistoryItem = historyItem;
+		_lastHistoryItem.GetComponent<TaiXiuHistoryItem>().SetSelect(true);
 
 		yield return new WaitForSeconds(0.1f);
 		scrollResultMatch.verticalNormalizedPosition = 1f;
@@ -152,14 +152,14 @@ public class TaiXiuController : BaseGameController {
 		}
 
 		switch (int.Parse(action)) {
-			case 59: // vo phong choi
+			case (int)MPCommandCode.JOIN_ROOM: // vo phong choi
 				Task.Run(() => {
 					_TaiXiuModel.MatchID = response["8"].ToString();
 					_TaiXiuModel.MatchStatus = Int16.Parse(response["e"].ToString());
 					string totalTai = response["a"].ToString();
 					string totalXiu = response["b"].ToString();
 					_TaiXiuModel.History = response["d"].ToString();
-					int isBetChange = int.Parse(response["c"].ToString());
+					int myBet = int.Parse(response["c"].ToString());
 					_TaiXiuModel.TimeRemain = Int16.Parse(response["f"].ToString());
 					long minBet = 10;
 					if (response["g"] != null) {
@@ -170,23 +170,23 @@ public class TaiXiuController : BaseGameController {
 
 
 
-					if (isBetChange > 0) {
-						_TaiXiuModel.TaiBet = isBetChange;
+					if (myBet > 0) {
+						_TaiXiuModel.TaiBet = myBet;
 						_TaiXiuModel.XiuBet = 0;
 					} else {
-						_TaiXiuModel.XiuBet = -isBetChange;
+						_TaiXiuModel.XiuBet = -myBet;
 						_TaiXiuModel.TaiBet = 0;
 					}
-					string[] tatList = totalTai.Split(delim, StringSplitOptions.RemoveEmptyEntries);
-					if (tatList.Length == 2) {
-						_TaiXiuModel.NumbTai = int.Parse(tatList[0]);
-						_TaiXiuModel.TotalTaiBet = double.Parse(tatList[1]);
+					string[] taiList = totalTai.Split(delim, StringSplitOptions.RemoveEmptyEntries);
+					if (taiList.Length == 2) {
+						_TaiXiuModel.NumbTai = int.Parse(taiList[0]);
+						_TaiXiuModel.TotalTaiBet = double.Parse(taiList[1]);
 					}
 
-					string[] totalList = totalXiu.Split(delim, StringSplitOptions.RemoveEmptyEntries);
-					if (totalList.Length == 2) {
-						_TaiXiuModel.NumbXiu = int.Parse(totalList[0]);
-						_TaiXiuModel.TotalXiuBet = double.Parse(totalList[1]);
+					string[] xiuList = totalXiu.Split(delim, StringSplitOptions.RemoveEmptyEntries);
+					if (xiuList.Length == 2) {
+						_TaiXiuModel.NumbXiu = int.Parse(xiuList[0]);
+						_TaiXiuModel.TotalXiuBet = double.Parse(xiuList[1]);
 					}
 
 					long _money = long.Parse(response["5"].ToString());
@@ -258,16 +258,16 @@ public class TaiXiuController : BaseGameController {
 					string totalTai = response["b"].ToString();
 					string totalXiu = response["c"].ToString();
 					string[] delim = new string[] { "#" };
-					string[] tatList = totalTai.Split(delim, StringSplitOptions.RemoveEmptyEntries);
-					if (tatList.Length == 2) {
-						_TaiXiuModel.NumbTai = int.Parse(tatList[0]);
-						_TaiXiuModel.TotalTaiBet = double.Parse(tatList[1]);
+					string[] taiList = totalTai.Split(delim, StringSplitOptions.RemoveEmptyEntries);
+					if (taiList.Length == 2) {
+						_TaiXiuModel.NumbTai = int.Parse(taiList[0]);
+						_TaiXiuModel.TotalTaiBet = double.Parse(taiList[1]);
 					}
 
-					string[] totalList = totalXiu.Split(delim, StringSplitOptions.RemoveEmptyEntries);
-					if (totalList.Length == 2) {
-						_TaiXiuModel.NumbXiu = int.Parse(totalList[0]);
-						_TaiXiuModel.TotalXiuBet = double.Parse(totalList[1]);
+					string[] xiuList = totalXiu.Split(delim, StringSplitOptions.RemoveEmptyEntries);
+					if (xiuList.Length == 2) {
+						_TaiXiuModel.NumbXiu = int.Parse(xiuList[0]);
+						_TaiXiuModel.TotalXiuBet = double.Parse(xiuList[1]);
 					}
 					UnityMainThreadDispatcher.Instance().Enqueue(() => {
 						NumbTaiPlayer.text = _TaiXiuModel.NumbTai.ToString();
@@ -281,15 +281,13 @@ public class TaiXiuController : BaseGameController {
 						BetXiu.text = MPHelper.FormatGameMoney(_TaiXiuModel.XiuBet);
 
 						// 5: cash
-						long _money = long.Parse(response["5"].ToString());
-						myPlayer.Money = _money;
+						myPlayer.Money = long.Parse(response["5"].ToString());
 						MyPlayerUI.GetComponent<OutGamePlayerController>().UpdatePlayerMoney(myPlayer);
 
 
 						if (response["3"] != null) {
 							// Check Tai Xiu
-							string totalBet1 = response["3"].ToString();
-							if (totalBet1.Length > 0) {
+							if (response["3"].ToString().Length > 0) {
 								if (_totalBet  > 0){
 									userBet(PotTai, ChipController.CurrentChip);	
 								}else{
@@ -423,12 +421,10 @@ public class TaiXiuController : BaseGameController {
 					if (uid == myPlayer.Uid) {
 						UnityMainThreadDispatcher.Instance().Enqueue(() => {
 							if (response["5"] != null) {
-								long _money = Int64.Parse(response["5"].ToString());
-								myPlayer.Money = _money;
+								myPlayer.Money = Int64.Parse(response["5"].ToString());
 
 							}else if (response["6"] != null){
-								long _money = Int64.Parse(response["6"].ToString());
-								myPlayer.Money = _money;
+								myPlayer.Money = Int64.Parse(response["6"].ToString());
 							}
 							goToScecen("HomeScene");
 						});
@@ -473,7 +469,7 @@ public class TaiXiuController : BaseGameController {
 			return;
 		}
 
-		GameObject copyTxtMoney = (GameObject)Instantiate(TxtWinMoney, TxtWinMoney.transform.position, Quaternion.identity);
+		GameObject copyTxtMoney = Instantiate(TxtWinMoney, TxtWinMoney.transform.position, Quaternion.identity);
 		copyTxtMoney.SetActive(true);
 		copyTxtMoney.transform.SetParent(TxtWinMoney.transform.parent);
 		copyTxtMoney.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -524,7 +520,7 @@ public class TaiXiuController : BaseGameController {
 
 
 	public void ShowNotificatonOnGame(string content) {
-		GameObject copyNotification = (GameObject)Instantiate(notification, notification.transform.position, Quaternion.identity);
+		GameObject copyNotification = Instantiate(notification, notification.transform.position, Quaternion.identity);
 		copyNotification.SetActive(true);
 		copyNotification.transform.SetParent(notification.transform.parent.transform);
 		copyNotification.GetComponent<NotificationController>().ChangeContent(content);

@@ -106,7 +106,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 		{
 			msg = "test text";
 		}
-		GameObject obj = (GameObject)Instantiate(DealerText, DealerText.transform.position, Quaternion.identity);
+		GameObject obj = Instantiate(DealerText, DealerText.transform.position, Quaternion.identity);
 		obj.SetActive(true);
 		obj.GetComponent<ChatBubbleController>().ShowChatMsg(msg);
 		obj.transform.SetParent(DealerText.transform.parent);
@@ -117,13 +117,13 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 		switch (chip)
 		{
 			case 1:
-				return (long)_MatchManager.MinBet * 1;
+				return _MatchManager.MinBet * 1;
 			case 2:
-				return (long)_MatchManager.MinBet * 3;
+				return _MatchManager.MinBet * 3;
 			case 3:
-				return (long)_MatchManager.MinBet * 10;
+				return _MatchManager.MinBet * 10;
 			case 4:
-				return (long)_MatchManager.MinBet * 30;
+				return _MatchManager.MinBet * 30;
 		}
 		return 0;
 	}
@@ -169,8 +169,8 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 	{
 		//updata ui
 		GameObject PotUI = ListPotUI[piece - 1];
-		Vector3 BossUi = PotUI.GetComponent<PotBetController>().GetRandomChipPos();
-		GameObject _chipMove = (GameObject) Instantiate(_ChipMove);
+		Vector3 _potPos = PotUI.GetComponent<PotBetController>().GetRandomChipPos();
+		GameObject _chipMove = Instantiate(_ChipMove);
 		PotUI.GetComponent<PotBetController>().ListChips.Add(_chipMove);
 		_chipMove.transform.SetParent(PotUI.GetComponent<PotBetController>().BetArea.transform);
 		_chipMove.transform.localPosition = new Vector3(0,0,0);
@@ -187,13 +187,13 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 		{
 			GameObject _Chip = ChipViews.GetComponent<ChipController>().getChipWihId(chip);
 			_startPos = _Chip.transform.position;
-			_chipMove.GetComponent<ChipMoveController>().moveChipFromPointToPoint(_startPos, BossUi, uid);
+			_chipMove.GetComponent<ChipMoveController>().moveChipFromPointToPoint(_startPos, _potPos, uid);
 			PotUI.GetComponent<PotBetController>().UpdateBetMoney(getMoneyBetWithChip(chip),getMoneyBetWithChip(chip));
 		}
 		else
 		{
 			_startPos = _user.PlayerUI.transform.position;
-			_chipMove.GetComponent<ChipMoveController>().moveChipFromPointToPoint(_startPos, BossUi, uid);
+			_chipMove.GetComponent<ChipMoveController>().moveChipFromPointToPoint(_startPos, _potPos, uid);
 			PotUI.GetComponent<PotBetController>().UpdateBetMoney(getMoneyBetWithChip(chip),0);
 		}
 	}
@@ -227,7 +227,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 
 		object _actionValue = response["a"];
 		if (_actionValue != null) {
-			string bettRespon = (string)response ["a"].ToString ();
+			string bettRespon = response ["a"].ToString ();
 			string[] arrBett = bettRespon.Split (new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
 			if (arrBett.Length == 2) {
 				currID = Int32.Parse (arrBett [0]);
@@ -501,33 +501,33 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 				Task.Run(() => {
 					string result = response ["d"].ToString ();
 					string[] arrayResult = result.Split (new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
-					int temd = 0;
+					int sum = 0;
 					for (int i = 0; i < arrayResult.Length; i++) {
-						temd = temd + short.Parse (arrayResult [i]);
+						sum = sum + short.Parse (arrayResult [i]);
 					}
 
-					var _potUI = -1;
-					var _potUI2 = -1;
-					switch (temd) {
+					var _winPot = -1;
+					var _winPot2 = -1;
+					switch (sum) {
 						case 0:
-							_potUI = 0;
-							_potUI2 = 2;
+							_winPot = 0;
+							_winPot2 = 2;
 							break;
 						case 1:
-							_potUI = 1;
-							_potUI2 = 4;
+							_winPot = 1;
+							_winPot2 = 4;
 							break;
 						case 2:
-							_potUI = 0;
-							_potUI2 = 0;
+							_winPot = 0;
+							_winPot2 = 0;
 							break;
 						case 3:
-							_potUI = 1;
-							_potUI2 = 5;
+							_winPot = 1;
+							_winPot2 = 5;
 							break;
 						case 4:
-							_potUI = 0;
-							_potUI2 = 3;
+							_winPot = 0;
+							_winPot2 = 3;
 							break;
 					}
 
@@ -538,7 +538,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 						//show result on pot
 						if (_MatchManager.XocdiaComponent.DealerId > 0) {
 							for (int i = 0; i < ListPotUI.Length; i++) {
-								if (i == _potUI || i == _potUI2) {
+								if (i == _winPot || i == _winPot2) {
 									ListPotUI [i].GetComponent<PotBetController> ().showResultMatch (true, PlayerDealer);
 								} else {
 									ListPotUI [i].GetComponent<PotBetController> ().showResultMatch (false, PlayerDealer);
@@ -546,7 +546,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 							}
 						} else {
 							for (int i = 0; i < ListPotUI.Length; i++) {
-								if (i == _potUI || i == _potUI2) {
+								if (i == _winPot || i == _winPot2) {
 									ListPotUI [i].GetComponent<PotBetController> ().showResultMatch (true, BotDealer);
 								} else {
 									ListPotUI [i].GetComponent<PotBetController> ().showResultMatch (false, BotDealer);
@@ -554,7 +554,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 							}
 						}
 						//update log 
-						StartCoroutine(UpdateHistoryMatch (temd));
+						StartCoroutine(UpdateHistoryMatch (sum));
 					});
 
 					//show dealer effect
@@ -635,13 +635,11 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 						_MatchManager.XocdiaComponent.LastdealerID = _LastDealrId;
 						//show last dealer
 						UserModel DealerUser = _MatchManager.GetPlayerByUid(_LastDealrId);
-						bool _outGame = (short.Parse (response ["c"].ToString()) == 1);
-						DealerUser.IsOutGame = _outGame;
+						DealerUser.IsOutGame = (short.Parse (response ["c"].ToString()) == 1);
 				}
 							
 							if (response ["2"] != null) {
-								string notication = response ["2"].ToString ();
-								ShowNotificatonOnGame (notication);
+								ShowNotificatonOnGame (response ["2"].ToString ());
 							}
 							updateMatchDealer ();
 						});
@@ -837,7 +835,7 @@ public class PlayXocDiaViewController : BaseGamePlayController<IngamePlayerContr
 			IEnumerator UpdateHistoryMatch(int result)
 			{
 				yield return new WaitForSeconds(0.5f);
-				var historyItem = (GameObject)Instantiate(ItemHistoryXD, ItemHistoryXD.transform.position, Quaternion.identity);
+				var historyItem = Instantiate(ItemHistoryXD, ItemHistoryXD.transform.position, Quaternion.identity);
 				historyItem.transform.SetParent(HistoryList.transform);
 				if (result % 2 == 0)
 				{

@@ -143,19 +143,16 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
         Debug.Log("chip bet " + ChipController.CurrentChip);
         UserModel _user = this._MatchManager.GetPlayerByUid(BaseGameController.myPlayer.Uid);
         int _bet_type = (((ChipController.CurrentChip - 1) * 8) + pot - 1);
-        var _request = RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, _bet_type);
-        UDPConnection.getInstance().sendRequest(_request);
+        UDPConnection.getInstance().sendRequest(RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, _bet_type));
     }
     public void CancelBetAction()
     {
-        var _request = RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, 50);
-        UDPConnection.getInstance().sendRequest(_request);
+        UDPConnection.getInstance().sendRequest(RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, 50));
 
     }
     public void DoubleBetAction()
     {
-        var _request = RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, 60);
-        UDPConnection.getInstance().sendRequest(_request);
+        UDPConnection.getInstance().sendRequest(RequestDataModel.BauCuaBetAction(_MatchManager.Match_id, 60));
 
     }
     IEnumerator UpdateHistoryMatch(string[] result)
@@ -330,7 +327,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
     {
         if (msg.Length == 0)
             msg = "N/A";
-        GameObject ChatBubble = (GameObject)Instantiate(DealerText, DealerText.transform.position, Quaternion.identity);
+        GameObject ChatBubble = Instantiate(DealerText, DealerText.transform.position, Quaternion.identity);
         ChatBubble.SetActive(true);
         ChatBubble.GetComponent<ChatBubbleController>().ShowChatMsg(msg);
         ChatBubble.transform.SetParent(DealerText.transform.parent);
@@ -356,8 +353,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
     public void CallBossAction()
     {
         showProgressLoadingIngame("Xin cái...");
-        var _request = RequestDataModel.CallBossAction(_MatchManager.Match_id,false);
-        UDPConnection.getInstance().sendRequest(_request);
+        UDPConnection.getInstance().sendRequest(RequestDataModel.CallBossAction(_MatchManager.Match_id,false));
     }
 
     void updateMatchDealer()
@@ -760,11 +756,11 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                     Task.Run(() =>
                     {
                         var newDealadeId = int.Parse(response["a"].ToString());
-                        bool _IsdealderNew = short.Parse(response["b"].ToString()) == 1;
+                        bool bossQuit = short.Parse(response["b"].ToString()) == 1;
                         var _lastDealderId = int.Parse(response["3"].ToString());
                         UnityMainThreadDispatcher.Instance().Enqueue(() => // run your action on main thread
                         {
-                        if (_IsdealderNew==false)
+                        if (bossQuit==false)
                         {
                             _MatchManager.BauCuaComponent.DealerId = newDealadeId;
 
@@ -785,13 +781,11 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                             _MatchManager.BauCuaComponent.DealerId = 0;
                             _MatchManager.BauCuaComponent.LastdealerID = _lastDealderId;
                             var _user = _MatchManager.GetPlayerByUid(_lastDealderId);
-                            bool _IsOutGame = short.Parse(response["c"].ToString()) == 1;
-                            _user.IsOutGame = _IsOutGame;
+                            _user.IsOutGame = short.Parse(response["c"].ToString()) == 1;
                         }
                             if (response["2"] != null)
                             {
-                                var _Mess = response["2"].ToString();
-                                ShowNotificatonOnGame(_Mess);
+                                ShowNotificatonOnGame(response["2"].ToString());
                             }
                             updateMatchDealer();
                         });
@@ -805,7 +799,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                     Task.Run(() =>
                     {
 
-                        string mesgWin = response["2"].ToString();
+                        string message = response["2"].ToString();
                         long _TotalSellMoney = long.Parse(response["6"].ToString());
                         int _sellType = short.Parse(response["a"].ToString());
                         int _sellAction = short.Parse(response["1"].ToString());
@@ -833,7 +827,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                                         }
                                         else
                                         {
-                                            ShowNotificatonOnGame(mesgWin);
+                                            ShowNotificatonOnGame(message);
                                         }
                                         break;
                                     }
@@ -844,7 +838,7 @@ public class BauCuaController : BaseGamePlayController<IngamePlayerController>
                                         {
                                             if (i == _sellType - 1)
                                             {
-                                                ListPotUI[i].GetComponent<PotBetController>().NotifiSell(mesgWin);
+                                                ListPotUI[i].GetComponent<PotBetController>().NotifiSell(message);
                                             }
 
                                         }
